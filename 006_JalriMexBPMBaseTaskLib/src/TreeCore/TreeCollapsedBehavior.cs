@@ -1,0 +1,28 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using Microsoft.Practices.Prism.Commands;
+
+namespace JalriMex.BPM.Base.TaskLib.TreeCore
+{
+    /// <summary>
+    /// Adapts a tree's Collapsed event to Prism's command behavior, so a bound command runs on
+    /// collapse.
+    /// </summary>
+    public class TreeCollapsedBehavior : CommandBehaviorBase<Tree>
+    {
+        public TreeCollapsedBehavior(Tree tree)
+            : base(tree)
+        {
+            tree.Collapsed += new RoutedEventHandler(tree_Collapsed);
+        }
+
+        void tree_Collapsed(object sender, RoutedEventArgs e)
+        {
+            // The sender's DataContext becomes the parameter, so the command receives the
+            // collapsed tree's data.
+            CommandParameter = ((FrameworkElement)sender).DataContext;
+            ExecuteCommand();
+        }
+    }
+}

@@ -1,0 +1,271 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data;
+using System.Data.SqlClient;
+using System.Reflection;
+using System.Xml.Serialization;
+
+namespace JalriMex.BPM.DataAccess.Common
+{
+    public class DatabaseService
+    {
+        /// <summary>
+        /// Row columns are mapped onto T properties by name, ignoring case; unmatched columns and
+        /// DBNull values are skipped.
+        /// </summary>
+        public static IList<T> ExecuteReader<T>(string cmdText) where T : new()
+        {
+            return DatabaseService.ExecuteReader<T>(cmdText, null);
+        }
+
+        public static IList<T> ExecuteReader<T>(string cmdText, IList<ParameterBase> parameters) where T : new()
+        {
+            IList<T> resultList = new List<T>();
+            CommandBase cmd = CreateCommand(cmdText, parameters);
+
+            using (IDataReader reader = cmd.ExecuteReader())
+            {
+                while (reader.Read())
+                {
+                    // For reference types default(T) is null, so a new instance is created per
+                    // row; value types stay default and cannot be filled through a boxed copy.
+                    T result = default(T) == null ? new T() : default(T);
+                    ConvertToObject<T>(reader, result);
+                    resultList.Add(result);
+                }
+            }
+
+            // Output values are copied only after the reader is disposed, since SQL Server sends
+            // them after all result sets.
+            cmd.SetOutputValue(parameters);
+
+            return resultList;
+        }
+
+        /// <summary>
+        /// NextResult runs before the first Read, so the first result set is skipped and rows of
+        /// every later set are collected.
+        /// </summary>
+        public static IList<T> ExecuteSecondResultReader<T>(string cmdText, IList<ParameterBase> parameters) where T : new()
+        {
+            IList<T> resultList = new List<T>();
+            CommandBase cmd = CreateCommand(cmdText, parameters);
+
+            using (IDataReader reader = cmd.ExecuteReader())
+            {
+                while (reader.NextResult())
+                {
+                    while (reader.Read())
+                    {
+                        T result = default(T) == null ? new T() : default(T);
+                        ConvertToObject<T>(reader, result);
+                        resultList.Add(result);
+                    }
+                }
+            }
+
+            cmd.Dispose();
+            cmd.SetOutputValue(parameters);
+
+            return resultList;
+        }
+
+        public static int ExecuteNonQuery(string cmdText)
+        {
+            return DatabaseService.ExecuteNonQuery(cmdText, null);
+        }
+
+        public static DataTable ExecuteDataTable(string cmdText, IList<ParameterBase> parameters)
+        {
+            CommandBase cmd = CreateCommand(cmdText, parameters);
+
+            return cmd.ExecuteDataTable();
+        }
+
+        /// <summary>
+        /// Returns the affected row count as reported by SQL Server, which is -1 when NOCOUNT is
+        /// on.
+        /// </summary>
+        public static int ExecuteNonQuery(string cmdText, IList<ParameterBase> parameters)
+        {
+            int result = -1;
+            CommandBase cmd = CreateCommand(cmdText, parameters);
+
+            result = cmd.ExecuteNonQuery();
+
+            cmd.Dispose();
+            cmd.SetOutputValue(parameters);
+
+            return result;
+        }
+
+        public static object ExecuteScalar(string cmdText)
+        {
+            return ExecuteScalar(cmdText, null);
+        }
+
+        public static object ExecuteScalar(string cmdText, IList<ParameterBase> parameters)
+        {
+            object result = null;
+
+            CommandBase cmd = CreateCommand(cmdText, parameters);
+
+            result = cmd.ExecuteScalar();
+
+            cmd.Dispose();
+            cmd.SetOutputValue(parameters);
+
+            return result;
+        }
+
+        /// <summary>
+        /// Runs every procedure on one connection and transaction; any failure rolls back all of
+        /// them and rethrows, so false is never actually returned.
+        /// </summary>
+        public static bool ExecuteTransaction(IList<KeyValuePair<string, IList<ParameterBase>>> cmds)
+        {
+            bool isCommit = true;
+            string connString = ConfigurationManager.ConnectionStrings["defaultConnectionString"].ConnectionString;
+            using (SqlConnection conn = new SqlConnection(connString))
+            {
+                conn.Open();
+                var cmd = conn.CreateCommand();
+                cmd.CommandType = CommandType.StoredProcedure;
+                cmd.Connection = conn;
+                var transaction = conn.BeginTransaction("JalriMexTransaction");
+                cmd.Transaction = transaction;
+
+                try
+                {
+                    foreach (var kvp in cmds)
+                    {
+                        // Parameters are cleared and rebuilt for each procedure since one
+                        // SqlCommand is reused.
+                        cmd.CommandText = kvp.Key;
+                        CreateCommand(cmd, kvp.Value);
+                        cmd.ExecuteNonQuery();
+                    }
+
+                    transaction.Commit();
+                }
+                catch (Exception)
+                {
+                    try
+                    {
+                        transaction.Rollback();
+                    }
+                    finally
+                    {
+                        isCommit = false;
+                    }
+
+                    throw;
+                }
+            }
+
+            return isCommit;
+        }
+
+        private static void CreateCommand(SqlCommand cmd, IList<ParameterBase> parameters)
+        {
+            cmd.Parameters.Clear();
+            if (parameters != null && parameters.Count > 0)
+            {
+                SqlParameter parameter;
+
+                foreach (var p in parameters)
+                {
+                    parameter = cmd.CreateParameter();
+                    parameter.ParameterName = p.Name;
+                    parameter.Value = p.Value;
+                    parameter.Direction = ParameterBase.ConvertDirection(p.Direction);
+
+                    // 输出参数类型为字符型时，需对参数设置长度
+                    switch (parameter.Direction)
+                    {
+                        case ParameterDirection.Output:
+                            // Output parameters get size 200 so variable-length output such as
+                            // strings is not truncated to zero.
+                            parameter.Size = 200;
+                            break;
+                        case ParameterDirection.InputOutput:
+                            // InputOutput size is the current value's text length, so a longer
+                            // returned value is truncated; a null value gets 200.
+                            parameter.Size = p.Value == null ? 200 : p.Value.ToString().Length;
+                            break;
+                    }
+
+                    cmd.Parameters.Add(parameter);
+                }
+            }
+        }
+
+        private static CommandBase CreateCommand(string cmdText, IList<ParameterBase> parameters)
+        {
+            CommandBase cmd = new Command(cmdText);
+
+            if (parameters != null && parameters.Count > 0)
+            {
+                IDataParameter parameter;
+                foreach (var p in parameters)
+                {
+                    parameter = cmd.Command.CreateParameter();
+                    parameter.ParameterName = p.Name;
+                    parameter.Value = p.Value;
+                    parameter.Direction = ParameterBase.ConvertDirection(p.Direction);
+
+                    // 输出参数类型为字符型时，需对参数设置长度
+                    if (parameter.Direction == ParameterDirection.Output)
+                    {
+                        // Size is set by reflection because IDataParameter does not expose it.
+                        Type pt = parameter.GetType();
+                        PropertyInfo pi = pt.GetProperty("Size", BindingFlags.Instance | BindingFlags.Public);
+                        if (pi != null)
+                        {
+                            pi.SetValue(parameter, 200, null);
+                        }
+                    }
+
+                    cmd.AddParameter(parameter);
+                }
+            }
+
+            return cmd;
+        }
+
+        private static void ConvertToObject<T>(IDataReader reader, T ins)
+        {
+            Type insType = ins.GetType();
+
+            for (int i = 0; i < reader.FieldCount; ++i)
+            {
+                // DBNull columns leave the property at its initial value.
+                if (reader[i] != DBNull.Value)
+                {
+                    string propertyName = reader.GetName(i);
+                    // 使用忽略属性名大小写的方式进行属性获取，
+                    PropertyInfo pi = insType.GetProperty(propertyName, BindingFlags.SetProperty | BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Public);
+                    if (pi != null)
+                    {
+                        if (pi.PropertyType.IsEnum)
+                        {
+                            Type enumType = pi.PropertyType.Module.GetType(pi.PropertyType.FullName);
+                            // Enums are parsed from the column's text, so either a member name or
+                            // a numeric value works; an unknown name throws.
+                            object o = Enum.Parse(enumType, reader.GetValue(i).ToString());
+                            pi.SetValue(ins, o, null);
+                        }
+                        else
+                        {
+                            // The column value is assigned as is, so its CLR type must match the
+                            // property type exactly or SetValue throws.
+                            pi.SetValue(ins, reader[i], null);
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using JalriMex.ObjectBase;
+
+namespace JalriMex.DraviTec
+{
+    /// <summary>
+    /// Hands out one CalnoRixsContainer per pair of object type and cache key, creating it on first
+    /// request. Every container made here lives for the life of the process; nothing in this class
+    /// ever removes an entry from CacheContainer.
+    /// </summary>
+    public class CalnoRixCacheContainer
+    {
+        /// <summary>
+        /// Builds a fresh dictionary on every read, so each lookup allocates the whole table. Only
+        /// the five authorization kinds (function, menu, role, UI function, user) go to
+        /// AuthorizationServiceContainer; everything else gets GeneralServiceContainer.
+        /// </summary>
+        static Dictionary<CalnoRixType, CalnoRixServicesContainer> ObjectTypeServicesMapping
+        {
+            get 
+            {
+                // A type missing from this table makes GetObjectCache throw KeyNotFoundException
+                // the first time that type is requested. Adding a CalnoRixType therefore needs a
+                // new row here and in ObjectTypeCacheTypeMapping.
+                return new Dictionary<CalnoRixType, CalnoRixServicesContainer>()
+                {
+                    {CalnoRixType.CYFunction, CalnoRixServicesContainer.AuthorizationServiceContainer},
+                    {CalnoRixType.CYMenu, CalnoRixServicesContainer.AuthorizationServiceContainer},
+                    {CalnoRixType.CYRole, CalnoRixServicesContainer.AuthorizationServiceContainer},
+                    {CalnoRixType.CYUIFunction, CalnoRixServicesContainer.AuthorizationServiceContainer},
+                    {CalnoRixType.CYUser, CalnoRixServicesContainer.AuthorizationServiceContainer},
+                    {CalnoRixType.CYBPM_AuditHistory, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_BizTask, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_BizTaskType, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_ConditionGroup, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_ConditionNode, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_ConnectLine, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_InputForm, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_LeaveAssign, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_ManulAssignRule, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_NodeEvent, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_Participant, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_Process, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_ReviewForm, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_ServiceTask, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_Variable, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_ViewForm, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYAnnotation, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.None, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_WorkItemService, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CalnoRixValidateResult, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYResult, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYFormDcfWrapper, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYFormInstance, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYFormType, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_WorkItem, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYNull, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYInvokingParameters, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYJsInvokingContent, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYMailType, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYOnlyPreviewFormDcfWrapper, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYWebServiceClient, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYCRMGuestInfo, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYNullNP, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYOAConfigurationService, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYOAMail, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_StartUser, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_StartUserGroup, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_StartDeptGroup, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_StartPosiGroup, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_AssignUser, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_AssignUserGroup, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_AssignPosition, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_AssignProcessor, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_NameFormat, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_NoneAssign, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_MobileSmsRule, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_MobileSmsTemplateField, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYOABatchReplyProcess, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYResource, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_DurationManage, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_TimeLengthConfig, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_NodeTimeLimit, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_ProcessTimeLimit, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_WorkingCalendar, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_CCRulePerson, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYPrivilege, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYBPM_SubProcess, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.CYFormIconWrapper, CalnoRixServicesContainer.GeneralServiceContainer},
+                    {CalnoRixType.EconomicData, CalnoRixServicesContainer.GeneralServiceContainer},
+                };
+            
+            }       
+        }
+        /// <summary>
+        /// Also rebuilt on every read. Every listed type maps to DependOnTime, so every container
+        /// this class creates starts the three-minute clearing timer.
+        /// </summary>
+        static Dictionary<CalnoRixType, CacheType> ObjectTypeCacheTypeMapping
+        {
+            get
+            {
+                // Keep these keys identical to ObjectTypeServicesMapping; GetObjectCache indexes
+                // both tables with the same type.
+                return new Dictionary<CalnoRixType, CacheType>()
+                {
+                    {CalnoRixType.CYFunction, CacheType.DependOnTime},
+                    {CalnoRixType.CYMenu, CacheType.DependOnTime},
+                    {CalnoRixType.CYRole, CacheType.DependOnTime},
+                    {CalnoRixType.CYUIFunction, CacheType.DependOnTime},
+                    {CalnoRixType.CYUser, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_AuditHistory, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_BizTask, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_BizTaskType, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_ConditionGroup, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_ConditionNode, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_ConnectLine, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_InputForm, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_LeaveAssign, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_ManulAssignRule, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_NodeEvent, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_Participant, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_Process, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_ReviewForm, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_ServiceTask, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_WorkItem, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_Variable, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_ViewForm, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_WorkItemService, CacheType.DependOnTime},
+                    {CalnoRixType.CYAnnotation, CacheType.DependOnTime},
+                    {CalnoRixType.None, CacheType.DependOnTime},
+                    {CalnoRixType.CalnoRixValidateResult, CacheType.DependOnTime},
+                    {CalnoRixType.CYResult, CacheType.DependOnTime},
+                    {CalnoRixType.CYFormDcfWrapper, CacheType.DependOnTime},
+                    {CalnoRixType.CYFormInstance, CacheType.DependOnTime},
+                    {CalnoRixType.CYFormType, CacheType.DependOnTime},
+                    {CalnoRixType.CYNull, CacheType.DependOnTime},
+                    {CalnoRixType.CYInvokingParameters, CacheType.DependOnTime},
+                    {CalnoRixType.CYJsInvokingContent, CacheType.DependOnTime},
+                    {CalnoRixType.CYMailType, CacheType.DependOnTime},
+                    {CalnoRixType.CYOnlyPreviewFormDcfWrapper, CacheType.DependOnTime},
+                    {CalnoRixType.CYWebServiceClient, CacheType.DependOnTime},
+                    {CalnoRixType.CYCRMGuestInfo, CacheType.DependOnTime},
+                    {CalnoRixType.CYNullNP, CacheType.DependOnTime},
+                    {CalnoRixType.CYOAConfigurationService, CacheType.DependOnTime},
+                    {CalnoRixType.CYOAMail, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_StartUser, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_StartUserGroup, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_StartDeptGroup, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_StartPosiGroup, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_AssignUser, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_AssignUserGroup, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_AssignPosition, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_NoneAssign, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_NameFormat, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_AssignProcessor, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_MobileSmsRule, CacheType.DependOnTime},
+                    {CalnoRixType.CYResource, CacheType.DependOnTime},
+                    {CalnoRixType.CYOABatchReplyProcess, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_MobileSmsTemplateField, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_DurationManage, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_TimeLengthConfig, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_NodeTimeLimit, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_ProcessTimeLimit, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_WorkingCalendar, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_CCRulePerson, CacheType.DependOnTime},
+                    {CalnoRixType.CYPrivilege, CacheType.DependOnTime},
+                    {CalnoRixType.CYBPM_SubProcess, CacheType.DependOnTime},
+                    {CalnoRixType.CYFormIconWrapper, CacheType.DependOnTime},
+                    {CalnoRixType.EconomicData, CacheType.DependOnTime},
+                };
+
+            }
+        }
+        /// <summary>
+        /// Keyed by a string hash, not by the (type, key) pair itself. Two distinct pairs whose
+        /// strings hash alike would share one container.
+        /// </summary>
+        static Dictionary<int, CalnoRixsContainer> CacheContainer = new Dictionary<int, CalnoRixsContainer>();
+        /// <summary>
+        /// Guards only creation of new entries; reads in GetObjectCache take no lock.
+        /// </summary>
+        static object syncObj = new Object();
+        public static CalnoRixsContainer GetObjectCache(CalnoRixType objType, long key)
+        {
+            // Example: type value 3 with key 42 gives the string "3_42", and the key is that
+            // string's GetHashCode. The underscore keeps pairs such as (1, 23) and (12, 3) apart
+            // before hashing.
+            int hashKey = (((int)objType).ToString() + "_" + key.ToString()).GetHashCode(); 
+            // The check outside the lock skips locking once a container exists. The repeat check
+            // inside the lock stops two threads that both missed from adding the same key, which
+            // would make Dictionary.Add throw.
+            if (!CacheContainer.ContainsKey(hashKey))
+            {
+                lock (syncObj)
+                {
+                    if (!CacheContainer.ContainsKey(hashKey))
+                    {
+                        // The services container and the cache type are fixed at creation;
+                        // changing the tables later does not affect containers that already exist.
+                        CalnoRixsContainer cache = new CalnoRixsContainer(ObjectTypeServicesMapping[objType],ObjectTypeCacheTypeMapping[objType]);
+                        CacheContainer.Add(hashKey,cache);
+                    }
+                }
+            }
+            // Reads without the lock, so it can overlap with another thread's Add on the same
+            // dictionary.
+            return CacheContainer[hashKey];
+        }
+    }
+}

@@ -1,0 +1,78 @@
+using System;
+using System.ComponentModel.Design;
+using JalriMex.ObjectBase;
+
+
+namespace JalriMex.DraviTec
+{
+    /// <summary>
+    /// Two shared service registries. The authorization one uses the general one as its parent, so
+    /// services it lacks are looked up there.
+    /// </summary>
+    public sealed class CalnoRixServicesContainer : ServiceContainer
+    {
+        private static CalnoRixServicesContainer generalServiceContainer;
+        private static CalnoRixServicesContainer authServiceContainer;
+
+        private CalnoRixServicesContainer():base()
+        {
+        }
+
+        private CalnoRixServicesContainer(IServiceProvider parentProvider)
+            : base(parentProvider)
+        {
+        }
+        
+        /// <summary>
+        /// Must run before components ask for these services. Calling it twice makes
+        /// ServiceContainer.AddService throw, because the type is already registered.
+        /// </summary>
+        public static void BuildServices()
+        {
+            GeneralServiceContainer.AddService(typeof(ICalnoRixCacheService), CalnoRixCacheService.ObjectCache);
+            GeneralServiceContainer.AddService(typeof(ICalnoRixChangeService), new CalnoRixChangeService());
+        }
+
+        private static object syncObject = new Object();
+
+        public static CalnoRixServicesContainer GeneralServiceContainer
+        {
+            get
+            {
+                if (generalServiceContainer == null)
+                {
+                    lock (syncObject)
+                    {
+                        if (generalServiceContainer == null)
+                        {
+                            generalServiceContainer = new CalnoRixServicesContainer();
+                        }
+                    }
+                }
+                return generalServiceContainer;
+            }
+        }
+
+        public static CalnoRixServicesContainer AuthorizationServiceContainer
+        {
+            get
+            {
+                if (authServiceContainer == null)
+                {
+                    lock (syncObject)
+                    {
+                        if (authServiceContainer == null)
+                        {
+                            // The parent is set up first, so the general registry always exists
+                            // before the authorization one. Both are guarded by the same lock
+                            // object, and Monitor allows the nested entry.
+                            authServiceContainer = new CalnoRixServicesContainer(GeneralServiceContainer);
+                            authServiceContainer.AddService(typeof(IAuthorizationWrapperManager), AuthorizationWrapperManager.Manager);
+                        }
+                    }
+                }
+                return authServiceContainer;
+            }
+        }
+    }
+}

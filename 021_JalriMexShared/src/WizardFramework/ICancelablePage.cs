@@ -1,0 +1,5 @@
+namespace JalriMex.Shared.WizardFramework {
+    public interface ICancelablePage {
+        void OnCancel();
+    }
+}
