@@ -68,6 +68,13 @@ using System.Collections.Generic;
         public string id{get;set;}
     }
 
+    public class nodeSize
+    {
+        public Double width { get; set; }
+
+        public Double height { get; set; }
+    }
+
     /// <summary>
     /// Holds only case labels as strings and a default.
     /// </summary>

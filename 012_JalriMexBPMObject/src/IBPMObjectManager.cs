@@ -790,10 +790,10 @@ namespace JalriMex.BPMObject
 		bool SaveUserMapping(IEnumerable<CYUserORM> list);
 
 		/// <summary>
-		/// orgSort defaults to OrgNature.OrgSort, which decides the kind of parent that is looked
+		/// orgSort defaults to OrgNature.法人单位 (the parent company), which decides the kind of parent that is looked
 		/// for.
 		/// </summary>
-		CYOrg GetParentOrg(string orgId, OrgNature orgSort = OrgNature.OrgSort);
+		CYOrg GetParentOrg(string orgId, OrgNature orgSort = OrgNature.法人单位);
 
 		/// <summary>
 		/// Adds a batch of dictionary items with one bool result.

@@ -1007,7 +1007,7 @@ namespace JalriMex.FormObject
             {
                 // This reads FieldType at get time, so the result depends on the order in which a
                 // deserializer sets FieldType and this property.
-                if (FieldType == FieldTypeEnum.Normal)
+                if (FieldType == FieldTypeEnum.其它)
                     return null;
 
                 return tableName;
@@ -1026,7 +1026,7 @@ namespace JalriMex.FormObject
         {
             get
             {
-                if (FieldType == FieldTypeEnum.Normal)
+                if (FieldType == FieldTypeEnum.其它)
                     return null;
 
                 return propName;
