@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class A1FormDataWrapper : CalnoRixBase
     {
+        private A1FormData item;
+
         public A1FormDataWrapper(A1FormData pItem)
             : base()
         {

@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class ApproveHistoryWrapper : CalnoRixBase
     {
+        private ApproveHistory itsData;
+
         /// <param name="approveHistory">ApproveHistory实体</param>
         public ApproveHistoryWrapper(ApproveHistory approveHistory)
         {

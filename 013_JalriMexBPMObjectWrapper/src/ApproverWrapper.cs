@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class ApproverWrapper : CalnoRixBase
     {
+        private Approver approver;
+
         public ApproverWrapper(Approver approver)
         {
             // The reference is kept unchanged, so the caller and the wrapper share one Approver

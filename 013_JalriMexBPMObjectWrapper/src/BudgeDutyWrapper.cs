@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class BudgeDutyWrapper : CalnoRixBase
     {
+        private BudgeDuty item;
+
         public BudgeDutyWrapper(BudgeDuty pItem)
             : base()
         {

@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class BudgeIndicatorWrapper : CalnoRixBase
     {
+        private BudgeIndicator item;
+
         public BudgeIndicatorWrapper(BudgeIndicator pItem)
             : base()
         {

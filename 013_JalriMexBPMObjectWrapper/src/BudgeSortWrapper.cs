@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class BudgeSortWrapper : CalnoRixBase
     {
+        private BudgeSort item;
+
         public BudgeSortWrapper(BudgeSort pItem)
             : base()
         {

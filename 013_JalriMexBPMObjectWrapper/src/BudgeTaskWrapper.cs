@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class BudgeTaskWrapper : CalnoRixBase
     {
+        private BudgeTask budgetTask;
+
         public BudgeTaskWrapper(BudgeTask budgetTask)
         {
             // The task is kept by reference, so later edits to it are visible through

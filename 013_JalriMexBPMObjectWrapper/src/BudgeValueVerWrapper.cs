@@ -5,6 +5,8 @@ namespace JalriMex.BPMObjectWrapper
 {
     public partial class BudgeValueVerWrapper : CalnoRixBase
     {
+        private BudgeValueVer item;
+
         public BudgeValueVerWrapper(BudgeValueVer pItem)
             : base()
         {

@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class BudgeValueWrapper : CalnoRixBase
     {
+        private BudgetValue item;
+
         public BudgeValueWrapper(BudgetValue pItem)
             : base()
         {

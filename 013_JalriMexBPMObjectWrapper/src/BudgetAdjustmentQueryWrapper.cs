@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class BudgetAdjustmentQueryWrapper : CalnoRixBase
     {
+        private BudgetAdjustmentQuery budgetAdjustmentQuery;
+
         public BudgetAdjustmentQueryWrapper(BudgetAdjustmentQuery budgetAdjustmentQuery)
         {
             // The query object is stored as given, and no validation or copy happens on wrapping.

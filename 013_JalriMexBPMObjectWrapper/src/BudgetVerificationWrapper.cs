@@ -8,6 +8,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class BudgetVerificationWrapper : CalnoRixBase
     {
+        private BudgetVerification budgetVerification;
+
         public BudgetVerificationWrapper(BudgetVerification pBudgetVerification)
         {
             // The wrapper holds the very BudgetVerification it was given, so callers and the

@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class CYIdentityObjWrapper : CalnoRixBase
     {
+        private CYIdentityObj identityObj;
+
         public CYIdentityObjWrapper(CYIdentityObj pCYIdentityObj)
         {
             // The identity object is held by reference, so changes to it through either side are

@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class CalcUnitWrapper : CalnoRixBase
     {
+        private CalcUnit item;
+
         public CalcUnitWrapper(CalcUnit pItem)
             : base()
         {

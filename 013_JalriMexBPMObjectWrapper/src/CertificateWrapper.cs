@@ -8,6 +8,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class CertificateWrapper : CalnoRixBase
     {
+        private Certificate item;
+
         public CertificateWrapper(Certificate pItem)
             : base()
         {

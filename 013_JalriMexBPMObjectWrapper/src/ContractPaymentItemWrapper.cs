@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class ContractPaymentItemWrapper : CalnoRixBase
     {
+        private ContractPaymentItem contractPayMentItem;
+
         public ContractPaymentItemWrapper(ContractPaymentItem contractPayMentItem)
         {
             // The payment item is held by reference, and a null passed here is returned unchanged

@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class ContractPaymentWrapper : CalnoRixBase
     {
+        private ContractPayment contractPayment;
+
         public ContractPaymentWrapper(ContractPayment contractPayment)
         {
             // The payment is stored as given, so the wrapper sees any later change the caller

@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class ContractWrapper : CalnoRixBase
     {
+        private Contract contract;
+
         public ContractWrapper(Contract contract)
         {
             // The contract is stored as given, and a null argument is not checked here.

@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class DictItemWrapper : CalnoRixBase
     {
+        private DictItem item;
+
         /// <param name="pItem">数据项实体</param>
         public DictItemWrapper(DictItem pItem)
             : base()

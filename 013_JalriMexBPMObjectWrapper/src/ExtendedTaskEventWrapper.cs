@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class ExtendedTaskEventWrapper : CalnoRixBase
     {
+        private ExtendedTaskEvent extendedTaskEvent;
+
         public ExtendedTaskEventWrapper(ExtendedTaskEvent pExtendedTaskEvent)
         {
             // The event is stored as given, and a null argument becomes a null return from the

@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class FieldTypeEnumWrapper : CalnoRixBase
     {
+        private FieldTypeEnum item;
+
         public FieldTypeEnumWrapper(FieldTypeEnum pItem)
             : base()
         {

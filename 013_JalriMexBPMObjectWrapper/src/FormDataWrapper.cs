@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class FormDataWrapper : CalnoRixBase
     {
+        private FormData item;
+
         /// <param name="pItem">A2表单数据的实体</param>
         public FormDataWrapper(FormData pItem)
             : base()

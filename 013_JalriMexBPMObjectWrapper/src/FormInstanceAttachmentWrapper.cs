@@ -4,6 +4,8 @@ namespace JalriMex.BPMObjectWrapper
 {
     public partial class FormInstanceAttachmentWrapper : CalnoRixBase
     {  
+        private FormInstanceAttachment itsObj;
+
         public FormInstanceAttachmentWrapper(FormInstanceAttachment  itsObj)
         {
             // The assignment uses this because the parameter shares the field's name and would

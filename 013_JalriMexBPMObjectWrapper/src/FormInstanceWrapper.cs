@@ -10,6 +10,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </remarks>
     public partial class FormInstanceWrapper : CalnoRixBase
     {
+        private FormInstance formInstance;
+
         /// <summary>
         /// The instance is kept by reference, so edits made through the wrapper reach the caller's
         /// FormInstance.

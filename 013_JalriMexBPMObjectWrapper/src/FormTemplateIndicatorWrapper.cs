@@ -4,6 +4,8 @@ namespace JalriMex.BPMObjectWrapper
 {
     public partial class FormTemplateIndicatorWrapper: CalnoRixBase
     {
+        private FormTemplateIndicator formTemplateIndicator;
+
         public FormTemplateIndicatorWrapper(FormTemplateIndicator formTemplateIndicator)
         { this.formTemplateIndicator = formTemplateIndicator; }
 

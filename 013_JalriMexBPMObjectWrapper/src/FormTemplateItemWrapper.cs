@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class FormTemplateItemWrapper : CalnoRixBase
     {
+        private FormTemplateItem item;
+
         public FormTemplateItemWrapper(FormTemplateItem pItem)
             : base()
         {

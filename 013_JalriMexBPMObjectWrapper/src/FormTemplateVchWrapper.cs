@@ -8,6 +8,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class FormTemplateVchWrapper : CalnoRixBase
     {
+        private FormTemplateVch item;
+
         public FormTemplateVchWrapper(FormTemplateVch pItem):base()
         {
             // The reference is stored untyped in the base field, so the getter must cast it back.

@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class FormTemplateWrapper : CalnoRixBase
     {  
+        private FormTemplate formTemplate;
+
         public FormTemplateWrapper(FormTemplate formTemplate)
         { this.formTemplate = formTemplate; }
 

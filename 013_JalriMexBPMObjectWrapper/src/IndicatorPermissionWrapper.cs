@@ -4,6 +4,8 @@ namespace JalriMex.BPMObjectWrapper
 {
     public partial class IndicatorPermissionWrapper: CalnoRixBase
     {
+        private IndicatorPermission indicatorPerssion;
+
         public IndicatorPermissionWrapper(IndicatorPermission indicatorPerssion)
         { this.indicatorPerssion = indicatorPerssion; }
         /// <summary>

@@ -4,6 +4,8 @@ namespace JalriMex.BPMObjectWrapper
 {
     public partial class IndicatorTypeWrapper : CalnoRixBase
     {
+        private IndicatorType indicatorType;
+
         public IndicatorTypeWrapper(IndicatorType indicatorType)
         { this.indicatorType = indicatorType; }
         /// <summary>

@@ -4,6 +4,8 @@ namespace JalriMex.BPMObjectWrapper
 {
    public partial class IndicatorValuesWrapper: CalnoRixBase
     {
+        private IndicatorValues indicatorValue;
+
         public IndicatorValuesWrapper(IndicatorValues indicatorValue)
         { this.indicatorValue = indicatorValue; }
 

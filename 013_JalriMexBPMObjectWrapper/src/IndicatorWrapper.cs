@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class IndicatorWrapper : CalnoRixBase
     {
+        private Indicator indicator;
+
         public IndicatorWrapper(Indicator indicator)
         { this.indicator = indicator; }
 

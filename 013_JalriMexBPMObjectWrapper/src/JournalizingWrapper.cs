@@ -8,6 +8,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class JournalizingWrapper : CalnoRixBase
     {
+        private Journalizing item;
+
         public JournalizingWrapper(Journalizing pItem) : base()
         {
             // The entry is stored in the shared base field, and the getter casts it back on each

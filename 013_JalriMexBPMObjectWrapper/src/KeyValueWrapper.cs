@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class KeyValueWrapper : CalnoRixBase
     {
+        private KeyValue item;
+
         public KeyValueWrapper(KeyValue pItem)
             : base()
         {

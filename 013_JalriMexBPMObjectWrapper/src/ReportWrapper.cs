@@ -8,6 +8,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class ReportWrapper : CalnoRixBase
     {
+        private Report _Report;
+
         public ReportWrapper(Report report)
         {
             // The report is stored as given, and a null argument becomes a null return from

@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class ResourceTypeEntityWrapper : CalnoRixBase
     {
+        private ResourceTypeEntity item;
+
         public ResourceTypeEntityWrapper(ResourceTypeEntity pItem)
             : base()
         {

@@ -8,6 +8,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class SubFormTemplateWrapper : CalnoRixBase
     {
+        private SubFormTemplate item;
+
         public SubFormTemplateWrapper(SubFormTemplate pItem)
             : base()
         {

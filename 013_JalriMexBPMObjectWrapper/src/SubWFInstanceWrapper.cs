@@ -12,6 +12,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </remarks>
     public partial class SubWFInstanceWrapper : CalnoRixBase
     {
+        private SubWFInstance subWFInstance;
+
         public SubWFInstanceWrapper(SubWFInstance subWFInstance)
         {
             // The sub-workflow instance is kept by reference, and a null argument is not rejected

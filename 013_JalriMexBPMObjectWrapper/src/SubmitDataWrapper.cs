@@ -12,6 +12,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </remarks>
     public partial class SubmitDataWrapper : CalnoRixBase
     {
+        private SubmitData submit;
+
         public SubmitDataWrapper(SubmitData sd)
             : base()
         {

@@ -8,6 +8,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class UserBisTypeWrapper : CalnoRixBase
     {
+        private UserBisType userBisType;
+
         public UserBisTypeWrapper(UserBisType userBisType)
         {
             // The business type is stored as given, with no copy made and no null check done.

@@ -8,6 +8,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class WFBisTypeWrapper : CalnoRixBase
     {
+        private WFBisType wfBisType;
+
         public WFBisTypeWrapper(WFBisType wfBisType)
         {
             // The workflow business type is stored as given, and a null argument becomes a null

@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class WFInstanceEventWrapper : CalnoRixBase
     {
+        private WFInstanceEvent item;
+
         public WFInstanceEventWrapper(WFInstanceEvent pItem)
             : base()
         {

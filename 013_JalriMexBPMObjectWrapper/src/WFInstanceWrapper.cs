@@ -11,6 +11,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </remarks>
     public partial class WFInstanceWrapper : CalnoRixBase
     {
+        private WFInstance wfInstance;
+
         public WFInstanceWrapper(WFInstance wfInstance)
         { this.wfInstance = wfInstance; }
 

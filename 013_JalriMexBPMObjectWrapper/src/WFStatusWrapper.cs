@@ -5,6 +5,8 @@ namespace JalriMex.BPMObjectWrapper
 {
     public partial class WFStatusWrapper : CalnoRixBase
     {
+        private WFStatus wfStatus;
+
         
         public WFStatusWrapper(WFStatus wFStatus)
         { wfStatus = wFStatus; }

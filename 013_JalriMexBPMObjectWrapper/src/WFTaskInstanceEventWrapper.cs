@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class WFTaskInstanceEventWrapper : CalnoRixBase
     {
+        private WFTaskInstanceEvent item;
+
         public WFTaskInstanceEventWrapper(WFTaskInstanceEvent pItem)
             : base()
         {

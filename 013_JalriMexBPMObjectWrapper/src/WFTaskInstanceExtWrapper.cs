@@ -7,6 +7,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </summary>
     public partial class WFTaskInstanceExtWrapper : CalnoRixBase
     {  
+        private WFTaskInstanceExt wfTaskInstanceExt;
+
         public WFTaskInstanceExtWrapper(WFTaskInstanceExt wfTaskInstanceExt)
         { this.wfTaskInstanceExt = wfTaskInstanceExt; }
 

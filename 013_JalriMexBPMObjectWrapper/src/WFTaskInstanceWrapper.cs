@@ -11,6 +11,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </remarks>
     public partial class WFTaskInstanceWrapper : CalnoRixBase
     {
+        private WFTaskInstance wfTaskInstance;
+
         public WFTaskInstanceWrapper(WFTaskInstance wfTaskInstance)
         { this.wfTaskInstance = wfTaskInstance; }
 

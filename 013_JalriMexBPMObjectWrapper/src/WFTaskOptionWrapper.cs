@@ -5,6 +5,8 @@ namespace JalriMex.BPMObjectWrapper
 {
     public partial class WFTaskOptionWrapper : CalnoRixBase
     {
+        private WFTaskOption wfTaskOption;
+
         public WFTaskOptionWrapper(WFTaskOption wfTaskOption)
         { this.wfTaskOption = wfTaskOption; }
 

@@ -10,6 +10,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </remarks>
     public partial class WFTaskTemplateWrapper : CalnoRixBase
     {
+        private WFTaskTemplate wfTaskTemplate;
+
         public WFTaskTemplateWrapper(WFTaskTemplate wfTaskTemplate)
         { this.wfTaskTemplate = wfTaskTemplate; }
 

@@ -11,6 +11,8 @@ namespace JalriMex.BPMObjectWrapper
     /// </remarks>
     public partial class WFTemplateWrapper : CalnoRixBase
     {
+        private WFTemplate template;
+
         public WFTemplateWrapper(WFTemplate template)
         {
             // The template is stored by reference, and a null argument is accepted without any
