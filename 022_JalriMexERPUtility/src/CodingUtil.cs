@@ -123,11 +123,10 @@ namespace JalriMex.ERP.Utility
         public static string ChineseToCoding2(string chinese)
         {
             // Making ASCII full-width first lets it encode as two bytes like a Chinese character,
-            // so bytes[1] exists. Encoding.Default is the system ANSI code page, so codes come out
-            // right only where that page is GB2312 or GBK. Only the first character is coded, e.g.
-            // bytes 176, 161 give "1601".
+            // so bytes[1] exists. Only the first character is coded, e.g. bytes 176, 161 give
+            // "1601".
             chinese = ToSBC(chinese);
-            byte[] bytes = System.Text.Encoding.Default.GetBytes(chinese);
+            byte[] bytes = System.Text.Encoding.GetEncoding("GB2312").GetBytes(chinese);
             int areaCode = bytes[0] - 160;
             int positionCode = bytes[1] - 160;
             string s1 = areaCode.ToString().PadLeft(2, '0');

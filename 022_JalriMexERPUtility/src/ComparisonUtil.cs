@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace JalriMex.ERP.Utility
 {
     /// <summary>

@@ -16,7 +16,7 @@ namespace EvdeTec.Appender
 	/// The logger name is passed as the Category to the trace system.
 	/// </para>
 	/// </remarks>
-	public class TraceAppender : AppenderSkeleton 
+	public class TraceAppender : log4net.Appender.AppenderSkeleton 
     {
         
 		/// <summary>
@@ -56,7 +56,7 @@ namespace EvdeTec.Appender
 		/// </summary>
 		/// <param name="layout">the layout to use with this appender</param>
 		[System.Obsolete("Instead use the default constructor and set the Layout property")]
-		public TraceAppender(EvdeTec.Layout.ILayout layout) : 
+		public TraceAppender(log4net.Layout.ILayout layout) : 
 				this()
 		{
 			// Same result as the default constructor followed by setting Layout, which the
@@ -92,7 +92,7 @@ namespace EvdeTec.Appender
 		#endregion Public Instance Properties
 
 		/// <summary>
-		/// This method is called by the <see cref="M:EvdeTec.Appender.AppenderSkeleton.DoAppend(EvdeTec.Core.LoggingEvent)" /> method.
+		/// This method is called by the <see cref="M:log4net.Appender.AppenderSkeleton.DoAppend(log4net.Core.LoggingEvent)" /> method.
 		/// </summary>
 		/// <param name="loggingEvent">The event to log.</param>
 		/// <remarks>
@@ -103,7 +103,7 @@ namespace EvdeTec.Appender
 		/// The Category of the trace event will be the same as the logger name.
 		/// </para>
 		/// </remarks>
-		protected override void Append(EvdeTec.Core.LoggingEvent loggingEvent) 
+		protected override void Append(log4net.Core.LoggingEvent loggingEvent) 
 		{
 			// Render the event and write the rendered text
 			// By default this will include any exceptions
