@@ -53,8 +53,8 @@ namespace JalriMex.ERP.Utility
             }
             string sourceStr = JsonConvert.SerializeObject(source);
             string currentStr = JsonConvert.SerializeObject(current);
-            // Returns true when both serialize to identical JSON text, and false otherwise.
-            if (sourceStr == currentStr)
+            // Returns true when the two serialize to different JSON text, and false otherwise.
+            if (sourceStr != currentStr)
             {
                 return true;
             }

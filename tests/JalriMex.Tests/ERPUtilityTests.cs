@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using EvdeTec.Appender;
+using JalriMex.ERP.Model;
 using JalriMex.ERP.Model.Enums;
 using JalriMex.ERP.Utility;
 using log4net.Core;
@@ -29,6 +30,19 @@ namespace JalriMex.Tests
             var parameters = new Dictionary<string, string> { { "b", "2" }, { "c", "" }, { "a", "1" } };
             // MD5("a=1&b=2&key=k")
             Assert.Equal("F8F06AFA2E241A36469B9DAC959B3474", SignUtil.SignRequest(parameters, "k"));
+        }
+
+        [Fact]
+        public void ComparisonReportsWhetherObjectsDiffer()
+        {
+            var source = new MenuEntity { Name = "a", Code = "1" };
+            var same = new MenuEntity { Name = "a", Code = "1" };
+            var other = new MenuEntity { Name = "a", Code = "2" };
+
+            Assert.False(ComparisonUtil.DifferenceComparison(source, same));
+            Assert.True(ComparisonUtil.DifferenceComparison(source, other));
+            Assert.False(ComparisonUtil.DifferenceJson<MenuEntity, MenuEntity>(source, same));
+            Assert.True(ComparisonUtil.DifferenceJson<MenuEntity, MenuEntity>(source, other));
         }
 
         [Fact]
