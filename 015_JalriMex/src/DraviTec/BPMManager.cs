@@ -101,7 +101,7 @@ namespace JalriMex.DraviTec
         {
             // ToList runs inside the lambda so that the service results are read while the pooled
             // channel is still in use. SQL faults are passed to ExceptionHit<CYSqlFault>.
-            var wfTemplateList = ChannelPoolManager.Using<IBPMService, List<WFTemplate>>("BPMService", client => client.GetWFTemplates(userId, flag).ToList(), new ExceptionHit<CYSqlFault>());
+            var wfTemplateList = ChannelPoolWrapper<IBPMService>.Using<List<WFTemplate>>("BPMService", client => client.GetWFTemplates(userId, flag).ToList(), new ExceptionHit<CYSqlFault>());
             // The wrappers are built into a list so that callers get a finished list rather than a
             // deferred query.
             var list = wfTemplateList.Select(template => new WFTemplateWrapper(template)).ToList();
@@ -110,7 +110,7 @@ namespace JalriMex.DraviTec
 
         public IEnumerable<WFTemplateWrapper> GetWFTemplatesByUserID(string userId)
         {
-            var wfTemplateList = ChannelPoolManager.Using<IBPMService, List<WFTemplate>>("BPMService", client => client.GetWFTemplatesByUserID(userId).ToList(), new ExceptionHit<CYSqlFault>());
+            var wfTemplateList = ChannelPoolWrapper<IBPMService>.Using<List<WFTemplate>>("BPMService", client => client.GetWFTemplatesByUserID(userId).ToList(), new ExceptionHit<CYSqlFault>());
             var list = wfTemplateList.Select(template => new WFTemplateWrapper(template)).ToList();
             return list;
         }
@@ -118,7 +118,7 @@ namespace JalriMex.DraviTec
         public IEnumerable<WFTemplateWrapper> GetWFTemplatesByWBisID(string wfBussinessTypeId)
         {
             var wfTemplateList =
-               ChannelPoolManager.Using<IBPMService, List<WFTemplate>>("BPMService", client => client.GetWFTemplatesByWBisID(wfBussinessTypeId).ToList(), new ExceptionHit<CYSqlFault>());
+               ChannelPoolWrapper<IBPMService>.Using<List<WFTemplate>>("BPMService", client => client.GetWFTemplatesByWBisID(wfBussinessTypeId).ToList(), new ExceptionHit<CYSqlFault>());
             var list = wfTemplateList.Select(template => new WFTemplateWrapper(template)).ToList();
             return list;
         }
