@@ -440,7 +440,7 @@ namespace LORROVAN.Manager
 
                 result = true;
             }
-            catch (System.Data.SqlClient.SqlException err)
+            catch (System.Data.Common.DbException err)
             {
                 result = false;
                 throw new Exception(err.Message);

@@ -2,24 +2,32 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
-using System.Data.SqlClient;
+using System.Data.Common;
 
 namespace JalriMex.BPM.DataAccess.Common
 {
     /// <summary>
-    /// Each instance opens its own SqlConnection from the "defaultConnectionString" entry; it holds
+    /// Each instance opens its own connection from the "defaultConnectionString" entry; it holds
     /// no shared connection or transaction.
     /// </summary>
     internal class Command : CommandBase
     {
-        private SqlConnection connection;
+        /// <summary>
+        /// The provider named by providerName of the "defaultConnectionString" entry.
+        /// </summary>
+        internal static DbProviderFactory Factory
+        {
+            get { return DbProviderFactories.GetFactory(ConfigurationManager.ConnectionStrings["defaultConnectionString"].ProviderName); }
+        }
+
+        private DbConnection connection;
 
         public Command(string cmdText)
             : this(cmdText, CommandType.StoredProcedure)
         {
         }
 
-        public Command(string cmdText, SqlParameter[] parameters)
+        public Command(string cmdText, IDataParameter[] parameters)
             : this(cmdText, parameters, CommandType.StoredProcedure)
         {
         }
@@ -38,7 +46,7 @@ namespace JalriMex.BPM.DataAccess.Common
             this.InitCommand(cmdText, commandType);
         }
 
-        public Command(string cmdText, SqlParameter[] parameters, CommandType commandType)
+        public Command(string cmdText, IDataParameter[] parameters, CommandType commandType)
         {
             if (string.IsNullOrWhiteSpace(cmdText))
             {
@@ -52,7 +60,7 @@ namespace JalriMex.BPM.DataAccess.Common
             }
 
             this.InitCommand(cmdText, commandType);
-            foreach (SqlParameter parameter in parameters)
+            foreach (IDataParameter parameter in parameters)
             {
                 this.AddParameter(parameter);
             }
@@ -68,9 +76,11 @@ namespace JalriMex.BPM.DataAccess.Common
                 throw new ArgumentNullException("database connection string is not available");
             }
 
-            this.connection = new SqlConnection(connString);
+            this.connection = Factory.CreateConnection();
+            this.connection.ConnectionString = connString;
 
-            this.Command = new SqlCommand(cmdText, this.connection);
+            this.Command = this.connection.CreateCommand();
+            this.Command.CommandText = cmdText;
             // Timeout is 300 seconds, well above the ADO.NET default of 30.
             this.Command.CommandTimeout = 300;
             this.Command.CommandType = commandType;
@@ -143,23 +153,23 @@ namespace JalriMex.BPM.DataAccess.Common
         }
 
         /// <summary>
-        /// SqlDataAdapter opens and closes the connection itself when it finds it closed.
+        /// The data adapter opens and closes the connection itself when it finds it closed.
         /// </summary>
         public override DataTable ExecuteDataTable()
         {
-            SqlDataAdapter sda = new SqlDataAdapter();
-            sda.SelectCommand = (SqlCommand)this.Command;
+            DbDataAdapter sda = Factory.CreateDataAdapter();
+            sda.SelectCommand = (DbCommand)this.Command;
             DataSet ds = new DataSet();
             sda.Fill(ds, "table1");
 
             // Only the first result set is returned; later ones are filled but dropped, and an
-            // empty DataTable stands in when none came back.
+            // empty DataTable of the same name stands in when none came back.
             if (ds.Tables.Count > 0)
             {
                 return ds.Tables[0];
             }
 
-            return new DataTable();
+            return new DataTable("table1");
         }
 
         /// <summary>
@@ -175,7 +185,7 @@ namespace JalriMex.BPM.DataAccess.Common
                 {
                     if (parameter.Direction != Direction.Input)
                     {
-                        parameter.Value = ((SqlParameter)this.Command.Parameters[parameter.Name]).Value;
+                        parameter.Value = ((IDataParameter)this.Command.Parameters[parameter.Name]).Value;
                     }
                 }
             }

@@ -1,9 +1,11 @@
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
-using System.Data.SqlClient;
+using System.Data.Common;
+using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
 
@@ -128,13 +130,14 @@ namespace JalriMex.BPM.DataAccess.Common
         {
             bool isCommit = true;
             string connString = ConfigurationManager.ConnectionStrings["defaultConnectionString"].ConnectionString;
-            using (SqlConnection conn = new SqlConnection(connString))
+            using (DbConnection conn = Command.Factory.CreateConnection())
             {
+                conn.ConnectionString = connString;
                 conn.Open();
                 var cmd = conn.CreateCommand();
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Connection = conn;
-                var transaction = conn.BeginTransaction("JalriMexTransaction");
+                var transaction = conn.BeginTransaction();
                 cmd.Transaction = transaction;
 
                 try
@@ -142,8 +145,8 @@ namespace JalriMex.BPM.DataAccess.Common
                     foreach (var kvp in cmds)
                     {
                         // Parameters are cleared and rebuilt for each procedure since one
-                        // SqlCommand is reused.
-                        cmd.CommandText = kvp.Key;
+                        // command is reused.
+                        cmd.CommandText = TrimName(kvp.Key);
                         CreateCommand(cmd, kvp.Value);
                         cmd.ExecuteNonQuery();
                     }
@@ -168,18 +171,18 @@ namespace JalriMex.BPM.DataAccess.Common
             return isCommit;
         }
 
-        private static void CreateCommand(SqlCommand cmd, IList<ParameterBase> parameters)
+        private static void CreateCommand(DbCommand cmd, IList<ParameterBase> parameters)
         {
             cmd.Parameters.Clear();
             if (parameters != null && parameters.Count > 0)
             {
-                SqlParameter parameter;
+                DbParameter parameter;
 
                 foreach (var p in parameters)
                 {
                     parameter = cmd.CreateParameter();
-                    parameter.ParameterName = p.Name;
-                    parameter.Value = p.Value;
+                    parameter.ParameterName = TrimName(p.Name);
+                    parameter.Value = p.Value ?? DBNull.Value;
                     parameter.Direction = ParameterBase.ConvertDirection(p.Direction);
 
                     // 输出参数类型为字符型时，需对参数设置长度
@@ -200,11 +203,13 @@ namespace JalriMex.BPM.DataAccess.Common
                     cmd.Parameters.Add(parameter);
                 }
             }
+
+            AddLeftOutParameters(cmd, parameters);
         }
 
         private static CommandBase CreateCommand(string cmdText, IList<ParameterBase> parameters)
         {
-            CommandBase cmd = new Command(cmdText);
+            CommandBase cmd = new Command(TrimName(cmdText));
 
             if (parameters != null && parameters.Count > 0)
             {
@@ -212,8 +217,8 @@ namespace JalriMex.BPM.DataAccess.Common
                 foreach (var p in parameters)
                 {
                     parameter = cmd.Command.CreateParameter();
-                    parameter.ParameterName = p.Name;
-                    parameter.Value = p.Value;
+                    parameter.ParameterName = TrimName(p.Name);
+                    parameter.Value = p.Value ?? DBNull.Value;
                     parameter.Direction = ParameterBase.ConvertDirection(p.Direction);
 
                     // 输出参数类型为字符型时，需对参数设置长度
@@ -232,7 +237,58 @@ namespace JalriMex.BPM.DataAccess.Common
                 }
             }
 
+            AddLeftOutParameters(cmd.Command, parameters);
             return cmd;
+        }
+
+        /// <summary>
+        /// Procedure and parameter names are trimmed, with [ ] and a leading dbo. dropped.
+        /// </summary>
+        private static string TrimName(string name)
+        {
+            name = name.Trim().Replace("[", "").Replace("]", "");
+            return name.StartsWith("dbo.", StringComparison.OrdinalIgnoreCase) ? name.Substring(4) : name;
+        }
+
+        private static readonly ConcurrentDictionary<string, string[]> declaredParameters = new ConcurrentDictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// MariaDB procedures have no parameter defaults: each declared parameter that the caller
+        /// left out is sent as NULL. The declared names are read once per procedure.
+        /// </summary>
+        private static void AddLeftOutParameters(IDbCommand cmd, IList<ParameterBase> parameters)
+        {
+            string[] declared = declaredParameters.GetOrAdd(cmd.CommandText, procedure =>
+            {
+                using (CommandBase query = new Command("SELECT PARAMETER_NAME FROM information_schema.PARAMETERS WHERE SPECIFIC_SCHEMA = DATABASE() AND SPECIFIC_NAME = @name AND PARAMETER_NAME IS NOT NULL", CommandType.Text))
+                {
+                    IDataParameter name = query.Command.CreateParameter();
+                    name.ParameterName = "@name";
+                    name.Value = procedure;
+                    query.AddParameter(name);
+                    var names = new List<string>();
+                    using (IDataReader reader = query.ExecuteReader())
+                    {
+                        while (reader.Read())
+                        {
+                            names.Add(reader.GetString(0));
+                        }
+                    }
+
+                    return names.ToArray();
+                }
+            });
+
+            foreach (string name in declared)
+            {
+                if (parameters == null || !parameters.Any(p => string.Equals(TrimName(p.Name).TrimStart('@'), name, StringComparison.OrdinalIgnoreCase)))
+                {
+                    IDataParameter parameter = cmd.CreateParameter();
+                    parameter.ParameterName = "@" + name;
+                    parameter.Value = DBNull.Value;
+                    cmd.Parameters.Add(parameter);
+                }
+            }
         }
 
         private static void ConvertToObject<T>(IDataReader reader, T ins)
@@ -249,9 +305,11 @@ namespace JalriMex.BPM.DataAccess.Common
                     PropertyInfo pi = insType.GetProperty(propertyName, BindingFlags.SetProperty | BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Public);
                     if (pi != null)
                     {
-                        if (pi.PropertyType.IsEnum)
+                        // Nullable properties take their underlying type's values.
+                        Type type = Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType;
+                        if (type.IsEnum)
                         {
-                            Type enumType = pi.PropertyType.Module.GetType(pi.PropertyType.FullName);
+                            Type enumType = type.Module.GetType(type.FullName);
                             // Enums are parsed from the column's text, so either a member name or
                             // a numeric value works; an unknown name throws.
                             object o = Enum.Parse(enumType, reader.GetValue(i).ToString());
@@ -259,9 +317,10 @@ namespace JalriMex.BPM.DataAccess.Common
                         }
                         else
                         {
-                            // The column value is assigned as is, so its CLR type must match the
-                            // property type exactly or SetValue throws.
-                            pi.SetValue(ins, reader[i], null);
+                            // A column whose type differs from the property's (BIGINT for int,
+                            // TINYINT for bool) is converted to it.
+                            object value = reader[i];
+                            pi.SetValue(ins, type.IsInstanceOfType(value) ? value : Convert.ChangeType(value, type), null);
                         }
                     }
                 }

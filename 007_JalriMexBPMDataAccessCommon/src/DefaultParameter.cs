@@ -1,5 +1,4 @@
 using System.Data;
-using System.Data.SqlClient;
 
 namespace JalriMex.BPM.DataAccess.Common
 {
@@ -9,11 +8,13 @@ namespace JalriMex.BPM.DataAccess.Common
     public class DefaultParameter : ParameterBase
     {
         /// <summary>
-        /// The value argument is always passed to SqlParameter as a string.
+        /// The value argument is always passed to the provider's parameter as a string.
         /// </summary>
         public override IDataParameter ConvertParameter(string name,string value, Direction direction)
         {
-            IDataParameter parameter = new SqlParameter(name, value);
+            IDataParameter parameter = Command.Factory.CreateParameter();
+            parameter.ParameterName = name;
+            parameter.Value = value;
             parameter.Direction = ParameterBase.ConvertDirection(direction);
             return parameter;
         }
