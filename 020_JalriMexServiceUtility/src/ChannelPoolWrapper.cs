@@ -24,7 +24,7 @@ namespace JalriMex.Service.Utility
 
         /// <summary>
         /// 调用服务。通信失败（CommunicationException、TimeoutException）最多重试retries次；
-        /// hits命中的服务错误不重试，直接抛给调用方
+        /// 服务返回的错误不重试，直接抛给调用方
         /// </summary>
         public static TResult Using<TResult>(string poolName, int retries, Func<TChannel, TResult> func, params IExceptionHit[] hits)
         {
@@ -40,8 +40,9 @@ namespace JalriMex.Service.Utility
                 }
                 catch (Exception exception)
                 {
-                    bool communication = exception is CommunicationException || exception is TimeoutException;
-                    if (communication && !(exception is FaultException))
+                    // 服务返回的错误（FaultException）不是通信失败，不重试
+                    bool communication = (exception is CommunicationException && !(exception is FaultException)) || exception is TimeoutException;
+                    if (communication)
                     {
                         ((ICommunicationObject)channel).Abort();
                     }
