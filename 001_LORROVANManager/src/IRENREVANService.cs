@@ -63,9 +63,9 @@ namespace LORROVAN.Manager
         ResponseMsg<DataTable> GetContractList(Hashtable parameters);
         ResponseMsg<DataTable> GetGsCustomerList(string userOrOrgId, string pId, string keyWords, string wfInsId);
         /// <summary>
-        /// When orgSort is omitted it defaults to OrgNature.Company.
+        /// When orgSort is omitted it defaults to OrgNature.法人单位.
         /// </summary>
-        CYOrg GetParentOrg(string orgId, OrgNature orgSort = OrgNature.Company);
+        CYOrg GetParentOrg(string orgId, OrgNature orgSort = OrgNature.法人单位);
         DataTable GetGSAssItem(int year, string orgId, string assItemPId, string AsstSortNO);
         DataTable GetContractBillInfo(string contractId);
         ResponseMsg SaveContractBillInfo(string xml);

@@ -243,7 +243,7 @@ namespace LORROVAN.Manager
         /// Returns null when the procedure yields no rows, and the first row when it yields more
         /// than one.
         /// </summary>
-        public CYOrg GetParentOrg(string orgId, OrgNature orgSort = OrgNature.部门)
+        public CYOrg GetParentOrg(string orgId, OrgNature orgSort = OrgNature.法人单位)
         {
             List<ParameterBase> config = new List<ParameterBase>() 
             {

@@ -135,9 +135,9 @@ namespace LORROVAN.Manager
             // null instead of throwing.
             switch (type)
             { 
-                case ApplyType.ZhaoDaiFei:
+                case ApplyType.招待费申请单号:
                     return GetZhaoDaiFeiApplyNumberInfo(departId);
-                case ApplyType.HuiYiFei:
+                case ApplyType.会议费申请单号:
                     return GetHuiYiFeiApplyNumberInfo(departId);
                 default:
                     return null;

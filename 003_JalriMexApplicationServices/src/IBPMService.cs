@@ -1805,7 +1805,7 @@ namespace JalriMex.ApplicationServices
 
         [OperationContract]
         [System.ServiceModel.FaultContract(typeof(CYSqlFault))]
-        CYOrg GetParentOrg(string orgId, OrgNature orgSort = OrgNature.BusinessDepart);
+        CYOrg GetParentOrg(string orgId, OrgNature orgSort = OrgNature.法人单位);
 
         [OperationContract]
         [FaultContract(typeof(CYSqlFault))]

@@ -272,7 +272,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     {
                         OtherPermissionList.Set(context, submitData.OtherStatusList);
 
-                        if (submitData.OptionType == EnumOptionType.Approval)
+                        if (submitData.OptionType == EnumOptionType.AddSignature)
                         {
                             if (submitData.SignerOption == EnumSignerOption.Additional)
                             {
@@ -304,10 +304,10 @@ namespace JalriMex.BPM.Base.TaskLib
                                                 WFTaskInstanceCode = "加签审批",
                                                 WFInstanceID = context.WorkflowInstanceId.ToString(),
                                                 WFTaskInstanceName = "加签审批",
-                                                WFTaskInstanceType = EnumWFTaskInstanceType.AddSingle,
+                                                WFTaskInstanceType = EnumWFTaskInstanceType.AddSigner,
                                                 ApprovalOpinion = "",
                                                 WFTaskTemplateID = TaskTmpID,
-                                                WFTaskInstanceStatus = EnumWFStatus.Unapproved,
+                                                WFTaskInstanceStatus = EnumWFStatus.等待,
                                                 OrgID = item.OrgID,
                                                 DutyID = item.DutyID,
                                                 UserID = item.UserID
@@ -364,7 +364,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     completedTask.EndDT = DateTime.Now;
                     completedTask.OperatorID = submitData.SubmitStatus.UserID;
                     completedTask.Operator = submitData.SubmitStatus.EmployeeName;
-                    completedTask.WFTaskInstanceStatus = EnumWFStatus.Approved;
+                    completedTask.WFTaskInstanceStatus = EnumWFStatus.完成;
                     completedTask.IsSendOAMsg = submitData.IsSendOAMsg;
                     completedTask.IsSendSMS = submitData.IsSendSMS;
                     completedTask.SuccessMsg = submitData.SubmitOption.WFTaskOptionValue;
@@ -398,7 +398,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     WFTaskInstance task = new WFTaskInstance();
                     List<WFTaskInstance> tasks = new List<WFTaskInstance>();
                     task.WFTaskInstanceID = context.GetValue(this.TaskID);
-                    task.WFTaskInstanceStatus = EnumWFStatus.Cancel;
+                    task.WFTaskInstanceStatus = EnumWFStatus.取消;
                     tasks.Add(task);
                     BPMObjectManager.ManagerInstance().UpdateWFTasks(tasks);
                 }
@@ -446,7 +446,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     task.WFTaskInstanceCode = TaskTmpName;
                     task.WFInstanceID = context.WorkflowInstanceId.ToString();
                     task.WFTaskInstanceName = TaskTmpName;
-                    task.WFTaskInstanceStatus = EnumWFStatus.Unapproved;
+                    task.WFTaskInstanceStatus = EnumWFStatus.等待;
                     task.WFTaskTemplateID = TaskTmpID;
                     task.DutyID = context.GetValue(this.Duty);
                     task.OrgID = context.GetValue(this.Department);
@@ -494,7 +494,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     task.WFTaskInstanceCode = TaskTmpName;
                     task.WFInstanceID = context.WorkflowInstanceId.ToString();
                     task.WFTaskInstanceName = TaskTmpName;
-                    task.WFTaskInstanceStatus = EnumWFStatus.Approved;
+                    task.WFTaskInstanceStatus = EnumWFStatus.完成;
                     task.WFTaskTemplateID = TaskTmpID;
                     task.PWFTaskInstanceID = context.GetValue(this.ParentWFTaskID);
 
@@ -505,7 +505,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     WFTaskTemplate templet = BPMObjectManager.ManagerInstance().GetWFTaskTemplatesByIDs(TaskTmpID).ToList().FirstOrDefault();
 
                     task.WFTaskInstanceType = templet.WFTaskTemplateType;
-                    if (templet.WFTaskTemplateType == EnumWFTaskInstanceType.CopyTo || templet.WFTaskTemplateType == EnumWFTaskInstanceType.Executive || templet.WFTaskTemplateType == EnumWFTaskInstanceType.ManualCopyTo)
+                    if (templet.WFTaskTemplateType == EnumWFTaskInstanceType.CarbonCopy || templet.WFTaskTemplateType == EnumWFTaskInstanceType.Executive || templet.WFTaskTemplateType == EnumWFTaskInstanceType.ManualCopyTo)
                     {
                         task.DutyID = context.GetValue(this.Duty);
                         task.OrgID = context.GetValue(this.Department);

@@ -21,7 +21,7 @@ namespace JalriMex.BPM.Base.TaskLib
             WFTaskTemplate taskTemplate = BPMObjectManager.ManagerInstance().GetWFTaskTemplatesByIDs(taskTemplateID).ToList().FirstOrDefault();
 
             // Start and end events go on to the matching below even without a duty.
-            if (string.IsNullOrEmpty(dutyID) && taskTemplate.WFTaskTemplateType != EnumWFTaskInstanceType.StartEvent  && taskTemplate.WFTaskTemplateType != EnumWFTaskInstanceType.EndEvent)
+            if (string.IsNullOrEmpty(dutyID) && taskTemplate.WFTaskTemplateType != EnumWFTaskInstanceType.Apply  && taskTemplate.WFTaskTemplateType != EnumWFTaskInstanceType.System)
             {
                 return true;
             }
@@ -35,7 +35,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     // A parent counts as valid only when exactly one SubProcessStart task shares
                     // it. Zero or several such tasks cause the parent to be rewritten to the
                     // workflow instance ID.
-                    if (tasks.Where(p => p.PWFTaskInstanceID == item.PWFTaskInstanceID && p.WFTaskInstanceType == EnumWFTaskInstanceType.SubProcessStart).Count() == 1)
+                    if (tasks.Where(p => p.PWFTaskInstanceID == item.PWFTaskInstanceID && p.WFTaskInstanceType == EnumWFTaskInstanceType.CallChildFolw).Count() == 1)
                     {
                         i++;
                     }

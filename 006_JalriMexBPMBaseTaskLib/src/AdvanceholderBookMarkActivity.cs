@@ -272,7 +272,7 @@ namespace JalriMex.BPM.Base.TaskLib
                         // bookmark, named OrgID + DutyID + UserID. Workflow Foundation rejects a
                         // second bookmark with the same name in one scope, so the same signer
                         // listed twice would fail here.
-                        if (submitData.OptionType == EnumOptionType.AdditionalSignature && submitData.SignerOption == EnumSignerOption.Self)
+                        if (submitData.OptionType == EnumOptionType.AddSignature && submitData.SignerOption == EnumSignerOption.Additional)
                         {
                             foreach (var p in submitData.OtherStatusList)
                             {
@@ -298,10 +298,10 @@ namespace JalriMex.BPM.Base.TaskLib
                                         task.WFTaskInstanceCode = "加签审批";
                                         task.WFInstanceID = context.WorkflowInstanceId.ToString();
                                         task.WFTaskInstanceName = "加签审批";
-                                        task.WFTaskInstanceType = EnumWFTaskInstanceType.Reviewer;
+                                        task.WFTaskInstanceType = EnumWFTaskInstanceType.AddSigner;
                                         task.ApprovalOpinion = "";
                                         task.WFTaskTemplateID = TaskTmpID;
-                                        task.WFTaskInstanceStatus = EnumWFStatus.Active;
+                                        task.WFTaskInstanceStatus = EnumWFStatus.等待;
                                         task.OrgID = p.OrgID;
                                         task.DutyID = p.DutyID;
                                         task.UserID = p.UserID;
@@ -323,7 +323,7 @@ namespace JalriMex.BPM.Base.TaskLib
 
                         // Carbon-copy recipients follow the same pattern as added signers, but
                         // their task type is CarbonCopy. This check does not depend on OptionType.
-                        if (submitData.SignerOption == EnumSignerOption.Carone)
+                        if (submitData.SignerOption == EnumSignerOption.CarbonCopy)
                         {
 
                             foreach (var p in submitData.OtherStatusList)
@@ -348,7 +348,7 @@ namespace JalriMex.BPM.Base.TaskLib
                                         task.WFTaskInstanceType = EnumWFTaskInstanceType.CarbonCopy;
                                         task.ApprovalOpinion = "";
                                         task.WFTaskTemplateID = TaskTmpID;
-                                        task.WFTaskInstanceStatus = EnumWFStatus.Active;
+                                        task.WFTaskInstanceStatus = EnumWFStatus.等待;
                                         task.OrgID = p.OrgID;
                                         task.DutyID = p.DutyID;
                                         task.UserID = p.UserID;
@@ -396,7 +396,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     completedTask.EndDT = DateTime.Now;
                     completedTask.OperatorID = submitData.SubmitStatus.UserID;
                     completedTask.Operator = submitData.SubmitStatus.EmployeeName;
-                    completedTask.WFTaskInstanceStatus = EnumWFStatus.Completed;
+                    completedTask.WFTaskInstanceStatus = EnumWFStatus.完成;
                     completedTask.IsSendOAMsg = submitData.IsSendOAMsg;
                     completedTask.IsSendSMS = submitData.IsSendSMS;
                     completedTask.SuccessMsg = submitData.SubmitOption.WFTaskOptionValue;
@@ -426,7 +426,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     WFTaskInstance completedTask = new WFTaskInstance();
                     var parm = new List<WFTaskInstance>();
                     completedTask.WFTaskInstanceID = context.GetValue(TaskID);
-                    completedTask.WFTaskInstanceStatus = EnumWFStatus.Terminated;
+                    completedTask.WFTaskInstanceStatus = EnumWFStatus.取消;
                     parm.Add(completedTask);
                     BPMObjectManager.ManagerInstance().UpdateWFTasks(parm);
                 }
@@ -470,7 +470,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     task.WFTaskInstanceCode = TaskTmpName;
                     task.WFInstanceID = context.WorkflowInstanceId.ToString();
                     task.WFTaskInstanceName = TaskTmpName;
-                    task.WFTaskInstanceStatus = EnumWFStatus.Active;
+                    task.WFTaskInstanceStatus = EnumWFStatus.等待;
                     task.WFTaskTemplateID = TaskTmpID;
                     task.DutyID = context.GetValue(Duty);
                     task.OrgID = context.GetValue(Department);
@@ -485,12 +485,11 @@ namespace JalriMex.BPM.Base.TaskLib
                     {
                         task.PWFTaskInstanceID = context.WorkflowInstanceId.ToString();
                     }
-                    // Intermediate read templates produce ToBeRead instances. Because of that
-                    // mapping, the IntermediateReadTask test below can never match for this
-                    // instance.
-                    if (taskTemplate.WFTaskTemplateType == EnumWFTaskInstanceType.IntermediateReadTask)
+                    // A Circulate (传阅) template gives a Circulate task, which the AddTasks check
+                    // below saves with the true flag.
+                    if (taskTemplate.WFTaskTemplateType == EnumWFTaskInstanceType.Circulate)
                     {
-                        task.WFTaskInstanceType = EnumWFTaskInstanceType.ToBeRead;
+                        task.WFTaskInstanceType = EnumWFTaskInstanceType.Circulate;
                     }
                     else
                     {
@@ -506,7 +505,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     if (task.WFTaskInstanceType == EnumWFTaskInstanceType.CEODepartment ||
                         task.WFTaskInstanceType == EnumWFTaskInstanceType.EnterpriseHeadquarters ||
                         task.WFTaskInstanceType == EnumWFTaskInstanceType.LoanDept ||
-                        task.WFTaskInstanceType == EnumWFTaskInstanceType.IntermediateReadTask)
+                        task.WFTaskInstanceType == EnumWFTaskInstanceType.Circulate)
                     {
                         BPMObjectManager.ManagerInstance().AddTasks(wFTasks, true);
                     }
@@ -546,7 +545,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     task.WFTaskInstanceCode = TaskTmpName;
                     task.WFInstanceID = context.WorkflowInstanceId.ToString();
                     task.WFTaskInstanceName = TaskTmpName;
-                    task.WFTaskInstanceStatus = EnumWFStatus.Completed;
+                    task.WFTaskInstanceStatus = EnumWFStatus.完成;
                     task.WFTaskTemplateID = TaskTmpID;
                     if (!string.IsNullOrEmpty(context.GetValue(ParentWFTaskID)))
                     {
@@ -559,9 +558,9 @@ namespace JalriMex.BPM.Base.TaskLib
                     // The template must exist for TaskTmpID. A missing template leaves null here,
                     // and its properties are read on the next line.
                     var taskTemplate = BPMObjectManager.ManagerInstance().GetWFTaskTemplatesByIDs(TaskTmpID).ToList().FirstOrDefault();
-                    if (taskTemplate.WFTaskTemplateType == EnumWFTaskInstanceType.IntermediateReadTask)
+                    if (taskTemplate.WFTaskTemplateType == EnumWFTaskInstanceType.Circulate)
                     {
-                        task.WFTaskInstanceType = EnumWFTaskInstanceType.ToBeRead;
+                        task.WFTaskInstanceType = EnumWFTaskInstanceType.Circulate;
                     }
                     else
                     {
@@ -573,7 +572,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     if (taskTemplate.WFTaskTemplateType == EnumWFTaskInstanceType.EnterpriseHeadquarters ||
                         taskTemplate.WFTaskTemplateType == EnumWFTaskInstanceType.CEODepartment ||
                     taskTemplate.WFTaskTemplateType == EnumWFTaskInstanceType.LoanDept ||
-                        taskTemplate.WFTaskTemplateType == EnumWFTaskInstanceType.IntermediateReadTask)
+                        taskTemplate.WFTaskTemplateType == EnumWFTaskInstanceType.Circulate)
                     {
                         task.DutyID = context.GetValue(Duty);
                         task.OrgID = context.GetValue(Department);
@@ -773,7 +772,7 @@ namespace JalriMex.BPM.Base.TaskLib
 
                 // While the engine is listening, every node type except ReviewOneVote is approved
                 // straight away with no bookmark, so the workflow does not wait here.
-                if (WorkflowEngineManager.isListening && taskTemplate.WFTaskTemplateType != EnumWFTaskInstanceType.ReviewOneVote)
+                if (WorkflowEngineManager.isListening && taskTemplate.WFTaskTemplateType != EnumWFTaskInstanceType.NOJump)
                 {
                     SetTaskComplete(context);
                 }

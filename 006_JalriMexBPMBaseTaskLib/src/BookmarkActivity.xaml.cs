@@ -415,7 +415,7 @@ namespace JalriMex.BPM.Base.TaskLib
                         // option. Each approver set that resolves to at least one user gets its
                         // own bookmark, so the activity keeps waiting until those bookmarks are
                         // resumed too.
-                        if (submitData.OptionType == EnumOptionType.Transact && submitData.SignerOption == EnumSignerOption.None)
+                        if (submitData.OptionType == EnumOptionType.AddSignature && submitData.SignerOption == EnumSignerOption.Next)
                         {
                             foreach (JalriMex.BPMObject.WFStatus wfStatus in submitData.OtherStatusList)
                             {
@@ -441,10 +441,10 @@ namespace JalriMex.BPM.Base.TaskLib
                                         TaskInstance1.WFTaskInstanceCode = "加签审批";
                                         TaskInstance1.WFInstanceID = context.WorkflowInstanceId.ToString();
                                         TaskInstance1.WFTaskInstanceName = "加签审批";
-                                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.Transact;
+                                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.AddSigner;
                                         TaskInstance1.ApprovalOpinion = "";
                                         TaskInstance1.WFTaskTemplateID = this.TaskTmpID;
-                                        TaskInstance1.WFTaskInstanceStatus = EnumWFStatus.Running;
+                                        TaskInstance1.WFTaskInstanceStatus = EnumWFStatus.等待;
                                         TaskInstance1.OrgID = wfStatus.OrgID;
                                         TaskInstance1.DutyID = wfStatus.DutyID;
                                         TaskInstance1.UserID = wfStatus.UserID;
@@ -492,7 +492,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     TaskInstance.EndDT = System.DateTime.Now;
                     TaskInstance.OperatorID = submitData.SubmitStatus.UserID;
                     TaskInstance.Operator = submitData.SubmitStatus.EmployeeName;
-                    TaskInstance.WFTaskInstanceStatus = EnumWFStatus.Completed;
+                    TaskInstance.WFTaskInstanceStatus = EnumWFStatus.完成;
                     TaskInstance.IsSendOAMsg = submitData.IsSendOAMsg;
                     TaskInstance.IsSendSMS = submitData.IsSendSMS;
                     TaskInstance.SuccessMsg = submitData.SubmitOption.WFTaskOptionValue;
@@ -571,7 +571,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     // The cancel record carries only an ID and status, and the ID is read from the
                     // TaskID argument.
                     TaskInstance.WFTaskInstanceID = context.GetValue<string>(TaskID);
-                    TaskInstance.WFTaskInstanceStatus = EnumWFStatus.Cancel;
+                    TaskInstance.WFTaskInstanceStatus = EnumWFStatus.取消;
                     list.Add(TaskInstance);
                     BPMObjectManager.ManagerInstance().UpdateWFTasks(list);
                 }
@@ -624,7 +624,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     TaskInstance1.WFTaskInstanceCode = this.TaskTmpName;
                     TaskInstance1.WFInstanceID = context.WorkflowInstanceId.ToString();
                     TaskInstance1.WFTaskInstanceName = this.TaskTmpName;
-                    TaskInstance1.WFTaskInstanceStatus = EnumWFStatus.Running;
+                    TaskInstance1.WFTaskInstanceStatus = EnumWFStatus.等待;
                     TaskInstance1.WFTaskTemplateID = this.TaskTmpID;
                     TaskInstance1.DutyID = context.GetValue<string>(Duty);
                     TaskInstance1.OrgID = context.GetValue<string>(Department);
@@ -647,24 +647,24 @@ namespace JalriMex.BPM.Base.TaskLib
                         TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.Circulate;
                     }
                     //中间
-                    if (context.GetValue(TaskType) == EnumWFTaskInstanceType.Intermediate)
+                    if (context.GetValue(TaskType) == EnumWFTaskInstanceType.NOJump)
                     {
-                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.Intermediate;
+                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.NOJump;
                     }
                     //自动
-                    if (context.GetValue(TaskType) == EnumWFTaskInstanceType.Automatic)
+                    if (context.GetValue(TaskType) == EnumWFTaskInstanceType.System)
                     {
-                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.Automatic;
+                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.System;
                     }
                     //转办
-                    if (context.GetValue(TaskType) == EnumWFTaskInstanceType.Transfer)
+                    if (context.GetValue(TaskType) == EnumWFTaskInstanceType.Agent)
                     {
-                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.Transfer;
+                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.Agent;
                     }
                     //标准
-                    if (context.GetValue(TaskType) == EnumWFTaskInstanceType.Standard)
+                    if (context.GetValue(TaskType) == EnumWFTaskInstanceType.General)
                     {
-                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.Standard;
+                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.General;
                     }
                     //会签跳过
                     if (context.GetValue(TaskType) == EnumWFTaskInstanceType.CountersignJump)
@@ -685,7 +685,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     if (TaskInstance1.WFTaskInstanceType == EnumWFTaskInstanceType.Circulate
                         || TaskInstance1.WFTaskInstanceType==EnumWFTaskInstanceType.CountersignEnd
                         || TaskInstance1.WFTaskInstanceType == EnumWFTaskInstanceType.CountersignJump
-                        || TaskInstance1.WFTaskInstanceType == EnumWFTaskInstanceType.Automatic) 
+                        || TaskInstance1.WFTaskInstanceType == EnumWFTaskInstanceType.System) 
                     {
                         BPMObjectManager.ManagerInstance().AddTasks(TaskList1,true);
                     }
@@ -729,7 +729,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     TaskInstance1.WFTaskInstanceCode = this.TaskTmpName;
                     TaskInstance1.WFInstanceID = context.WorkflowInstanceId.ToString();
                     TaskInstance1.WFTaskInstanceName = this.TaskTmpName;
-                    TaskInstance1.WFTaskInstanceStatus = EnumWFStatus.Completed;
+                    TaskInstance1.WFTaskInstanceStatus = EnumWFStatus.完成;
                     TaskInstance1.WFTaskTemplateID = this.TaskTmpID;
                     TaskInstance1.PWFTaskInstanceID = context.GetValue<string>(ParentWFTaskID);
                     WFTaskTemplate wfTaskTemplate = BPMObjectManager.ManagerInstance().GetWFTaskTemplatesByIDs(TaskTmpID).ToList().FirstOrDefault();
@@ -746,24 +746,24 @@ namespace JalriMex.BPM.Base.TaskLib
                         TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.Circulate;
                     }
                     //中间
-                    if (context.GetValue(TaskType) == EnumWFTaskInstanceType.Intermediate)
+                    if (context.GetValue(TaskType) == EnumWFTaskInstanceType.NOJump)
                     {
-                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.Intermediate;
+                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.NOJump;
                     }
                     //自动
-                    if (context.GetValue(TaskType) == EnumWFTaskInstanceType.Automatic)
+                    if (context.GetValue(TaskType) == EnumWFTaskInstanceType.System)
                     {
-                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.Automatic;
+                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.System;
                     }
                     //转办
-                    if (context.GetValue(TaskType) == EnumWFTaskInstanceType.Transfer)
+                    if (context.GetValue(TaskType) == EnumWFTaskInstanceType.Agent)
                     {
-                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.Transfer;
+                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.Agent;
                     }
                     //标准
-                    if (context.GetValue(TaskType) == EnumWFTaskInstanceType.Standard)
+                    if (context.GetValue(TaskType) == EnumWFTaskInstanceType.General)
                     {
-                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.Standard;
+                        TaskInstance1.WFTaskInstanceType = EnumWFTaskInstanceType.General;
                     }
 
                     //会签结束任务处理
@@ -941,7 +941,7 @@ namespace JalriMex.BPM.Base.TaskLib
 
                 WFTaskTemplate wfTaskTemplate = BPMObjectManager.ManagerInstance().GetWFTaskTemplatesByIDs(this.TaskTmpID).ToList().FirstOrDefault();
                 //任務未開啓且非中間類型任務直接跳過
-                if (WorkflowEngineManager.isListening && wfTaskTemplate.WFTaskTemplateType != EnumWFTaskInstanceType.Intermediate)
+                if (WorkflowEngineManager.isListening && wfTaskTemplate.WFTaskTemplateType != EnumWFTaskInstanceType.NOJump)
                 {
                     SetTaskComplete(context);
                 }

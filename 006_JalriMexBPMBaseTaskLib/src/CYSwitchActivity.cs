@@ -273,7 +273,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     // This takes the non-flow task with the latest EndDT as the parent. If the
                     // instance has no such task, this is null and building the record below
                     // throws.
-                    WFTaskInstance parentInstance = listWFTaskInstance.OrderByDescending(s => s.EndDT).Where(s => s.WFTaskInstanceType != EnumWFTaskInstanceType.IsFlow).FirstOrDefault();
+                    WFTaskInstance parentInstance = listWFTaskInstance.OrderByDescending(s => s.EndDT).Where(s => s.WFTaskInstanceType != EnumWFTaskInstanceType.System).FirstOrDefault();
 
                     #region 创建节点实例
                     List<WFTaskInstance> listTasks = new List<WFTaskInstance>();
@@ -290,7 +290,7 @@ namespace JalriMex.BPM.Base.TaskLib
                         WFTaskInstanceCode = TaskTmpName,
                         WFInstanceID = context.WorkflowInstanceId.ToString(),
                         WFTaskInstanceName =TaskTmpName,
-                        WFTaskInstanceStatus = EnumWFStatus.Approved,
+                        WFTaskInstanceStatus = EnumWFStatus.完成,
                         SuccessMsg = "同意",
                         ApprovalOpinion = "同意" ,
                         WFTaskTemplateID=TaskTmpID,
@@ -298,7 +298,7 @@ namespace JalriMex.BPM.Base.TaskLib
                         OrgID = context.GetValue(Department),
                         UserID = context.GetValue(Person),
                         PWFTaskInstanceID = parentInstance.PWFTaskInstanceID,
-                        WFTaskInstanceType = EnumWFTaskInstanceType.IsFlow
+                        WFTaskInstanceType = EnumWFTaskInstanceType.System
                     };
                     #endregion
 

@@ -203,7 +203,7 @@ namespace JalriMex.BPM.Base.TaskLib
             try
             {
                 //更新流程节点状态为成功 代办事宜状态为成功
-                BPMObjectManager.ManagerInstance().UpdateWFTaskInstanceStatus(context.WorkflowInstanceId.ToString(), EnumWFStatus.Success);
+                BPMObjectManager.ManagerInstance().UpdateWFTaskInstanceStatus(context.WorkflowInstanceId.ToString(), EnumWFStatus.完成);
             }
             catch (Exception err)
             {
@@ -237,8 +237,8 @@ namespace JalriMex.BPM.Base.TaskLib
             instance.IsCallBack = this.CallBack;
             instance.PWFInstanceID = context.WorkflowInstanceId.ToString();
             instance.WFTemplateID = context.GetValue(SubWorkflowTemplateID);
-            instance.Priority = EnumWFPriority.High;
-            instance.Secrecy = EnumSecrecy.Personal;
+            instance.Priority = EnumWFPriority.紧急;
+            instance.Secrecy = EnumSecrecy.秘密;
             // The child instance expires three days after the start, regardless of TimeLimit or
             // TimeLimitUnit.
             instance.ExpirationDT = DateTime.Now.AddDays(3);
@@ -301,10 +301,10 @@ namespace JalriMex.BPM.Base.TaskLib
                     ts.WFTaskInstanceCode = "等待子流程";
                     ts.WFInstanceID = context.WorkflowInstanceId.ToString();
                     ts.WFTaskInstanceName = "等待子流程";
-                    ts.WFTaskInstanceType = EnumWFTaskInstanceType.Un_finished;
+                    ts.WFTaskInstanceType = EnumWFTaskInstanceType.CallChildFolw;
                     ts.ApprovalOpinion = "";
                     ts.WFTaskTemplateID = this.TaskTmpID;
-                    ts.WFTaskInstanceStatus = EnumWFStatus.Imprendingo;
+                    ts.WFTaskInstanceStatus = EnumWFStatus.等待;
                     ts.OrgID = "";
                     ts.DutyID = "";
                     ts.UserID = "";
@@ -334,9 +334,9 @@ namespace JalriMex.BPM.Base.TaskLib
                         FormTemplate bgTmp = tmp;
                         // Marks each template as used; the whole list is written back after the
                         // instances are saved.
-                        if (bgTmp.FormTemplateStatus != TemplateStatus.usedde)
+                        if (bgTmp.FormTemplateStatus != TemplateStatus.已使用)
                         {
-                            bgTmp.FormTemplateStatus = TemplateStatus.usedde;
+                            bgTmp.FormTemplateStatus = TemplateStatus.已使用;
                         }
                         FormInstance bgInstance = new FormInstance();
 

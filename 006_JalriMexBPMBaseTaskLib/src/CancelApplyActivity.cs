@@ -41,7 +41,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     wfTaskInstance.WFTaskInstanceID = System.Guid.NewGuid().ToString();
                     wfTaskInstance.WFTaskInstanceName = "完成";
                     wfTaskInstance.WFTaskInstanceCode = "完成";
-                    wfTaskInstance.WFTaskInstanceStatus = EnumWFStatus.Approved;
+                    wfTaskInstance.WFTaskInstanceStatus = EnumWFStatus.完成;
                     wfTaskInstance.WFInstanceID = workflowInstanceID.ToString();
                     wfTaskInstance.Operator = "system";
                     wfTaskInstance.OperatorID = "system";
@@ -49,7 +49,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     wfTaskInstance.PreWFTaskInstanceID = "";
                     wfTaskInstance.SuccessMsg = "system";
                     wfTaskInstance.EndDT = DateTime.Now;
-                    wfTaskInstance.WFTaskInstanceType = EnumWFTaskInstanceType.IsFlow;
+                    wfTaskInstance.WFTaskInstanceType = EnumWFTaskInstanceType.System;
                     wfTaskInstance.ApprovalOpinion = "system";
                     wfTaskInstance.UserID = "";
                     wfTaskInstance.DutyID = "";
@@ -69,7 +69,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     {
                         wfinstance = wfInstancecoll.First();
                         wfinstance.WFInstanceID = workflowInstanceID.ToString();
-                        wfinstance.WFInstanceStatus = EnumWFStatus.Approved;
+                        wfinstance.WFInstanceStatus = EnumWFStatus.完成;
                         wfinstance.EndDT = DateTime.Now;
                         List<WFInstance> listwstance = new List<WFInstance>();
                         listwstance.Add(wfinstance);
@@ -93,7 +93,7 @@ namespace JalriMex.BPM.Base.TaskLib
 
                             wfinstanceParent.WFInstanceID = wfinstance.PWFInstanceID;
                             // The parent is denied even though this instance is marked approved.
-                            wfinstanceParent.WFInstanceStatus = EnumWFStatus.Denied;
+                            wfinstanceParent.WFInstanceStatus = EnumWFStatus.取消;
                             // This sets EndDT on the child instance, which was already saved. The
                             // parent's EndDT is left as it is.
                             wfinstance.EndDT = DateTime.Now;

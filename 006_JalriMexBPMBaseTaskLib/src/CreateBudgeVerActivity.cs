@@ -148,7 +148,7 @@ namespace JalriMex.BPM.Base.TaskLib
                 instance.WFTaskInstanceCode = this.TaskTmpName;
                 instance.WFInstanceID = context.WorkflowInstanceId.ToString();
                 instance.WFTaskInstanceName = this.TaskTmpName;
-                instance.WFTaskInstanceStatus = EnumWFStatus.Success;
+                instance.WFTaskInstanceStatus = EnumWFStatus.完成;
                 instance.WFTaskTemplateID = this.TaskTmpID;
                 instance.DutyID = context.GetValue(Duty);
                 instance.OrgID = context.GetValue(Department);
@@ -167,21 +167,21 @@ namespace JalriMex.BPM.Base.TaskLib
                 // type.
                 instance.WFTaskInstanceType = taskTemplate.WFTaskTemplateType;
 
-                if (context.GetValue(TaskType) == EnumWFTaskInstanceType.concurrence)
+                if (context.GetValue(TaskType) == EnumWFTaskInstanceType.Countersign)
                 {
-                    instance.WFTaskInstanceType = EnumWFTaskInstanceType.concurrence;
+                    instance.WFTaskInstanceType = EnumWFTaskInstanceType.Countersign;
                 }
-                if (context.GetValue(TaskType) == EnumWFTaskInstanceType.SignFor)
+                if (context.GetValue(TaskType) == EnumWFTaskInstanceType.Verify)
                 {
-                    instance.WFTaskInstanceType = EnumWFTaskInstanceType.SignFor;
+                    instance.WFTaskInstanceType = EnumWFTaskInstanceType.Verify;
                 }
-                if (context.GetValue(TaskType) == EnumWFTaskInstanceType.SummarySign)
+                if (context.GetValue(TaskType) == EnumWFTaskInstanceType.SignSum)
                 {
-                    instance.WFTaskInstanceType = EnumWFTaskInstanceType.SummarySign;
+                    instance.WFTaskInstanceType = EnumWFTaskInstanceType.SignSum;
                 }
-                if (context.GetValue(TaskType) == EnumWFTaskInstanceType.Un_finished)
+                if (context.GetValue(TaskType) == EnumWFTaskInstanceType.CallChildFolw)
                 {
-                    instance.WFTaskInstanceType = EnumWFTaskInstanceType.Un_finished;
+                    instance.WFTaskInstanceType = EnumWFTaskInstanceType.CallChildFolw;
                 }
 
                 instance.ApprovalOpinion = "";
@@ -189,7 +189,7 @@ namespace JalriMex.BPM.Base.TaskLib
                 instances.Add(instance);
                 // Only concurrence and SummarySign tasks are saved with the flag true; every other
                 // type is saved with false.
-                if (instance.WFTaskInstanceType == EnumWFTaskInstanceType.concurrence || instance.WFTaskInstanceType == EnumWFTaskInstanceType.SummarySign)
+                if (instance.WFTaskInstanceType == EnumWFTaskInstanceType.Countersign || instance.WFTaskInstanceType == EnumWFTaskInstanceType.SignSum)
                 {
                     BPMObjectManager.ManagerInstance().AddTasks(instances, true);
                 }

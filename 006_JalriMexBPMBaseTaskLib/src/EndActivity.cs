@@ -51,7 +51,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     wfTaskInstance.WFTaskInstanceID = System.Guid.NewGuid().ToString();
                     wfTaskInstance.WFTaskInstanceName = "完成";
                     wfTaskInstance.WFTaskInstanceCode = "完成";
-                    wfTaskInstance.WFTaskInstanceStatus = EnumWFStatus.Approved;
+                    wfTaskInstance.WFTaskInstanceStatus = EnumWFStatus.完成;
                     wfTaskInstance.WFInstanceID = workflowInstanceID.ToString();
                     wfTaskInstance.Operator = "system";
                     wfTaskInstance.OperatorID = "system";
@@ -59,7 +59,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     wfTaskInstance.PreWFTaskInstanceID = "";
                     wfTaskInstance.SuccessMsg = "system";
                     wfTaskInstance.EndDT = DateTime.Now;
-                    wfTaskInstance.WFTaskInstanceType = EnumWFTaskInstanceType.IsFlow;                
+                    wfTaskInstance.WFTaskInstanceType = EnumWFTaskInstanceType.System;                
                     wfTaskInstance.ApprovalOpinion = "system";
                     wfTaskInstance.UserID = "";
                     wfTaskInstance.DutyID = "";
@@ -75,7 +75,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     // FirstOrDefault returns null when no instance matches, and the next line then
                     // throws.
                     wfInstance = BPMObjectManager.ManagerInstance().GetWFInstancesBywfInstanceID(workflowInstanceID.ToString()).FirstOrDefault();
-                    wfInstance.WFInstanceStatus = EnumWFStatus.Approved;
+                    wfInstance.WFInstanceStatus = EnumWFStatus.完成;
                     wfInstance.EndDT = DateTime.Now;
                     List<WFInstance> listwstance = new List<WFInstance>();
                     listwstance.Add(wfInstance);

@@ -205,7 +205,7 @@ namespace JalriMex.BPM.Base.TaskLib
                                  WFTaskInstanceCode=TaskTmpName,
                                  WFInstanceID=context.WorkflowInstanceId.ToString(),
                                  WFTaskInstanceName=TaskTmpName,
-                                 WFTaskInstanceStatus=EnumWFStatus.Signing,
+                                 WFTaskInstanceStatus=EnumWFStatus.完成,
                                  SuccessMsg="同意",
                                  ApprovalOpinion="同意",
                                  WFTaskTemplateID=TaskTmpID,

@@ -256,7 +256,7 @@ namespace JalriMex.BPM.Engine
                 // Failed in the database. The status update is issued even while the cancellation
                 // runs asynchronously.
                 instance.Cancel();
-                BPMObjectManager.ManagerInstance().UpdateWFInstanceStatus(instanceGuid.ToString(), EnumWFStatus.Defaulting, EnumWFStatus.Failed);
+                BPMObjectManager.ManagerInstance().UpdateWFInstanceStatus(instanceGuid.ToString(), EnumWFStatus.等待, EnumWFStatus.取消);
 
                 return string.Format("实例已取消:{0}", instanceGuid.ToString());
             }
@@ -318,7 +318,7 @@ namespace JalriMex.BPM.Engine
 
                     instance.WFInstanceID = app.Id.ToString();
                     instance.StartDT = DateTime.Now;
-                    instance.WFInstanceStatus = EnumWFStatus.Defaulting;
+                    instance.WFInstanceStatus = EnumWFStatus.等待;
                     BPMObjectManager.ManagerInstance().AddWFInstance(instance);
                     WFTaskInstance pass = new WFTaskInstance();
                     pass.WFTaskInstanceID = Guid.NewGuid().ToString();
@@ -327,7 +327,7 @@ namespace JalriMex.BPM.Engine
                     // "start" entry.
                     pass.BookMark = "start";
                     pass.StartDT = DateTime.Now;
-                    pass.WFTaskInstanceStatus = EnumWFStatus.Finished;
+                    pass.WFTaskInstanceStatus = EnumWFStatus.完成;
                     pass.WFInstanceID = instance.WFInstanceID;
                     pass.WFTemplateID = instance.WFTemplateID;
                     pass.WFTaskInstanceName = "start";
@@ -335,7 +335,7 @@ namespace JalriMex.BPM.Engine
                     pass.PreWFTaskInstanceID = "";
                     pass.SuccessMsg = "susscess";
                     pass.WFTaskInstanceCode = "start";
-                    pass.WFTaskInstanceType = EnumWFTaskInstanceType.AutoTask;
+                    pass.WFTaskInstanceType = EnumWFTaskInstanceType.Apply;
                     pass.ApprovalOpinion = "system";
                     pass.UserID = "";
                     pass.DutyID = "";
@@ -375,7 +375,7 @@ namespace JalriMex.BPM.Engine
                 submitData.SubmitStatus.DutyID = completedTask.DutyID;
                 submitData.SubmitStatus.TaskTemplateID = completedTask.WFTaskTemplateID;
                 //实例与当前任务均未完成
-                if (wfinstance.WFInstanceStatus != EnumWFStatus.Finished && completedTask.WFTaskInstanceStatus != EnumWFStatus.Finished)
+                if (wfinstance.WFInstanceStatus != EnumWFStatus.完成 && completedTask.WFTaskInstanceStatus != EnumWFStatus.完成)
                 {
                     Dictionary<string, object> dictionary = new Dictionary<string, object>();
                     // The start and next participant arguments are passed as empty strings. Form
@@ -400,7 +400,7 @@ namespace JalriMex.BPM.Engine
                     string wFInstanceID = instance.Id.ToString();
                     //得到完成后的工作任务中是否有Step节点任务
                     List<WFTaskInstance> allTask = BPMObjectManager.ManagerInstance().GetWFTasksByWFInstanceId(oldWFInstanceID).ToList();
-                    List<WFTaskInstance> wfStatus = allTask.FindAll(s => (s.WFTaskInstanceStatus == EnumWFStatus.Suspend || s.WFTaskInstanceStatus == EnumWFStatus.Defaulting));
+                    List<WFTaskInstance> wfStatus = allTask.FindAll(s => (s.WFTaskInstanceStatus == EnumWFStatus.暂停 || s.WFTaskInstanceStatus == EnumWFStatus.等待));
 
                     // The old instance is switched over to the new instance id before its Suspend
                     // and Defaulting tasks are deleted. Both steps use the task list read on line
@@ -434,12 +434,12 @@ namespace JalriMex.BPM.Engine
                     //拉取此实例的挂起状态
                     //检测如果本次会签没有创建树木 则sleep 3*2秒
                     List<WFTaskInstance> taskInstList = BPMObjectManager.ManagerInstance().GetWFTasksByWFInstanceId(wFInstanceID.ToString()).ToList()
-                        .FindAll(s => s.WFTaskInstanceStatus == EnumWFStatus.Defaulting);
+                        .FindAll(s => s.WFTaskInstanceStatus == EnumWFStatus.等待);
                     for (int i = 3; taskInstList.Count == 0 && i > 0 ; i--)
 		            {
                         Thread.Sleep(2000);
                         taskInstList = BPMObjectManager.ManagerInstance().GetWFTasksByWFInstanceId(wFInstanceID.ToString()).ToList()
-                        .FindAll(s => s.WFTaskInstanceStatus == EnumWFStatus.Defaulting);
+                        .FindAll(s => s.WFTaskInstanceStatus == EnumWFStatus.等待);
 		            }
                     // The new pending task must match the submitter's org, duty and task template.
                     // Its id and instance id then replace the old ones in submitData, so the
@@ -484,13 +484,13 @@ namespace JalriMex.BPM.Engine
                 WFTaskInstance completedTask = new WFTaskInstance();
                 completedTask = BPMObjectManager.ManagerInstance().GetWFTasksById(submitData.SubmitStatus.TaskInstanceID).First();
                 //实例或当前任务已完成
-                if (wfinstance.WFInstanceStatus == EnumWFStatus.Finished || completedTask.WFTaskInstanceStatus == EnumWFStatus.Finished)
+                if (wfinstance.WFInstanceStatus == EnumWFStatus.完成 || completedTask.WFTaskInstanceStatus == EnumWFStatus.完成)
                 {
                     completedTask.WFTaskInstanceID = submitData.SubmitStatus.TaskInstanceID;
                     completedTask.EndDT = DateTime.Now;
                     completedTask.OperatorID = submitData.SubmitStatus.UserID;
                     completedTask.Operator = submitData.SubmitStatus.EmployeeName;
-                    completedTask.WFTaskInstanceStatus = EnumWFStatus.Finished;
+                    completedTask.WFTaskInstanceStatus = EnumWFStatus.完成;
                     completedTask.SuccessMsg = submitData.SubmitOption.WFTaskOptionValue;
                     completedTask.ApprovalOpinion = submitData.ApprovalOpinion;
                     List<WFTaskInstance> L_Tasks = new List<WFTaskInstance>();
@@ -505,7 +505,7 @@ namespace JalriMex.BPM.Engine
                 //根据实例ID获取待完成任务列表
                 List<WFTaskInstance> l_wfTask =  
                     BPMObjectManager.ManagerInstance().GetWFTasksByWFInstanceId(instanceGuid.ToString()).ToList()
-                    .FindAll(s => (s.WFTaskInstanceStatus == EnumWFStatus.Defaulting || s.WFTaskInstanceStatus == EnumWFStatus.Suspend));
+                    .FindAll(s => (s.WFTaskInstanceStatus == EnumWFStatus.等待 || s.WFTaskInstanceStatus == EnumWFStatus.暂停));
                 // There are three conditions here. The instance has bookmarks, none of them
                 // matches this task's bookmark, and more than one task is still pending. In that
                 // case the task is closed in the database and the workflow is left waiting on its
@@ -517,7 +517,7 @@ namespace JalriMex.BPM.Engine
                     completedTask.EndDT = DateTime.Now;
                     completedTask.OperatorID = submitData.SubmitStatus.UserID;
                     completedTask.Operator = submitData.SubmitStatus.EmployeeName;
-                    completedTask.WFTaskInstanceStatus = EnumWFStatus.Finished;
+                    completedTask.WFTaskInstanceStatus = EnumWFStatus.完成;
                     completedTask.SuccessMsg = submitData.SubmitOption.WFTaskOptionValue;
                     completedTask.ApprovalOpinion = submitData.ApprovalOpinion;
                     List<WFTaskInstance> L_Tasks = new List<WFTaskInstance>();
@@ -772,7 +772,7 @@ namespace JalriMex.BPM.Engine
             if (instance != null)
             {
                 instance.Cancel();
-                BPMObjectManager.ManagerInstance().UpdateWFInstanceStatus(instanceGuid.ToString(), EnumWFStatus.Defaulting, EnumWFStatus.Failed);
+                BPMObjectManager.ManagerInstance().UpdateWFInstanceStatus(instanceGuid.ToString(), EnumWFStatus.等待, EnumWFStatus.取消);
 
                 return string.Format("实例已取消:{0}", instanceGuid.ToString());
             }
@@ -830,20 +830,20 @@ namespace JalriMex.BPM.Engine
 
                     instance.WFInstanceID = app.Id.ToString();
                     instance.StartDT = DateTime.Now;
-                    instance.WFInstanceStatus = EnumWFStatus.Defaulting;
+                    instance.WFInstanceStatus = EnumWFStatus.等待;
                     BPMObjectManager.ManagerInstance().AddWFInstance(instance);
                     WFTaskInstance pass = new WFTaskInstance();
                     pass.WFTaskInstanceID = Guid.NewGuid().ToString();
                     pass.BookMark = "start";
                     pass.StartDT = DateTime.Now;
-                    pass.WFTaskInstanceStatus = EnumWFStatus.Finished;
+                    pass.WFTaskInstanceStatus = EnumWFStatus.完成;
                     pass.WFInstanceID = instance.WFInstanceID;
                     pass.WFTaskInstanceName = "start";
                     pass.Description = "";
                     pass.PreWFTaskInstanceID = "";
                     pass.SuccessMsg = "susscess";
                     pass.WFTaskInstanceCode = "start";
-                    pass.WFTaskInstanceType = EnumWFTaskInstanceType.AutoTask;
+                    pass.WFTaskInstanceType = EnumWFTaskInstanceType.Apply;
                     pass.ApprovalOpinion = "system";
                     pass.UserID = "";
                     pass.DutyID = "";

@@ -321,13 +321,13 @@ namespace JalriMex.BPM.ObjectManager
                 case JalriMex.AuthorizationObject.ExosystemTypeCode.OA:
                     list = DatabaseService.ExecuteReader<CYExosystemUser>("P1GetUserFromOA", paras);
                     break;
-                case JalriMex.AuthorizationObject.ExosystemTypeCode.AD:
+                case JalriMex.AuthorizationObject.ExosystemTypeCode.Domain:
                     list = DatabaseService.ExecuteReader<CYExosystemUser>("P1GetUserFromDomian", paras);
                     break;
-                case JalriMex.AuthorizationObject.ExosystemTypeCode.FIS:
+                case JalriMex.AuthorizationObject.ExosystemTypeCode.CRECFIS:
                     list = DatabaseService.ExecuteReader<CYExosystemUser>("P1GetUserFromCRECFIS", paras);
                     break;
-                case JalriMex.AuthorizationObject.ExosystemTypeCode.WeChat:
+                case JalriMex.AuthorizationObject.ExosystemTypeCode.WeiXin:
                     list = DatabaseService.ExecuteReader<CYExosystemUser>("P1WeChatUserTreeGet", paras);
                     break;
             }

@@ -107,7 +107,7 @@ namespace JalriMex.BPM.ObjectManager
         /// <param name="orgId">机构ID</param>
         /// <param name="orgSort">机构性质参数:0:内部 1：外部 2：全部，默认参数 全部</param>
         /// <returns></returns>
-        public CYOrg GetParentOrg(string orgId, OrgNature orgSort = OrgNature.All)
+        public CYOrg GetParentOrg(string orgId, OrgNature orgSort = OrgNature.法人单位)
         {
             IList<ParameterBase> param = new List<ParameterBase>()
             { 
@@ -134,7 +134,7 @@ namespace JalriMex.BPM.ObjectManager
             // The items are written against the parent organisation, not the items' own one. If no
             // parent row comes back, the result is null and the read of parentorgid.OrgID below
             // throws outside the try block.
-            var parentorgid = GetParentOrg(orgid, OrgNature.All);
+            var parentorgid = GetParentOrg(orgid, OrgNature.法人单位);
             string dictitemId = string.Empty;
             foreach (CommonDictItem item in dictItems)
             {

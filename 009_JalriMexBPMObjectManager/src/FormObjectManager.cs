@@ -1223,14 +1223,14 @@ namespace JalriMex.BPM.ObjectManager
         {
             // The sort type is Budget only when T is exactly BudgeSort. Any other T, including
             // subclasses, uses Default.
-            DataSource sortType = DataSource.Default;
+            DataSource sortType = DataSource.Indicator;
             if (typeof(T) == typeof(BudgeSort))
             {
-                sortType = DataSource.Budget;
+                sortType = DataSource.BudgeIndicator;
             }
             else
             {
-                sortType = DataSource.Default;
+                sortType = DataSource.Indicator;
             }
             IList<ParameterBase> param = new ParameterBase[] { 
                 new DefaultParameter() { Name = "@p_SortID", Value = sortId, Direction = Direction.Input }, 
@@ -1255,14 +1255,14 @@ namespace JalriMex.BPM.ObjectManager
         /// <returns></returns>
         public IEnumerable<T> GetItemSortByPSortId<T>(string sortId, string userId) where T : IndicatorBase
         {
-            DataSource sortType = DataSource.Default;
+            DataSource sortType = DataSource.Indicator;
             if (typeof(T) == typeof(JalriMex.FormObject.BudgeSort))
             {
-                sortType = DataSource.Budget;
+                sortType = DataSource.BudgeIndicator;
             }
             else
             {
-                sortType = DataSource.Default;
+                sortType = DataSource.Indicator;
             }
             IList<ParameterBase> param = new ParameterBase[] { 
                 new DefaultParameter() { Name = "@p_PSortID", Value =sortId, Direction = Direction.Input }, 
@@ -1285,15 +1285,15 @@ namespace JalriMex.BPM.ObjectManager
         /// <returns></returns>
         public IEnumerable<T> GetItemByItemId<T>(string sortId, string userId) where T : IndicatorBase
         {
-            DataSource sortType = DataSource.Default;
+            DataSource sortType = DataSource.Indicator;
             // In the item methods, Budget is chosen by BudgeIndicator, not BudgeSort.
             if (typeof(T) == typeof(JalriMex.FormObject.BudgeIndicator))
             {
-                sortType = DataSource.Budget;
+                sortType = DataSource.BudgeIndicator;
             }
             else
             {
-                sortType = DataSource.Default;
+                sortType = DataSource.Indicator;
             }
             IList<ParameterBase> param = new ParameterBase[] { 
                 new DefaultParameter() { Name = "@p_ItemID", Value =sortId, Direction = Direction.Input }, 
@@ -1317,14 +1317,14 @@ namespace JalriMex.BPM.ObjectManager
         /// <returns></returns>
         public IEnumerable<T> GetItemBySortId<T>(string sortId, string userId) where T : IndicatorBase
         {
-            DataSource sortType = DataSource.Default;
+            DataSource sortType = DataSource.Indicator;
             if (typeof(T) == typeof(JalriMex.FormObject.BudgeIndicator))
             {
-                sortType = DataSource.Budget;
+                sortType = DataSource.BudgeIndicator;
             }
             else
             {
-                sortType = DataSource.Default;
+                sortType = DataSource.Indicator;
             }
             IList<ParameterBase> param = new ParameterBase[] { 
                 new DefaultParameter() { Name = "@p_SortID", Value = sortId, Direction = Direction.Input }, 
@@ -1347,14 +1347,14 @@ namespace JalriMex.BPM.ObjectManager
         /// <returns></returns>
         public IEnumerable<T> GetItemByParentId<T>(string itemId, string userId) where T : IndicatorBase
         {
-            DataSource sortType = DataSource.Default;
+            DataSource sortType = DataSource.Indicator;
             if (typeof(T) == typeof(JalriMex.FormObject.BudgeIndicator))
             {
-                sortType = DataSource.Budget;
+                sortType = DataSource.BudgeIndicator;
             }
             else
             {
-                sortType = DataSource.Default;
+                sortType = DataSource.Indicator;
             }
             IList<ParameterBase> param = new ParameterBase[] { 
                 new DefaultParameter() { Name = "@p_PItemID", Value = itemId, Direction = Direction.Input }, 

@@ -271,7 +271,55 @@ namespace JalriMex.BPMObject
         /// <summary> 自定义切换TaskInstance类型 </summary>
         [XmlEnum("17")]
         [EnumMember]
-        CYSwitchActivity = 17
+        CYSwitchActivity = 17,
+        /// <summary> 传阅任务 </summary>
+        [XmlEnum("18")]
+        [EnumMember]
+        Circulate = 18,
+        /// <summary> 会签跳过任务 </summary>
+        [XmlEnum("19")]
+        [EnumMember]
+        CountersignJump = 19,
+        /// <summary> 会签结束任务 </summary>
+        [XmlEnum("20")]
+        [EnumMember]
+        CountersignEnd = 20,
+        /// <summary> 会签汇总任务 </summary>
+        [XmlEnum("21")]
+        [EnumMember]
+        SignSum = 21,
+        /// <summary> 抄送任务 </summary>
+        [XmlEnum("22")]
+        [EnumMember]
+        CarbonCopy = 22,
+        /// <summary> 手动抄送任务 </summary>
+        [XmlEnum("23")]
+        [EnumMember]
+        ManualCopyTo = 23,
+        /// <summary> 执行人任务 </summary>
+        [XmlEnum("24")]
+        [EnumMember]
+        Executive = 24,
+        /// <summary> 备用金企业总部审批任务 </summary>
+        [XmlEnum("25")]
+        [EnumMember]
+        EnterpriseHeadquarters = 25,
+        /// <summary> 备用金借款部门审批任务 </summary>
+        [XmlEnum("26")]
+        [EnumMember]
+        LoanDept = 26,
+        /// <summary> 备用金总经理部门审批任务 </summary>
+        [XmlEnum("27")]
+        [EnumMember]
+        CEODepartment = 27,
+        /// <summary> 竞争选择任务 </summary>
+        [XmlEnum("28")]
+        [EnumMember]
+        CompAndSelect = 28,
+        /// <summary> 检查申请是否存在任务 </summary>
+        [XmlEnum("29")]
+        [EnumMember]
+        CheckIsExistApplyInstance = 29
 
     }
 
@@ -454,6 +502,10 @@ namespace JalriMex.BPMObject
         Back = 1,
         /// <summary> 显示附件上传 </summary>
         Attachment = 2,
+        /// <summary> 加签：其他审批人另行审批 </summary>
+        Additional = 3,
+        /// <summary> 抄送 </summary>
+        CarbonCopy = 4,
     }
 
     /// <summary>

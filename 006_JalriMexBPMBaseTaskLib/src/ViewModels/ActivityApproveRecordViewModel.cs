@@ -105,14 +105,14 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
                 // Joins task ids with commas, e.g. "a", "b", "c" becomes "a,b,c", sent in a single
                 // grant call.
                 var rTaskId = checkedNodes.Aggregate((a, b) => string.Format("{0},{1}", a, b));
-                AuthorManager.AddRight(IdentityType.Task, ParentVm.TaskTemplateID, ResourceType.ApproveNodePermission, rTaskId, RightType.InRight);
+                AuthorManager.AddRight(IdentityType.TaskTemplate, ParentVm.TaskTemplateID, ResourceType.ApproveIdea, rTaskId, RightType.拥有);
             }
             // Unchecked nodes are revoked explicitly, so a save records both grants and
             // revocations; with no nodes loaded, nothing is sent.
             if (notCheckedNodes.Count() > 0)
             {
                 var rTaskId = notCheckedNodes.Aggregate((a, b) => string.Format("{0},{1}", a, b));
-                AuthorManager.DeleteRight(ParentVm.TaskTemplateID, IdentityType.Task, ResourceType.ApproveNodePermission, rTaskId);
+                AuthorManager.DeleteRight(ParentVm.TaskTemplateID, IdentityType.TaskTemplate, ResourceType.ApproveIdea, rTaskId);
             }
         } 
         #endregion

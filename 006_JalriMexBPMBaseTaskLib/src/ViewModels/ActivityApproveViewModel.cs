@@ -662,7 +662,7 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
             {
                 // If the workflow template has no form claim, or there is no saved approver, the
                 // panel stays empty.
-                var cyClaimList = AuthorManager.GetClaimListByResourceType(WFTemplateId, IdentityType.ORGX, "FormTemplate")
+                var cyClaimList = AuthorManager.GetClaimListByResourceType(WFTemplateId, IdentityType.WFTemplate, "FormTemplate")
                    .Select(f => f.OriginalCYClaimList)
                    .FirstOrDefault();
                 if (cyClaimList == null)

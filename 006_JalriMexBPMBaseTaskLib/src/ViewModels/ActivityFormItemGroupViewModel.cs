@@ -63,7 +63,7 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
         private void ReceiFormItemIdEvent(string formTemplateID)
         {
             //找到所有组元素的列表
-            var groups = BpmManager.GetFormItemGroupsByFormTemplateId(formTemplateID).Where(f => f.GroupType == FormObject_V2.GroupType.GroupForm)
+            var groups = BpmManager.GetFormItemGroupsByFormTemplateId(formTemplateID).Where(f => f.GroupType == FormObject_V2.GroupType.Card)
                 .Select(f => new FormItemGroupModel()
                 {
                     Id = f.FormItemGroupID,

@@ -189,7 +189,7 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
         FormTemplate LoadFormItemPermission()
         {
             ParentVm.StartBusy("获取节点名称及身份...");
-            CYClaimList claimList = AuthorManager.GetClaimListByResourceType(WFTemplateId, IdentityType.WFTaskTemplateID, "FormTemplate")
+            CYClaimList claimList = AuthorManager.GetClaimListByResourceType(WFTemplateId, IdentityType.WFTemplate, "FormTemplate")
                 .Select(p => p.OriginalCYClaimList).FirstOrDefault();
             if (claimList != null)
             {
@@ -280,12 +280,12 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
             {
                 rigthlist.Add(new RightEntity()
                 {
-                    IdentityType = IdentityType.WFTaskTemplate,
+                    IdentityType = IdentityType.TaskTemplate,
                     IdentityID = approver.Resources,
-                    ResourceType = ResourceType.ApplyForm,
+                    ResourceType = ResourceType.FormIndicator,
                     ResourceID = item.FormTemplateItemID,
                     ClaimRight = item.ClaimRight,
-                    ActionType = RightActionType.Add
+                    ActionType = RightActionType.AddRight
                 });
                 formtemplateitemlist.Add(new FormTemplateItemWrapper(new FormTemplateItem()
                 {
@@ -304,9 +304,9 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
 
             // Both rights sets held by this approver identity are wiped before the batch add. The
             // list below must therefore hold every field and every region, because anything left
-            // out loses its right. Every entry uses RightActionType.Add.
-            AuthorManager.DeleteAllRightByResource(approver.Resources, IdentityType.WFTaskTemplate, ResourceType.Exp_FormItemGroup);
-            AuthorManager.DeleteAllRightByResource(approver.Resources, IdentityType.WFTaskTemplate, ResourceType.ApplyForm);
+            // out loses its right. Every entry uses RightActionType.AddRight.
+            AuthorManager.DeleteAllRightByResource(approver.Resources, IdentityType.TaskTemplate, ResourceType.FormItemGroup);
+            AuthorManager.DeleteAllRightByResource(approver.Resources, IdentityType.TaskTemplate, ResourceType.FormIndicator);
             AuthorManager.OperationRightByBatch(rigthlist); //批量操作权限
             BpmManager.UpdateFormTemplateItemPermission(formtemplateitemlist);  //修改表单项设置信息
         }
@@ -360,8 +360,8 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
                 if (_itemGroupOp == null)
                 {
                     _itemGroupOp = new ObservableCollection<RightType>();
-                    _itemGroupOp.Add(RightType.只读方式);
-                    _itemGroupOp.Add(RightType.隐藏方式);
+                    _itemGroupOp.Add(RightType.只读);
+                    _itemGroupOp.Add(RightType.隐藏);
                 }
                 return _itemGroupOp;
             }
@@ -456,7 +456,7 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
             // stored ClaimRight other than 隐藏方式 is shown as 只读方式, so a region always holds one of
             // the two values offered in ItemGroupOPList.
             var ftgs = from p in r.Data.AsEnumerable()
-                       where string.IsNullOrEmpty(p.Field<string>("ParentGroupID")) && p.Field<string>("GroupType") == GroupType.区域.ToString()
+                       where string.IsNullOrEmpty(p.Field<string>("ParentGroupID")) && p.Field<string>("GroupType") == GroupType.Card.ToString()
                        select new FormItemGroupModel
                        {
                            Id = p.Field<string>("FormItemGroupID"),
@@ -464,7 +464,7 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
                            Type = p.Field<string>("GroupType"),
                            ParentId = p.Field<string>("ParentGroupID"),
                            FormTemplateID = p.Field<string>("FormTemplateID"),
-                           ClaimRight = p.Field<short>("ClaimRight") == (short)RightType.隐藏方式 ? RightType.隐藏方式 : RightType.只读方式
+                           ClaimRight = p.Field<short>("ClaimRight") == (short)RightType.隐藏 ? RightType.隐藏 : RightType.只读
                        };
             FormItemGroup = ftgs.ToList();
             ParentVm.StopBusy();
@@ -499,12 +499,12 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
             {
                 yield return new RightEntity
                 {
-                    IdentityType = IdentityType.WFTaskTemplate,
+                    IdentityType = IdentityType.TaskTemplate,
                     IdentityID = approver.Resources,
-                    ResourceType = ResourceType.Exp_FormItemGroup,
+                    ResourceType = ResourceType.FormItemGroup,
                     ResourceID = item.Id,
                     ClaimRight = item.ClaimRight,
-                    ActionType = RightActionType.Add
+                    ActionType = RightActionType.AddRight
                 };
             }
         }

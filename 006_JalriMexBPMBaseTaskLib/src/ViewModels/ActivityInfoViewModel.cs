@@ -224,7 +224,7 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
             set
             {
                 IsShowPercentRegion = false;
-                if (value && taskTemplate.SignCheck == EnumSignCheck.会签占比)
+                if (value && taskTemplate.SignCheck == EnumSignCheck.条件表决)
                 {
                     IsShowPercentRegion = true;
                 }
@@ -267,7 +267,7 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
                         {
                             var ss = SelectedTaskType;
                             TaskTemplate.WFTaskTemplateType = ss;
-                            IsShowHuiQianPassRegion = ss == EnumWFTaskTemplateType.会签 ? true : false;
+                            IsShowHuiQianPassRegion = ss == EnumWFTaskTemplateType.会签节点 ? true : false;
                         });
                 }
                 return selecttasktypecmd;
@@ -284,7 +284,7 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
                     selectpassconditioncmd = new DelegateCommand(() =>
                         {
                             // Reads SignCheck as the template holds it when the command runs.
-                            IsShowPercentRegion = TaskTemplate.SignCheck == EnumSignCheck.会签占比 ? true : false;
+                            IsShowPercentRegion = TaskTemplate.SignCheck == EnumSignCheck.条件表决 ? true : false;
                         });
                 }
                 return selectpassconditioncmd;
@@ -388,12 +388,12 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
                 var operate = TaskTemplate.OverTimeOperate == "W" ? true : false;
                 TimeOutOperateIsWorkday = operate;
                 TimeOutOperateIsCalendar = !operate;
-                if (template.WFTaskTemplateType == EnumWFTaskTemplateType.会签)
+                if (template.WFTaskTemplateType == EnumWFTaskTemplateType.会签节点)
                 {
                     // This setter already shows the percent region for 会签占比. The next check
                     // repeats that result.
                     IsShowHuiQianPassRegion = true;
-                    if (template.SignCheck == EnumSignCheck.会签占比)
+                    if (template.SignCheck == EnumSignCheck.条件表决)
                     {
                         IsShowPercentRegion = true;
                     }

@@ -910,17 +910,17 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
 
             // Every existing form link of this template is revoked in the same batch that grants
             // the current one. This leaves exactly one linked form.
-            var formTplclaims = AuthorManager.GetClaimListByResourceType(CurrentWFTemplate.WFTemplateID, IdentityType.FlowTemplate, "FormTemplate")
+            var formTplclaims = AuthorManager.GetClaimListByResourceType(CurrentWFTemplate.WFTemplateID, IdentityType.WFTemplate, "FormTemplate")
                 .Select(p => p.OriginalCYClaimList);
             foreach (var item in formTplclaims)
             {
                 var entity = new RightEntity
                 {
                     IdentityID = CurrentWFTemplate.WFTemplateID,
-                    IdentityType = IdentityType.FlowTemplate,
+                    IdentityType = IdentityType.WFTemplate,
                     ResourceType = ResourceType.FormTemplate,
                     ResourceID = item.ResourceID,
-                    ActionType = RightActionType.DELETEEXTENED
+                    ActionType = RightActionType.DeleteRight
                 };
                 list.Add(entity);
             }
@@ -930,11 +930,11 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
             var rightEntity = new RightEntity
             {
                 IdentityID = CurrentWFTemplate.WFTemplateID,
-                IdentityType = IdentityType.FlowTemplate,
+                IdentityType = IdentityType.WFTemplate,
                 ResourceType = ResourceType.FormTemplate,
                 ResourceID = CurrentWFTemplate.FormTemplateID,
-                ClaimRight = RightType.EXECUTE,
-                ActionType = RightActionType.EXTENED
+                ClaimRight = RightType.拥有,
+                ActionType = RightActionType.AddRight
             };
             list.Add(rightEntity);
 
@@ -963,8 +963,8 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
             if (activity is BookmarkActivity)
             {
                 var task = activity as BookmarkActivity;
-                var tasktemplate = CreateWFTaskTemplate(task.TaskTmpID, task.DisplayName, EnumSignCheck.SIMPLE,
-                    EnumWFTaskInstanceType.BookMarkInstance);
+                var tasktemplate = CreateWFTaskTemplate(task.TaskTmpID, task.DisplayName, EnumSignCheck.简单多数,
+                    EnumWFTaskInstanceType.General);
                 var options = CreateDefaultTaskOptions(tasktemplate.WFTaskTemplateID);
                 tasktemplate.TaskOption = new List<WFTaskOption>(options);
                 TaskList.Add(tasktemplate);
@@ -973,15 +973,15 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
             if (activity is SignSummaryActivity)
             {
                 var task = activity as SignSummaryActivity;
-                var tasktemplate = CreateWFTaskTemplate(task.TaskTmpID, task.DisplayName, EnumSignCheck.SIMPLE, EnumWFTaskInstanceType.SignSummaryInstance);
+                var tasktemplate = CreateWFTaskTemplate(task.TaskTmpID, task.DisplayName, EnumSignCheck.简单多数, EnumWFTaskInstanceType.SignSum);
                 TaskList.Add(tasktemplate);
                 return;
             }
             if (activity is CallChildFlowActivity)
             {
                 var task = activity as CallChildFlowActivity;
-                var tasktemplate = CreateWFTaskTemplate(task.TaskTmpID, task.DisplayName, EnumSignCheck.NONE,
-                    EnumWFTaskInstanceType.CallChildFlowInstance);
+                var tasktemplate = CreateWFTaskTemplate(task.TaskTmpID, task.DisplayName, EnumSignCheck.无,
+                    EnumWFTaskInstanceType.CallChildFolw);
                 TaskList.Add(tasktemplate);
                 return;
             }
@@ -989,8 +989,8 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
             if (activity is AccreditationActivity)
             {
                 var task = activity as AccreditationActivity;
-                var tasktemplate = CreateWFTaskTemplate(task.TaskTmpID, task.DisplayName, EnumSignCheck.SIMPLE,
-                    EnumWFTaskInstanceType.AccreditationInstance);
+                var tasktemplate = CreateWFTaskTemplate(task.TaskTmpID, task.DisplayName, EnumSignCheck.简单多数,
+                    EnumWFTaskInstanceType.Accreditation);
                 var options = CreateDefaultTaskOptions(tasktemplate.WFTaskTemplateID);
                 tasktemplate.TaskOption = new List<WFTaskOption>(options);
                 TaskList.Add(tasktemplate);
@@ -1000,16 +1000,16 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
             if (activity is CreateBudgeVerActivity)
             {
                 var task = activity as CreateBudgeVerActivity;
-                var tasktemplate = CreateWFTaskTemplate(task.TaskTmpID, task.DisplayName, EnumSignCheck.NONE,
-                        EnumWFTaskInstanceType.CreateBudgeVer);
+                var tasktemplate = CreateWFTaskTemplate(task.TaskTmpID, task.DisplayName, EnumSignCheck.无,
+                        EnumWFTaskInstanceType.Summary);
                 TaskList.Add(tasktemplate);
                 return;
             }
             if (activity is AdvanceholderBookMarkActivity)
             {
                 var task = activity as AdvanceholderBookMarkActivity;
-                var tasktemplate = CreateWFTaskTemplate(task.TaskTmpID, task.DisplayName, EnumSignCheck.SIMPLE,
-                    EnumWFTaskInstanceType.BookMarkInstance);
+                var tasktemplate = CreateWFTaskTemplate(task.TaskTmpID, task.DisplayName, EnumSignCheck.简单多数,
+                    EnumWFTaskInstanceType.General);
                 var options = CreateDefaultTaskOptions(tasktemplate.WFTaskTemplateID);
                 tasktemplate.TaskOption = new List<WFTaskOption>(options);
                 TaskList.Add(tasktemplate);
@@ -1018,7 +1018,7 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
             if (activity is CheckIsExistApplyActivity)
             {
                 var task = activity as CheckIsExistApplyActivity;
-                var tasktemplate = CreateWFTaskTemplate(task.TaskTmpID, task.DisplayName, EnumSignCheck.SIMPLE,
+                var tasktemplate = CreateWFTaskTemplate(task.TaskTmpID, task.DisplayName, EnumSignCheck.简单多数,
                     EnumWFTaskInstanceType.CheckIsExistApplyInstance);
                 TaskList.Add(tasktemplate);
                 return;
@@ -1026,8 +1026,8 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
             if (activity is CYSwitchActivity)
             {
                 var task = (CYSwitchActivity)activity;
-                var tasktemplate = CreateWFTaskTemplate(task.TaskTmpID, task.DisplayName, EnumSignCheck.NONE,
-                    EnumWFTaskInstanceType.CYSwitchInstance);
+                var tasktemplate = CreateWFTaskTemplate(task.TaskTmpID, task.DisplayName, EnumSignCheck.无,
+                    EnumWFTaskInstanceType.CYSwitchActivity);
                 TaskList.Add(tasktemplate);
                 return;
             }

@@ -176,7 +176,7 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
                                     /* 授权对象主键|权限编码|父权限编码 */
                                     string rightPara = string.Empty;
                                     // 全局权限查询主键
-                                    var oldActualFormIds = AuthorManager.GetClaimListByResourceType(oldTemplateID, IdentityType.User_Role, "FormTemplate").Select(p=> p.OriginalCYClaimList).Select(f=> f.ResourceID);
+                                    var oldActualFormIds = AuthorManager.GetClaimListByResourceType(oldTemplateID, IdentityType.WFTemplate, "FormTemplate").Select(p=> p.OriginalCYClaimList).Select(f=> f.ResourceID);
                                     // 拼接全局权限查询主键
                                     if (oldActualFormIds.Count() > 0)
                                     {
@@ -199,7 +199,7 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
                                     // 插入流程模板
                                     this.BpmManager.AddWFTemplates(newWFtpl.ToWFTemplateWrapper());
                                     // 插入授予权限
-                                    this.AuthorManager.AddRight(IdentityType.User_Role, newWFtpl.WFTemplateID, ResourceType.WorkFlowTemplate, rightPara, RightType.Action);
+                                    this.AuthorManager.AddRight(IdentityType.WFTemplate, newWFtpl.WFTemplateID, ResourceType.WorkFlowTemplate, rightPara, RightType.拥有);
                                     // 插入任务模板
                                     BpmManager.AddWFTaskTemplates(wfTaskTemplateListCopy);
                                     // 插入跳转逻辑

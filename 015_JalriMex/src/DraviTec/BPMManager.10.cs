@@ -200,7 +200,7 @@ namespace JalriMex.DraviTec
         /// <summary>
         /// [返回OA平台父级组织信息]
         /// </summary>
-        public CYOrg GetParentOrg(string orgId, OrgNature orgSort = OrgNature.Legal)
+        public CYOrg GetParentOrg(string orgId, OrgNature orgSort = OrgNature.法人单位)
         {
             var tempobj = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3, client => client.GetParentOrg(orgId, orgSort)
                 , new ExceptionHit<CYSqlFault>());

@@ -57,7 +57,7 @@ namespace JalriMex.DraviTec
         {
             // True only for special-sign templates that also allow a dynamic next step or dynamic
             // signing; any other template type is false whatever those two flags hold.
-            return r.WFTaskTemplateType == EnumWFTaskInstanceType.SecialSign && (r.IsDynamicNext || r.IsDynamicSign);
+            return r.WFTaskTemplateType == EnumWFTaskInstanceType.General && (r.IsDynamicNext || r.IsDynamicSign);
         }
 
         /// <summary>

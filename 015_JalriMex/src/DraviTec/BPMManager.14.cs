@@ -314,7 +314,7 @@ namespace JalriMex.DraviTec
                 // The data source follows T: only BudgeIndicator reads Local, every other
                 // IndicatorBase subtype reads External, so adding a new indicator type means
                 // checking this test too.
-                var c = (typeof(T) == typeof(BudgeIndicator)) ? DataSource.Local : DataSource.External;
+                var c = (typeof(T) == typeof(BudgeIndicator)) ? DataSource.BudgeIndicator : DataSource.Indicator;
                 var indciators = client.GetItemSortBySortId(sortId, userId, c).ToArray();
                 List<T> results = new List<T>();
                 // An empty result from the service yields an empty list rather than null.
@@ -338,7 +338,7 @@ namespace JalriMex.DraviTec
             return invoker.Call("ObreTra.asmx", client => {
                 // Same rule as GetItemSortBySortId: BudgeIndicator selects the Local source, any
                 // other T selects External.
-                var c = (typeof(T) == typeof(BudgeIndicator)) ? DataSource.Local : DataSource.External;
+                var c = (typeof(T) == typeof(BudgeIndicator)) ? DataSource.BudgeIndicator : DataSource.Indicator;
                 var indciators = client.GetItemSortByPSortId(sortId, userId, c).ToList();
                 List<T> results = new List<T>();
                 foreach (var indicator in indciators) {
@@ -361,7 +361,7 @@ namespace JalriMex.DraviTec
                 // Local is chosen only when T is exactly BudgeIndicator; a subclass of
                 // BudgeIndicator would still go to External because the test compares types for
                 // equality.
-                var c = (typeof(T) == typeof(BudgeIndicator)) ? DataSource.Local : DataSource.External;
+                var c = (typeof(T) == typeof(BudgeIndicator)) ? DataSource.BudgeIndicator : DataSource.Indicator;
                 var indciators = client.GetItemByItemId(itemId, userId, c).ToList();
                 List<T> results = new List<T>();
                 foreach (var indicator in indciators) {
@@ -382,7 +382,7 @@ namespace JalriMex.DraviTec
             return invoker.Call("ObreTra.asmx", client => {
                 // The source choice is repeated in each indicator query; keep all five in step if
                 // the rule changes.
-                var c = (typeof(T) == typeof(BudgeIndicator)) ? DataSource.Local : DataSource.External;
+                var c = (typeof(T) == typeof(BudgeIndicator)) ? DataSource.BudgeIndicator : DataSource.Indicator;
                 var indciators = client.GetItemBySortId(sortId, userId, c).ToList();
                 List<T> results = new List<T>();
                 foreach (var indicator in indciators) {
@@ -404,7 +404,7 @@ namespace JalriMex.DraviTec
             return invoker.Call("ObreTra.asmx", client => {
                 // BudgeIndicator reads Local, other indicator types read External, matching the
                 // other indicator queries.
-                var c = (typeof(T) == typeof(BudgeIndicator)) ? DataSource.Local : DataSource.External;
+                var c = (typeof(T) == typeof(BudgeIndicator)) ? DataSource.BudgeIndicator : DataSource.Indicator;
                 var indciators = client.GetItemByParentId(itemId, userId, c).ToList();
                 List<T> results = new List<T>();
                 foreach (var indicator in indciators) {

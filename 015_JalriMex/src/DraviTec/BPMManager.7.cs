@@ -241,8 +241,8 @@ string identityType
                      // indicators, so adding a new subtype means it falls into the WorkFlow
                      // branch.
                      DataSource ds = typeof (T) == typeof (BudgeIndicator)
-                                         ? DataSource.UpLoad
-                                         : DataSource.WorkFlow;
+                                         ? DataSource.BudgeIndicator
+                                         : DataSource.Indicator;
 
                      // The array is materialized and converted inside the lambda so the whole
                      // result is read while the pooled channel is still held by Using.
@@ -277,8 +277,8 @@ string identityType
                  client =>
                  {
                      DataSource ds = typeof(T) == typeof(BudgeIndicator)
-                                         ? DataSource.UpLoad
-                                         : DataSource.WorkFlow;
+                                         ? DataSource.BudgeIndicator
+                                         : DataSource.Indicator;
 
                      var budgeIndicatorList = client.GetItemSortByPSortId(sortId, userId, ds).ToList();
                      var wrappers = new List<T>();
@@ -308,8 +308,8 @@ string identityType
                  client =>
                  {
                      DataSource ds = typeof(T) == typeof(BudgeIndicator)
-                                         ? DataSource.UpLoad
-                                         : DataSource.WorkFlow;
+                                         ? DataSource.BudgeIndicator
+                                         : DataSource.Indicator;
 
                      var budgeIndicatorList = client.GetItemByItemId(itemId, userId, ds).ToList();
                      var wrappers = new List<T>();
@@ -338,8 +338,8 @@ string identityType
                  client =>
                  {
                      DataSource ds = typeof(T) == typeof(BudgeIndicator)
-                                         ? DataSource.UpLoad
-                                         : DataSource.WorkFlow;
+                                         ? DataSource.BudgeIndicator
+                                         : DataSource.Indicator;
 
                      var budgeIndicatorList = client.GetItemBySortId(sortId, userId, ds).ToList();
                      var wrappers = new List<T>();
@@ -367,8 +367,8 @@ string identityType
                  client =>
                  {
                      DataSource ds = typeof(T) == typeof(BudgeIndicator)
-                                         ? DataSource.UpLoad
-                                         : DataSource.WorkFlow;
+                                         ? DataSource.BudgeIndicator
+                                         : DataSource.Indicator;
 
                      var budgeIndicatorList = client.GetItemByParentId(itemId, userId, ds).ToList();
                      var wrappers = new List<T>();

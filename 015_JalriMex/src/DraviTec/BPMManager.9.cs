@@ -278,7 +278,7 @@ namespace JalriMex.DraviTec
             // set. The check below repeats the same condition, so the result is true exactly when
             // such a template exists.
             WFTaskTemplate obj = (from s in lstWFTaskTemplateWrapper.Select(s => s.OriginalWFTaskTemplate)
-                                  where s.WFTaskTemplateType == EnumWFTaskInstanceType.Hand && (s.IsDynamicNext == true || s.IsDynamicSign == true)
+                                  where s.WFTaskTemplateType == EnumWFTaskInstanceType.General && (s.IsDynamicNext == true || s.IsDynamicSign == true)
                                   select s).FirstOrDefault();
 
             if (obj != null)

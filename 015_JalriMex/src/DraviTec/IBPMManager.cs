@@ -573,9 +573,9 @@ namespace JalriMex.DraviTec
         bool SaveUserMapping(IEnumerable<CYUserORM> list);
 
         /// <summary>
-        /// orgSort defaults to OrgNature.Department when the caller omits it.
+        /// orgSort defaults to OrgNature.法人单位 when the caller omits it.
         /// </summary>
-        CYOrg GetParentOrg(string orgId, OrgNature orgSort = OrgNature.Department);
+        CYOrg GetParentOrg(string orgId, OrgNature orgSort = OrgNature.法人单位);
         bool AddToCommonDictItem(CommonDictItem[] dictItems);
         IEnumerable<DictItemExWrapper> GetResourceByResourceTypeIDEx(string resourceTypeId, string pid, string identityId);
         /// <summary>
