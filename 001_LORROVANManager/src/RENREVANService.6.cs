@@ -24,11 +24,11 @@ namespace LORROVAN.Manager
             /// 参数
             IList<ParameterBase> prams =
                    new DefaultParameter[] { 
-                         new DefaultParameter{Name="@p_UserID",Direction=Direction.IN,Value=UserID},
-                         new DefaultParameter{Name="@p_SummaryBy",Direction=Direction.IN,Value=SummaryBy},
-                         new DefaultParameter{Name="@p_BudgeYear",Direction=Direction.IN,Value=BudgeYear},
-                         new DefaultParameter{Name="@p_BudgeIndicatorID",Direction=Direction.IN,Value=BudgeIndicatorID},
-                         new DefaultParameter{Name="@p_DeptID",Direction=Direction.IN,Value=DeptID}
+                         new DefaultParameter{Name="@p_UserID",Direction=Direction.Input,Value=UserID},
+                         new DefaultParameter{Name="@p_SummaryBy",Direction=Direction.Input,Value=SummaryBy},
+                         new DefaultParameter{Name="@p_BudgeYear",Direction=Direction.Input,Value=BudgeYear},
+                         new DefaultParameter{Name="@p_BudgeIndicatorID",Direction=Direction.Input,Value=BudgeIndicatorID},
+                         new DefaultParameter{Name="@p_DeptID",Direction=Direction.Input,Value=DeptID}
                    };
             // This runs the same procedure with the same five parameters as
             // GetReportOfBudgeSpendSummaryby, so the two methods give the same result for the same
@@ -50,11 +50,11 @@ namespace LORROVAN.Manager
             /// 参数
             IList<ParameterBase> prams =
                    new DefaultParameter[] { 
-                         new DefaultParameter{Name="@p_UserID",Direction=Direction.IN,Value=UserID},
-                         new DefaultParameter{Name="@p_SummaryBy",Direction=Direction.IN,Value=SummaryBy},
-                         new DefaultParameter{Name="@p_BudgeYear",Direction=Direction.IN,Value=BudgeYear},
-                         new DefaultParameter{Name="@p_BudgeIndicatorID",Direction=Direction.IN,Value=BudgeIndicatorID},
-                         new DefaultParameter{Name="@p_DeptID",Direction=Direction.IN,Value=DeptID}
+                         new DefaultParameter{Name="@p_UserID",Direction=Direction.Input,Value=UserID},
+                         new DefaultParameter{Name="@p_SummaryBy",Direction=Direction.Input,Value=SummaryBy},
+                         new DefaultParameter{Name="@p_BudgeYear",Direction=Direction.Input,Value=BudgeYear},
+                         new DefaultParameter{Name="@p_BudgeIndicatorID",Direction=Direction.Input,Value=BudgeIndicatorID},
+                         new DefaultParameter{Name="@p_DeptID",Direction=Direction.Input,Value=DeptID}
                    };
             return DatabaseService.ExecuteDataTable("P1ReportOfBudgeSpendSummaryby", prams);
         }
@@ -65,9 +65,9 @@ namespace LORROVAN.Manager
             /// 参数
             IList<ParameterBase> prams =
                    new DefaultParameter[] { 
-                         new DefaultParameter{Name="@p_BudgeYear",Direction=Direction.IN,Value=BudgeYear},
-                         new DefaultParameter{Name="@p_BudgeIndicatorID",Direction=Direction.IN,Value=BudgeIndicatorID},
-                         new DefaultParameter{Name="@p_DeptID",Direction=Direction.IN,Value=DeptID}
+                         new DefaultParameter{Name="@p_BudgeYear",Direction=Direction.Input,Value=BudgeYear},
+                         new DefaultParameter{Name="@p_BudgeIndicatorID",Direction=Direction.Input,Value=BudgeIndicatorID},
+                         new DefaultParameter{Name="@p_DeptID",Direction=Direction.Input,Value=DeptID}
                    };
             // This call does not pass the month range, so the procedure's defaults for
             // "@BeginMonth" and "@endMonth" apply when it is used.
@@ -95,16 +95,16 @@ namespace LORROVAN.Manager
             IList<ParameterBase> prams =
                    new DefaultParameter[] { 
 
-                         new DefaultParameter{Name="@p_DeptID",Direction=Direction.IN,Value=DeptID},
-                         new DefaultParameter{Name="@p_BudgeindicatorID",Direction=Direction.IN,Value=BudgeindicatorID},
-                         new DefaultParameter{Name="@p_BudgeYear",Direction=Direction.IN,Value=BudgeYear},
-                         new DefaultParameter{Name="@p_BeginMonth",Direction=Direction.IN,Value=BeginMonth},
-                         new DefaultParameter{Name="@p_EndMonth",Direction=Direction.IN,Value=EndMonth},
-                         new DefaultParameter{Name="@p_BillType",Direction=Direction.IN,Value=BillType},
-                         new DefaultParameter{Name="@p_BillEmployee",Direction=Direction.IN,Value=BillEmployee},
-                         new DefaultParameter{Name="@p_Pagesize",Direction=Direction.IN,Value=Size},
-                         new DefaultParameter{Name="@p_Page",Direction=Direction.IN,Value=Page},
-                         new DefaultParameter{Name="@p_IsPage",Direction=Direction.IN,Value=IsPage}
+                         new DefaultParameter{Name="@p_DeptID",Direction=Direction.Input,Value=DeptID},
+                         new DefaultParameter{Name="@p_BudgeindicatorID",Direction=Direction.Input,Value=BudgeindicatorID},
+                         new DefaultParameter{Name="@p_BudgeYear",Direction=Direction.Input,Value=BudgeYear},
+                         new DefaultParameter{Name="@p_BeginMonth",Direction=Direction.Input,Value=BeginMonth},
+                         new DefaultParameter{Name="@p_EndMonth",Direction=Direction.Input,Value=EndMonth},
+                         new DefaultParameter{Name="@p_BillType",Direction=Direction.Input,Value=BillType},
+                         new DefaultParameter{Name="@p_BillEmployee",Direction=Direction.Input,Value=BillEmployee},
+                         new DefaultParameter{Name="@p_Pagesize",Direction=Direction.Input,Value=Size},
+                         new DefaultParameter{Name="@p_Page",Direction=Direction.Input,Value=Page},
+                         new DefaultParameter{Name="@p_IsPage",Direction=Direction.Input,Value=IsPage}
                    };
             // Size and Page are passed to the procedure as given; with Size 20 and Page 3, the
             // procedure receives 20 and 3. IsPage is passed as a boolean so the procedure can
@@ -125,9 +125,9 @@ namespace LORROVAN.Manager
             IList<ParameterBase> prams =
                    new DefaultParameter[] { 
 
-                         new DefaultParameter{Name="@p_DeptID",Direction=Direction.IN,Value=DeptID},
-                         new DefaultParameter{Name="@p_BudgeindicatorID",Direction=Direction.IN,Value=BudgeindicatorID},
-                         new DefaultParameter{Name="@p_BudgeYear",Direction=Direction.IN,Value=BudgeYear}
+                         new DefaultParameter{Name="@p_DeptID",Direction=Direction.Input,Value=DeptID},
+                         new DefaultParameter{Name="@p_BudgeindicatorID",Direction=Direction.Input,Value=BudgeindicatorID},
+                         new DefaultParameter{Name="@p_BudgeYear",Direction=Direction.Input,Value=BudgeYear}
                    };
             // The three filters are all strings and go to the procedure unchanged. How empty
             // values are handled is decided inside the procedure.
@@ -152,13 +152,13 @@ namespace LORROVAN.Manager
             IList<ParameterBase> prams =
                    new DefaultParameter[] { 
 
-                         new DefaultParameter{Name="@p_UserID",Direction=Direction.IN,Value=UserID},
-                         new DefaultParameter{Name="@p_Pagesize",Direction=Direction.IN,Value=Size},
-                         new DefaultParameter{Name="@p_Page",Direction=Direction.IN,Value=Page},
-                         new DefaultParameter{Name="@p_AppBillNumber",Direction=Direction.IN,Value=AppBillNumber},
-                         new DefaultParameter{Name="@p_AppEmployeeName",Direction=Direction.IN,Value=AppEmployeeName},
-                         new DefaultParameter{Name="@p_BisLineName",Direction=Direction.IN,Value=BisLineName},
-                         new DefaultParameter{Name="@p_IsClose",Direction=Direction.IN,Value=IsClose}
+                         new DefaultParameter{Name="@p_UserID",Direction=Direction.Input,Value=UserID},
+                         new DefaultParameter{Name="@p_Pagesize",Direction=Direction.Input,Value=Size},
+                         new DefaultParameter{Name="@p_Page",Direction=Direction.Input,Value=Page},
+                         new DefaultParameter{Name="@p_AppBillNumber",Direction=Direction.Input,Value=AppBillNumber},
+                         new DefaultParameter{Name="@p_AppEmployeeName",Direction=Direction.Input,Value=AppEmployeeName},
+                         new DefaultParameter{Name="@p_BisLineName",Direction=Direction.Input,Value=BisLineName},
+                         new DefaultParameter{Name="@p_IsClose",Direction=Direction.Input,Value=IsClose}
                    };
             // The procedure name has a trailing space. This method only reads forms; the close
             // state is changed by P1CloseFormUpdate.
@@ -181,9 +181,9 @@ namespace LORROVAN.Manager
             {
                 IList<ParameterBase> prams =
                     new DefaultParameter[] { 
-                        new DefaultParameter { Name = "@p_AppFormInstanceID", Direction = Direction.IN, Value = AppFormInstanceID },
-                        new DefaultParameter { Name = "@p_SubmitFormInstanceID", Direction = Direction.IN, Value = SubmitFormInstanceID },
-                        new DefaultParameter { Name = "@IsClose", Direction = Direction.IN, Value = IsClose }
+                        new DefaultParameter { Name = "@p_AppFormInstanceID", Direction = Direction.Input, Value = AppFormInstanceID },
+                        new DefaultParameter { Name = "@p_SubmitFormInstanceID", Direction = Direction.Input, Value = SubmitFormInstanceID },
+                        new DefaultParameter { Name = "@IsClose", Direction = Direction.Input, Value = IsClose }
                    };
                 // The procedure name has a trailing space, the same as in GetCloseForm. The
                 // parameter for the close state is "@IsClose" without the "@p_" prefix the other
@@ -217,11 +217,11 @@ namespace LORROVAN.Manager
             /// 参数
             IList<ParameterBase> prams =
                    new DefaultParameter[] { 
-                         new DefaultParameter{Name="@p_BudgeYear",Direction=Direction.IN,Value=BudgeYear},
-                         new DefaultParameter{Name="@p_BudgeindicatorID",Direction=Direction.IN,Value=BudgeIndicatorID},
-                         new DefaultParameter{Name="@p_DeptID",Direction=Direction.IN,Value=DeptID},
-                         new DefaultParameter{Name="@BeginMonth",Direction=Direction.IN,Value=BeginMonth},
-                         new DefaultParameter{Name="@endMonth",Direction=Direction.IN,Value=endMonth}
+                         new DefaultParameter{Name="@p_BudgeYear",Direction=Direction.Input,Value=BudgeYear},
+                         new DefaultParameter{Name="@p_BudgeindicatorID",Direction=Direction.Input,Value=BudgeIndicatorID},
+                         new DefaultParameter{Name="@p_DeptID",Direction=Direction.Input,Value=DeptID},
+                         new DefaultParameter{Name="@BeginMonth",Direction=Direction.Input,Value=BeginMonth},
+                         new DefaultParameter{Name="@endMonth",Direction=Direction.Input,Value=endMonth}
                    };
             // This calls the same procedure as GetReportOfBudgeSpendDimSummary, but it adds
             // "@BeginMonth" and "@endMonth" without the "@p_" prefix and spells the indicator
@@ -245,7 +245,7 @@ namespace LORROVAN.Manager
                 // "@" is added in front of each key, so keys must be passed without it: a key
                 // "p_DeptID" becomes "@p_DeptID". All parameters are input-only, and the order of
                 // the dictionary is the order sent.
-                prams.Add(new DefaultParameter{Name="@" + item.Key, Value = item.Value,Direction=Direction.IN});
+                prams.Add(new DefaultParameter{Name="@" + item.Key, Value = item.Value,Direction=Direction.Input});
             }
             // procName is sent to the database exactly as given, so any procedure the caller names
             // is run with the given parameters.
@@ -263,7 +263,7 @@ namespace LORROVAN.Manager
             /// 参数
             IList<ParameterBase> prams =
                    new DefaultParameter[] { 
-                      new DefaultParameter{Name="@DeleteIDs",Value=detailIds,Direction=Direction.IN}
+                      new DefaultParameter{Name="@DeleteIDs",Value=detailIds,Direction=Direction.Input}
                    };
 
             ResponseMsg result;

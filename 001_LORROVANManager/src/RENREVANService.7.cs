@@ -1,16 +1,10 @@
 using System;
 using System.Collections.Generic;
 
-using LORROVAN.Interface;
 using LORROVAN.Model;
 
-using JalriMex.Security;
-using JalriMex.ICommon;
-using JalriMex.Log;
-using JalriMex.Common;
 using JalriMex.AuthorizationObject;
 using JalriMex.BPM.DataAccess.Common;
-using JalriMex.BPM.DataAccess;
 using System.Data;
 
 namespace LORROVAN.Manager

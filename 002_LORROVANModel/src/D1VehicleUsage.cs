@@ -2,8 +2,6 @@ using System;
 using System.Xml.Serialization;
 using System.Transactions;
 using System.Data.SqlClient;
-using System.Web.Script.Serialization;
-using RestSharp;
 using System.Security.Cryptography;
 using System.Runtime.Serialization;
 

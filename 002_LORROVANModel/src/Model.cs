@@ -1,8 +1,6 @@
 using System.Xml.Serialization;
 using System.Transactions;
 using System.Data.SqlClient;
-using System.Web.Script.Serialization;
-using RestSharp;
 using System.Security.Cryptography;
 using System.Runtime.Serialization;
 
