@@ -31,9 +31,9 @@ namespace JalriMex.ApplicationServices
             // IM_Url in appSettings is the endpoint for every message call.
             string UserUrl = ConfigurationManager.AppSettings["IM_Url"];
             EndpointAddress userAddress = new EndpointAddress(UserUrl);
-            // A WSHttpBinding configuration named "http" must exist in the config file. Otherwise
-            // this throws, and the callers' catch turns that into false.
-            WSHttpBinding userBinding = new WSHttpBinding("http");
+            // Mono can't read a wsHttpBinding configuration (WSHttpBinding("http") throws
+            // NotImplementedException there): the binding is set here, without security.
+            WSHttpBinding userBinding = new WSHttpBinding(SecurityMode.None);
             ChannelFactory<IHttpMsg> userFactory = new ChannelFactory<IHttpMsg>(userBinding, userAddress);
             return userFactory.CreateChannel();
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Xml;
@@ -9,6 +10,8 @@ using JalriMex.ApplicationServices.OANewService;
 using JalriMex.ApplicationServices.OAService;
 using JalriMex.ApplicationServices.OAUserInfo;
 using JalriMex.AuthorizationObject;
+using JalriMex.BPM.DataAccess.Common;
+using JalriMex.BPMObject;
 using System.Web.UI;
 
 
@@ -184,6 +187,35 @@ namespace JalriMex.ApplicationServices
                 return false;
             }
        }
+
+        /// <summary>
+        /// 发送待办消息：按任务的IsSendOAMsg、IsSendSMS通知任务的审批人（OA、IM）
+        /// </summary>
+        /// <param name="task">任务实例</param>
+        /// <returns>是否发送成功</returns>
+        public static bool SendMsg(WFTaskInstance task)
+        {
+            try
+            {
+                // The approvers are read with the procedure of BPMObjectManager.GetApprover.
+                List<ParameterBase> paras = new List<ParameterBase>();
+                paras.Add(new DefaultParameter() { Name = "@p_OrgID", Value = task.OrgID, Direction = Direction.Input });
+                paras.Add(new DefaultParameter() { Name = "@p_DutyID", Value = task.DutyID, Direction = Direction.Input });
+                paras.Add(new DefaultParameter() { Name = "@p_UserID", Value = task.UserID, Direction = Direction.Input });
+                List<CYUser> user = DatabaseService.ExecuteReader<CYUser>("P1GetApprover", paras).ToList();
+                bool success = false;
+                // OA unless the submitter turned it off; SMS only when asked for.
+                if (task.IsSendOAMsg != false)
+                {
+                    success = SendOAMsg(user, task.WFTaskInstanceID, "任务名称：" + task.WFTaskInstanceName + "。", task.IsSendSMS == true);
+                }
+                return IMService.SendIMMsg(user, task.WFTaskInstanceID) || success;
+            }
+            catch
+            {
+                return false;
+            }
+        }
         #endregion 
 
         /// <summary>

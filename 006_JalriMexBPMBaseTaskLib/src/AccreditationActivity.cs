@@ -12,7 +12,7 @@ using System.Activities.Presentation;
 using System.Windows;
 using System.Activities.Presentation.Toolbox;
 using System.Windows.Markup;
-using JalriMex.Service.MessageService;
+using JalriMex.ApplicationServices;
 using System.Threading.Tasks;
 
 namespace JalriMex.BPM.Base.TaskLib

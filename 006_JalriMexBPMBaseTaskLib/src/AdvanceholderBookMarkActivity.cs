@@ -3,7 +3,7 @@ using JalriMex.BPM.Engine;
 using JalriMex.BPM.ObjectManager;
 using JalriMex.BPMObject;
 using JalriMex.FormObject;
-using JalriMex.Service.MessageService;
+using JalriMex.ApplicationServices;
 using System;
 using System.Activities;
 using System.Activities.Presentation;

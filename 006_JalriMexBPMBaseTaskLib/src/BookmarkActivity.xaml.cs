@@ -19,7 +19,7 @@ using JalriMex.BPM.ObjectManager;
 using JalriMex.AuthorizationManager;
 using JalriMex.AuthorizationObject;
 
-using JalriMex.Service.MessageService;
+using JalriMex.ApplicationServices;
 using JalriMex.FormObject;
 
 namespace JalriMex.BPM.Base.TaskLib

@@ -13,7 +13,7 @@ using JalriMex.BPMObjectWrapper;
 using JalriMex.CustomExpression.Kernels;
 using JalriMex.RennoVel;
 using JalriMex.FormObject;
-using JalriMex.Service.MessageService;
+using JalriMex.ApplicationServices;
 using System.Activities.Presentation;
 
 

@@ -8,7 +8,7 @@ using JalriMex.AuthorizationObject;
 using JalriMex.BPM.Engine;
 using JalriMex.BPM.ObjectManager;
 using JalriMex.BPMObject;
-using JalriMex.Service.MessageService;
+using JalriMex.ApplicationServices;
 
 namespace JalriMex.BPM.Base.TaskLib
 {

@@ -9,7 +9,7 @@ using JalriMex.BPM.ObjectManager;
 using JalriMex.BPMObject;
 using JalriMex.RennoVel;
 using JalriMex.FormObject;
-using JalriMex.Service.MessageService;
+using JalriMex.ApplicationServices;
 using System;
 using JalriMex.BPMObjectWrapper;
 using JalriMex.AuthorizationObjectWrapper;

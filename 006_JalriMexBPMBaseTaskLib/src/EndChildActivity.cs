@@ -7,7 +7,7 @@ using JalriMex.AuthorizationObject;
 using JalriMex.BPM.Engine;
 using JalriMex.BPM.ObjectManager;
 using JalriMex.BPMObject;
-using JalriMex.Service.MessageService;
+using JalriMex.ApplicationServices;
 using System;
 
 namespace JalriMex.BPM.Base.TaskLib

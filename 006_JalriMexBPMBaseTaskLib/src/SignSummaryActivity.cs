@@ -11,7 +11,7 @@ using System.Collections.Generic;
 using System.Activities.Presentation;
 using JalriMex.BPM.ObjectManager;
 using JalriMex.Utility;
-using JalriMex.Service.MessageService;
+using JalriMex.ApplicationServices;
 using JalriMex.BPM.Engine;
 using JalriMex.FormObject;
 using JalriMex.CustomExpression;

@@ -5,7 +5,7 @@ using JalriMex.BPM.ObjectManager;
 using JalriMex.BPMObject;
 using JalriMex.BPMObjectWrapper;
 using JalriMex.FormObject;
-using JalriMex.Service.MessageService;
+using JalriMex.ApplicationServices;
 using Microsoft.Practices.Prism.Commands;
 using System;
 using System.Collections.Generic;

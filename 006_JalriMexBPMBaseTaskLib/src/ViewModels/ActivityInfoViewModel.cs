@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using JalriMex.BPMObject;
 using Microsoft.Practices.Prism.Commands;
 using JalriMex.BPM.Base.TaskLib.Objects;
-using JalriMex.Service.MessageService;
+using JalriMex.ApplicationServices;
 using System.Xml.Linq;
 using System.IO;
 using System.Windows.Controls;
