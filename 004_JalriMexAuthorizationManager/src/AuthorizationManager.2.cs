@@ -21,7 +21,7 @@ namespace JalriMex.AuthorizationManager
         public CYUser GetUser(string UserName)
         {
             IList<ParameterBase> paras = new DefaultParameter[]{
-                new DefaultParameter(){Name="@UserName",Value=UserName,Direction= Direction.IN}
+                new DefaultParameter(){Name="@UserName",Value=UserName,Direction= Direction.Input}
              };
             IList<CYUser> users = DatabaseService.ExecuteReader<CYUser>("P1GetUserByName", paras);
             // Only the first matching row is used; any further rows for the same login name are
@@ -42,7 +42,7 @@ namespace JalriMex.AuthorizationManager
         public CYUser GetUserByID(string userID)
         {
             IList<ParameterBase> paras = new DefaultParameter[]{
-                new DefaultParameter(){Name="@UserID",Value=userID,Direction= Direction.IN}
+                new DefaultParameter(){Name="@UserID",Value=userID,Direction= Direction.Input}
              };
             IList<CYUser> users = DatabaseService.ExecuteReader<CYUser>("P1GetUserByID", paras);
             if (users.Count > 0)
@@ -67,7 +67,7 @@ namespace JalriMex.AuthorizationManager
         public IEnumerable<CYUser> GetUsersByOrg(string orgId)
         {
             IList<ParameterBase> paras = new DefaultParameter[]{
-                new DefaultParameter(){Name="@OrgID",Value=orgId,Direction= Direction.IN}
+                new DefaultParameter(){Name="@OrgID",Value=orgId,Direction= Direction.Input}
              };
             return DatabaseService.ExecuteReader<CYUser>("P1GetUserByOrg", paras);
         }
@@ -79,7 +79,7 @@ namespace JalriMex.AuthorizationManager
         {
             string p_xmlUser = Utility.Serializer<CYUser>(newUsers);
             IList<ParameterBase> paras = new DefaultParameter[]{
-                new DefaultParameter(){Name="@p_xmlUser",Direction=Direction.IN, Value= p_xmlUser}
+                new DefaultParameter(){Name="@p_xmlUser",Direction=Direction.Input, Value= p_xmlUser}
              };
             try
             {
@@ -100,13 +100,37 @@ namespace JalriMex.AuthorizationManager
         {
             string p_xmlUser = Utility.Serializer<CYUser>(users);
             IList<ParameterBase> paras = new DefaultParameter[]{
-                new DefaultParameter(){Name="@p_xmlUser",Direction=Direction.IN, Value=p_xmlUser}
+                new DefaultParameter(){Name="@p_xmlUser",Direction=Direction.Input, Value=p_xmlUser}
              };
             try
             {
                 // The affected-row count is not checked, so the method returns true even when no
                 // row matched; false only means the call threw.
                 var num = DatabaseService.ExecuteNonQuery("[P1UpdateUser]", paras);
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// 根据Users集合删除Users
+        /// </summary>
+        public bool DeleteUsers(IEnumerable<CYUser> users)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (CYUser item in users)
+            {
+                sb.Append(item.UserID + ",");
+            }
+            IList<ParameterBase> paras = new DefaultParameter[]{
+                new DefaultParameter(){Name="@UserIDs",Value=sb.ToString(),Direction=Direction.Input}
+             };
+            try
+            {
+                DatabaseService.ExecuteNonQuery("P1DeleteUser", paras);
                 return true;
             }
             catch
@@ -124,9 +148,9 @@ namespace JalriMex.AuthorizationManager
             {
                 IList<ParameterBase> paras = new DefaultParameter[]
                 { 
-                  new DefaultParameter(){Name="@p_UserID",Value=userID,  Direction= Direction.IN}, 
-                  new DefaultParameter(){Name="@p_OldPassword",Value=oldPWD,  Direction= Direction.IN}, 
-                  new DefaultParameter(){Name="@p_NewPassword",Value=newPWD,  Direction= Direction.IN} 
+                  new DefaultParameter(){Name="@p_UserID",Value=userID,  Direction= Direction.Input}, 
+                  new DefaultParameter(){Name="@p_OldPassword",Value=oldPWD,  Direction= Direction.Input}, 
+                  new DefaultParameter(){Name="@p_NewPassword",Value=newPWD,  Direction= Direction.Input} 
                 };
                 // The procedure's scalar result is cast straight to bool, so it must return a bit
                 // value; any other type throws InvalidCastException, which is rethrown to the
@@ -155,9 +179,9 @@ namespace JalriMex.AuthorizationManager
         {
             IList<ParameterBase> paras = new DefaultParameter[]
                 { 
-                  new DefaultParameter(){Name="@UserID",Value=userID,  Direction= Direction.IN}, 
-                  new DefaultParameter(){Name="@OrgID",Value=orgID,  Direction= Direction.IN}, 
-                  new DefaultParameter(){Name="@DutyID",Value=dutyID,  Direction= Direction.IN} 
+                  new DefaultParameter(){Name="@UserID",Value=userID,  Direction= Direction.Input}, 
+                  new DefaultParameter(){Name="@OrgID",Value=orgID,  Direction= Direction.Input}, 
+                  new DefaultParameter(){Name="@DutyID",Value=dutyID,  Direction= Direction.Input} 
                 };
             try
             {
@@ -179,7 +203,7 @@ namespace JalriMex.AuthorizationManager
         public IEnumerable<CYEmployee> GetEmployeesByOrg(string OrgID)
         {
             IList<ParameterBase> paras = new DefaultParameter[]{
-                new DefaultParameter(){Name="@OrgID",Value=OrgID,Direction= Direction.IN}
+                new DefaultParameter(){Name="@OrgID",Value=OrgID,Direction= Direction.Input}
              };
             return DatabaseService.ExecuteReader<CYEmployee>("P1GetEmployeeByOrg", paras);
         }
@@ -190,7 +214,7 @@ namespace JalriMex.AuthorizationManager
         public IEnumerable<CYEmployee> GetEmployeesByID(string employeeId)
         {
             IList<ParameterBase> paras = new DefaultParameter[]{
-                new DefaultParameter(){Name="@p_EmployeeIDs",Value=employeeId,Direction= Direction.IN}
+                new DefaultParameter(){Name="@p_EmployeeIDs",Value=employeeId,Direction= Direction.Input}
              };
             return DatabaseService.ExecuteReader<CYEmployee>("P1GetEmployeeByID", paras);
         }
@@ -203,7 +227,7 @@ namespace JalriMex.AuthorizationManager
             string p_xmlEmployee = Utility.Serializer<CYEmployee>(newEmployees);
             IList<ParameterBase> paras = new DefaultParameter[]{
                 
-                new DefaultParameter(){Name="@p_xmlEmployee",Direction=Direction.IN,Value= p_xmlEmployee}
+                new DefaultParameter(){Name="@p_xmlEmployee",Direction=Direction.Input,Value= p_xmlEmployee}
              };
             try
             {
@@ -224,7 +248,7 @@ namespace JalriMex.AuthorizationManager
         {
             string p_xmlEmployee = Utility.Serializer<CYEmployee>(employees);
             IList<ParameterBase> paras = new DefaultParameter[]{
-                new DefaultParameter(){Name="@p_xmlEmployee",Direction=Direction.IN, Value=p_xmlEmployee}
+                new DefaultParameter(){Name="@p_xmlEmployee",Direction=Direction.Input, Value=p_xmlEmployee}
              };
             try
             {
@@ -262,7 +286,7 @@ namespace JalriMex.AuthorizationManager
         {
 
             IList<ParameterBase> paras = new DefaultParameter[]{
-                new DefaultParameter(){Direction=Direction.IN, Value= employeIds,Name="@EmployeeIDs"}
+                new DefaultParameter(){Direction=Direction.Input, Value= employeIds,Name="@EmployeeIDs"}
              };
             try
             {
@@ -287,16 +311,19 @@ namespace JalriMex.AuthorizationManager
         {
             IList<ParameterBase> paras = new DefaultParameter[]
             { 
-              new DefaultParameter{Name="@p_DutyName",Value=dutyName,Direction=Direction.IN},
-              new DefaultParameter{Name="@p_OrgID",Value=orgID,Direction=Direction.IN},
+              new DefaultParameter{Name="@p_DutyName",Value=dutyName,Direction=Direction.Input},
+              new DefaultParameter{Name="@p_OrgID",Value=orgID,Direction=Direction.Input},
             };
             return DatabaseService.ExecuteReader<CYDuty>("P1GetDutyByDutyName", paras);
         }
 
         public IEnumerable<CYDuty> GetDutyByOrg(string orgId)
         {
-            // Always throws, so callers must use GetAllDuty or GetDutyByUser instead.
-            throw new Exception();
+            IList<ParameterBase> paras = new DefaultParameter[]
+            { 
+              new DefaultParameter{Name="@OrgID",Value=orgId,Direction=Direction.Input},
+            };
+            return DatabaseService.ExecuteReader<CYDuty>("P1GetDutyByOrg", paras);
         }
         /// <summary>
         /// 根据身份获取身份所有的职责
@@ -306,8 +333,8 @@ namespace JalriMex.AuthorizationManager
         {
             IList<ParameterBase> paras = new DefaultParameter[]
             { 
-              new DefaultParameter{Name="@IdentityID",Value=userId,Direction=Direction.IN},
-              new DefaultParameter{Name="@IdentityType",Value="0",Direction=Direction.IN},
+              new DefaultParameter{Name="@IdentityID",Value=userId,Direction=Direction.Input},
+              new DefaultParameter{Name="@IdentityType",Value="0",Direction=Direction.Input},
             };
             return DatabaseService.ExecuteReader<CYDuty>("P1GetDuty", paras);
         }
@@ -320,7 +347,7 @@ namespace JalriMex.AuthorizationManager
             string p_xmlDuty = Utility.Serializer<CYDuty>(newDuties);
             //为传入参数创建一个数组
             IList<ParameterBase> paras = new DefaultParameter[]{
-                new DefaultParameter(){Name="@p_xmlDuty", Value= p_xmlDuty, Direction=Direction.IN}
+                new DefaultParameter(){Name="@p_xmlDuty", Value= p_xmlDuty, Direction=Direction.Input}
              };
             // Unlike AddUsers and AddEmployees, there is no try/catch here, so database errors
             // propagate to the caller instead of becoming null.
@@ -335,7 +362,7 @@ namespace JalriMex.AuthorizationManager
             string p_xmlDuty = Utility.Serializer<CYDuty>(Duties);
             //为传入参数创建一个数组
             IList<ParameterBase> paras = new DefaultParameter[]{
-                new DefaultParameter(){Name="@p_xmlDuty",Value=p_xmlDuty,Direction=Direction.IN}
+                new DefaultParameter(){Name="@p_xmlDuty",Value=p_xmlDuty,Direction=Direction.Input}
              };
             try
             {
@@ -372,7 +399,7 @@ namespace JalriMex.AuthorizationManager
         {
             //为传入参数创建一个数组
             IList<ParameterBase> paras = new DefaultParameter[]{
-                new DefaultParameter(){Name="@DutyIDs", Value=dutyIds, Direction=Direction.IN}
+                new DefaultParameter(){Name="@DutyIDs", Value=dutyIds, Direction=Direction.Input}
              };
             try
             {
@@ -394,7 +421,7 @@ namespace JalriMex.AuthorizationManager
         public IEnumerable<CYClaim> GetClaimsByUserId(string UserID)
         {
             IList<ParameterBase> paras = new DefaultParameter[]{
-                new DefaultParameter(){Name="@UserID",Value=UserID,Direction= Direction.IN}
+                new DefaultParameter(){Name="@UserID",Value=UserID,Direction= Direction.Input}
              };
             return DatabaseService.ExecuteReader<CYClaim>("[P1GetClaimByUserID]", paras);
         }
@@ -405,7 +432,7 @@ namespace JalriMex.AuthorizationManager
         public IEnumerable<CYClaim> GetClaimsBySetId(string ClaimSetID)
         {
             IList<ParameterBase> paras = new DefaultParameter[]{
-                new DefaultParameter(){Name="@ClaimSetID",Value=ClaimSetID,Direction= Direction.IN}
+                new DefaultParameter(){Name="@ClaimSetID",Value=ClaimSetID,Direction= Direction.Input}
              };
             return DatabaseService.ExecuteReader<CYClaim>("[P1GetClaimBySetID]", paras);
         }
@@ -417,7 +444,7 @@ namespace JalriMex.AuthorizationManager
         public IEnumerable<ApproveIdeaPermission> GetApproveIdeaPermissions(string wfTaskTempalteID)
         {
             IList<ParameterBase> paras = new DefaultParameter[]{
-                new DefaultParameter(){Name="@p_WFTaskTemplateID",Value=wfTaskTempalteID,Direction= Direction.IN}
+                new DefaultParameter(){Name="@p_WFTaskTemplateID",Value=wfTaskTempalteID,Direction= Direction.Input}
              };
             // An empty template ID is passed through unchanged, and an unknown ID yields an empty
             // sequence from the reader.

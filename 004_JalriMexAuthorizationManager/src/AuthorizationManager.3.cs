@@ -99,6 +99,34 @@ namespace JalriMex.AuthorizationManager
             return DatabaseService.ExecuteNonQuery("P1DeleteAllClaim", parameters) > 0;
         }
 
+        /// <summary>
+        /// 授权管理，清除授权对象某一类资源的权限记录
+        /// </summary>
+        public bool DeleteAllRightByResource(string identityId, IdentityType identityType, ResourceType resourceType)
+        {
+            IList<ParameterBase> parameters = new List<ParameterBase>() {
+                 new DefaultParameter() { Name = "@IdentityID", Value = identityId, Direction = Direction.Input },
+                 new DefaultParameter() { Name = "@IdentityType", Value = (int)identityType, Direction = Direction.Input },
+                 new DefaultParameter() { Name = "@ResourceType", Value = (int)resourceType, Direction = Direction.Input }
+            };
+            return DatabaseService.ExecuteNonQuery("P1DeleteAllClaimByResource", parameters) > 0;
+        }
+
+
+        /// <summary>
+        /// 通过资源取得资源对象
+        /// </summary>
+        public IEnumerable<T> GetResourceObject<T>(ResourceType resType, string ResourceIDs)
+        {
+            IList<ParameterBase> parameters = new DefaultParameter[] { 
+                new DefaultParameter() { Name = "@ResourceType", Value = (int)resType, Direction = Direction.Input },
+                new DefaultParameter() { Name = "@ResourceIDs", Value = ResourceIDs, Direction = Direction.Input }
+            };
+            // T has no new() constraint in IAuthorizationManager, so ExecuteReader<T> is reached through reflection.
+            return (IEnumerable<T>)typeof(DatabaseService).GetMethod("ExecuteReader", new[] { typeof(string), typeof(IList<ParameterBase>) })
+                .MakeGenericMethod(typeof(T)).Invoke(null, new object[] { "P1GetResourceObject", parameters });
+        }
+
 
         /// <summary>
         /// 授权管理，查询机构或用户对资源（表格、报表）的权限设置

@@ -53,6 +53,5 @@ namespace JalriMex.AuthorizationManager
             DatabaseService.ExecuteNonQuery("P9OADeptUserUpdate", sParameters);
             return true;
         }
-        private static Object syncObj = new Object();
     }
 }

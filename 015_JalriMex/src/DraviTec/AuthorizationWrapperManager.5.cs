@@ -12,7 +12,7 @@ namespace JalriMex.DraviTec {
     /// for the UI. Every method repeats the same Using call, so a change to the endpoint name, the
     /// count argument or the ExceptionHit type has to be made in all of them.
     /// </summary>
-    public class AuthorizationWrapperManager : IAuthorizationWrapperManager {
+    public partial class AuthorizationWrapperManager : IAuthorizationWrapperManager {
         #region IAuthorizationWrapperManager 成员
 
         /// <summary>

@@ -1,0 +1,25 @@
+using JalriMex.ObjectBase;
+using JalriMex.AuthorizationObject;
+namespace JalriMex.AuthorizationObjectWrapper
+{
+    /// <summary>
+    /// 辅助核算对照包装对象
+    /// </summary>
+    public partial class AssistSetWrapper : CalnoRixBase
+    {
+        private AssistSet assistSet;
+
+        public AssistSetWrapper(AssistSet pAssistSet)
+        {
+            this.assistSet = pAssistSet;
+        }
+
+        /// <summary>
+        /// 对象类型
+        /// </summary>
+        public override CalnoRixType ObjectType
+        {
+            get { return CalnoRixType.AssistSet; }
+        }
+    }
+}
