@@ -32,8 +32,10 @@ namespace JalriMex.ApplicationServices
             string UserUrl = ConfigurationManager.AppSettings["IM_Url"];
             EndpointAddress userAddress = new EndpointAddress(UserUrl);
             // Mono can't read a wsHttpBinding configuration (WSHttpBinding("http") throws
-            // NotImplementedException there): the binding is set here, without security.
-            WSHttpBinding userBinding = new WSHttpBinding(SecurityMode.None);
+            // NotImplementedException there): the binding is set here, as WSHttpBinding without
+            // security sends it (SOAP 1.2, WS-Addressing). Mono's WSHttpBinding itself leaves a
+            // transaction current on the calling thread, which later database calls would join.
+            Binding userBinding = new CustomBinding(new TextMessageEncodingBindingElement(MessageVersion.Soap12WSAddressing10, System.Text.Encoding.UTF8), new HttpTransportBindingElement());
             ChannelFactory<IHttpMsg> userFactory = new ChannelFactory<IHttpMsg>(userBinding, userAddress);
             return userFactory.CreateChannel();
         }

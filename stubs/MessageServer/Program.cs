@@ -63,9 +63,11 @@ namespace MessageServer
             listener.Start();
             new Thread(Listen) { IsBackground = true }.Start();
             host = new ServiceHost(this);
-            // Mono's WSHttpBinding listens on every address unless its transport compares host names exactly.
-            CustomBinding binding = new CustomBinding(new WSHttpBinding(SecurityMode.None));
-            binding.Elements.Find<HttpTransportBindingElement>().HostNameComparisonMode = HostNameComparisonMode.Exact;
+            // What WSHttpBinding without security sends (SOAP 1.2, WS-Addressing), on a transport that
+            // compares host names exactly: Mono's WSHttpBinding listens on every address, and its
+            // transaction flow element leaves a transaction current on the thread that opens the host.
+            CustomBinding binding = new CustomBinding(new TextMessageEncodingBindingElement(MessageVersion.Soap12WSAddressing10, Encoding.UTF8),
+                new HttpTransportBindingElement { HostNameComparisonMode = HostNameComparisonMode.Exact });
             host.AddServiceEndpoint(typeof(IHttpMsg), binding, BaseUrl + "IM");
             host.Open();
         }

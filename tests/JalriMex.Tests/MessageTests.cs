@@ -11,6 +11,10 @@ using JalriMex.AuthorizationObject;
 using MessageServer;
 using Xunit;
 
+// MessageTests swaps Mono's configuration system back while System.Web starts (see below): no
+// other test may read the configuration at that moment.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace JalriMex.Tests
 {
     /// <summary>
