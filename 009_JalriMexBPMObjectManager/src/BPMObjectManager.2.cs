@@ -5,9 +5,7 @@ using System.Xml.Schema;
 
 using JalriMex.BPMObject;
 using JalriMex.ReportObject;
-using JalriMex.BPM.ObjectBase;
 using JalriMex.FormObject;
-using JalriMex.AuthorizationObject.DynamicOrg;
 
 using JalriMex.BPM.DataAccess.Common;
 
@@ -48,6 +46,30 @@ namespace JalriMex.BPM.ObjectManager
         }
 
 
+
+        /// <summary>
+        /// 任务模板查找
+        /// </summary>
+        public IEnumerable<WFTaskTemplate> GetWFTaskTemplates(string wfTemplateIds)
+        {
+            WFTaskTemplateManager wfTaskTempMan = new WFTaskTemplateManager();
+            return wfTaskTempMan.GetWFTaskTemplates(wfTemplateIds);
+        }
+
+        /// <summary>
+        /// 根据环节模板ID数组获取环节信息
+        /// </summary>
+        public IEnumerable<WFTaskTemplate> GetWFTaskTemplatesByIDs(string wfTaskTemplateIds)
+        {
+            WFTaskTemplateManager wfTaskTempMan = new WFTaskTemplateManager();
+            return wfTaskTempMan.GetWFTaskTemplatesByIDs(wfTaskTemplateIds);
+        }
+
+        public IEnumerable<WFTaskTemplate> GetWFTaskTemplatesByTemplateIDAndName(string wfTemplateId, string displayName)
+        {
+            WFTaskTemplateManager wfTaskTempMan = new WFTaskTemplateManager();
+            return wfTaskTempMan.GetWFTaskTemplatesByTemplateIDAndName(wfTemplateId, displayName);
+        }
 
         /// <summary>
         /// 更新任务模板信息

@@ -71,7 +71,7 @@ namespace JalriMex.BPM.ObjectManager
                 {
                     Name="@p_RetCode",
                     Value=retCode,
-                    Direction=Direction.Out
+                    Direction=Direction.Output
                 }
             };
 
@@ -139,7 +139,7 @@ namespace JalriMex.BPM.ObjectManager
                 {
                     Name="@p_IsOverallRationing",
                     Value=returnIsLump,
-                    Direction=Direction.Out
+                    Direction=Direction.Output
                 }
             };
 

@@ -9,8 +9,6 @@ using System.Data.Sql;
 
 using JalriMex.BPMObject;
 using JalriMex.BPM.DataAccess.Common;
-using JalriMex.BPM.ObjectManager.DataAccess;
-using JalriMex.FormObject.Facade;
 using JalriMex.AuthorizationObject;
 using JalriMex.ReportObject;
 
@@ -236,7 +234,7 @@ namespace JalriMex.BPM.ObjectManager
             // With no dictionary, the procedure runs without parameters. Otherwise each entry
             // becomes an input parameter, and ToList forces the lazy sequence before the call.
             if (paramDict == null)
-                return DatabaseService.ExecuteDataTable(procedure);
+                return DatabaseService.ExecuteDataTable(procedure, null);
             else
                 return DatabaseService.ExecuteDataTable(procedure, GetParameter(paramDict).ToList());
         }

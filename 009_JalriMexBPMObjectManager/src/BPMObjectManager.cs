@@ -42,22 +42,6 @@ namespace JalriMex.BPM.ObjectManager
 
         public CYUser CurrentUser { get; set; }
 
-        #region private
-        /// <summary>
-        /// Lazy iterator: nothing is read until the result is enumerated. Every value is turned
-        /// into a string with ToString, so a null value in the dictionary throws at that point, and
-        /// every parameter is input only.
-        /// </summary>
-        private IEnumerable<ParameterBase> GetParameter(IDictionary parameters)
-        {
-            foreach (var item in parameters.Keys)
-            {
-                yield return new DefaultParameter { Name = item.ToString(), Value = parameters[item].ToString(), Direction = JalriMex.BPM.DataAccess.Common.Direction.Input };
-            }
-
-        }
-        #endregion
-
         /// <summary>
         /// 类别：M1
         /// 方法名称：GetWFTemplates
@@ -480,6 +464,191 @@ namespace JalriMex.BPM.ObjectManager
             return result;
         }
 
+        #endregion
+
+        #region 任务实例
+        /// <summary>
+        /// 分别查询得到工作流任务实例
+        /// </summary>
+        public IEnumerable<WFTaskInstance> GetWFTasks(string userId)
+        {
+            IList<ParameterBase> parameters = new[]
+                    {
+                        new DefaultParameter {Name = "@p_UserID", Value = userId, Direction = Direction.Input},
+                    };
+            return DatabaseService.ExecuteReader<WFTaskInstance>("P1GetWFTaskInstance", parameters);
+        }
+
+        /// <summary>
+        /// 根据ID，查询指定任务
+        /// </summary>
+        public IEnumerable<WFTaskInstance> GetWFTasksById(string wfTaskInstanceId)
+        {
+            IList<ParameterBase> parameters = new[]
+                    {
+                        new DefaultParameter {Name = "@p_WFTaskInstanceID", Value = wfTaskInstanceId, Direction = Direction.Input},
+                    };
+            return DatabaseService.ExecuteReader<WFTaskInstance>("P1GetWFTaskInstanceByID", parameters);
+        }
+
+        /// <summary>
+        /// 根据工作流实例ID，查询其全部任务
+        /// </summary>
+        public IEnumerable<WFTaskInstance> GetWFTasksByWFInstanceId(string wfInstanceId)
+        {
+            IList<ParameterBase> parameters = new[]
+                    {
+                        new DefaultParameter {Name = "@p_WFInstanceID", Value = wfInstanceId, Direction = Direction.Input},
+                    };
+            return DatabaseService.ExecuteReader<WFTaskInstance>("P1GetWFTaskInstanceByWFInstanceID", parameters);
+        }
+
+        /// <summary>
+        /// 查询当前用户的工作流任务实例(包括启动的、待办的、已办的)
+        /// </summary>
+        public IEnumerable<WFTaskInstanceExt> GetWFTasksExt(string userId)
+        {
+            IList<ParameterBase> parameters = new[]
+                    {
+                        new DefaultParameter {Name = "@p_UserID", Value = userId, Direction = Direction.Input},
+                    };
+            return DatabaseService.ExecuteReader<WFTaskInstanceExt>("P1GetWFTaskInstanceExt", parameters);
+        }
+
+        /// <summary>
+        /// 分页查询待办事项
+        /// </summary>
+        public IEnumerable<WFTaskInstanceExt> GetWFTasksExt(string userId, int pageSize, int pageRow, string orderField, bool orderType, string strWhere, out int total)
+        {
+            IList<ParameterBase> parameters = new[]
+                    {
+                        new DefaultParameter {Name = "@p_UserID", Value = userId, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_PageSize", Value = pageSize, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_PageRow", Value = pageRow, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_OrderField", Value = orderField, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_OrderType", Value = orderType, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_strWhere", Value = strWhere, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_RecTotal", Value = 0, Direction = Direction.Output}
+                    };
+            var result = DatabaseService.ExecuteReader<WFTaskInstanceExt>("P1GetWFTaskInstanceExtPage", parameters);
+            total = int.Parse(parameters[6].Value.ToString());
+            return result;
+        }
+
+        /// <summary>
+        /// 分页查询待办事项(包括关键字查询)
+        /// </summary>
+        public IEnumerable<WFTaskInstanceExt> GetWFTasksExtByPage(string userId, int pageSize, int pageRow, string orderField, bool orderType, string strWhere, string keyWords, out int total)
+        {
+            IList<ParameterBase> parameters = new[]
+                    {
+                        new DefaultParameter {Name = "@p_UserID", Value = userId, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_PageSize", Value = pageSize, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_PageRow", Value = pageRow, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_OrderField", Value = orderField, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_OrderType", Value = orderType, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_strWhere", Value = strWhere, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_strKeyWords", Value = keyWords, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_RecTotal", Value = 0, Direction = Direction.Output}
+                    };
+            var result = DatabaseService.ExecuteReader<WFTaskInstanceExt>("P1GetWFTaskInstanceExtPageByKeyWords", parameters);
+            total = int.Parse(parameters[7].Value.ToString());
+            return result;
+        }
+
+        /// <summary>
+        /// 任务更新
+        /// </summary>
+        public bool UpdateWFTasks(IEnumerable<WFTaskInstance> wfTasks)
+        {
+            string xmlformat = Utility.Serializer<WFTaskInstance>(wfTasks);
+            IList<ParameterBase> parameters = new[]
+                    {
+                        new DefaultParameter { Name = "@p_xmlWFTaskInstance", Direction = Direction.Input, Value = xmlformat }
+                    };
+            DatabaseService.ExecuteNonQuery("P1UpdateWFTaskInstance", parameters);
+            return true;
+        }
+
+        /// <summary>
+        /// 工作流任务添加。IsType：true为系统、加签、会签、传阅、等待子流程等附加任务，false(默认)为环节本身的任务
+        /// </summary>
+        public IEnumerable<WFTaskInstance> AddTasks(IEnumerable<WFTaskInstance> newTasks, bool IsType = false)
+        {
+            string xmlformat = Utility.Serializer<WFTaskInstance>(newTasks);
+            IList<ParameterBase> parameters = new[]
+                    {
+                        new DefaultParameter { Name = "@p_xmlWFTaskInstance", Direction = Direction.Input, Value = xmlformat },
+                        new DefaultParameter { Name = "@p_IsType", Direction = Direction.Input, Value = IsType }
+                    };
+            DatabaseService.ExecuteNonQuery("P1AddWFTaskInstance", parameters);
+            return newTasks;
+        }
+
+        /// <summary>
+        /// 任务删除
+        /// </summary>
+        public bool DeleteWFTasks(IEnumerable<WFTaskInstance> wfTasks)
+        {
+            string taskIds = string.Empty;
+            foreach (var wfTask in wfTasks)
+            {
+                taskIds += wfTask.WFTaskInstanceID + ",";
+            }
+            return DeleteWFTasks(taskIds);
+        }
+
+        public bool DeleteWFTasks(string taskIds)
+        {
+            IList<ParameterBase> parameters = new[]
+                    {
+                        new DefaultParameter {Name = "@p_WFTaskInstanceIDs", Value = taskIds, Direction = Direction.Input},
+                    };
+            DatabaseService.ExecuteNonQuery("P1DeleteWFTaskInstance", parameters);
+            return true;
+        }
+
+        /// <summary>
+        /// 更新单个任务实例状态
+        /// </summary>
+        public bool UpdateTaskInstanceStatus(string taskInsId, EnumWFStatus status)
+        {
+            IList<ParameterBase> parameters = new[]
+                    {
+                        new DefaultParameter {Name = "@p_WFTaskInstanceID", Value = taskInsId, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_NStatus", Value = status, Direction = Direction.Input}
+                    };
+            DatabaseService.ExecuteNonQuery("P1UpdateWFTaskInstanceStatusByID", parameters);
+            return true;
+        }
+
+        /// <summary>
+        /// 获取任务实例的审批记录
+        /// </summary>
+        public IEnumerable<JalriMex.FormObject.ApproveHistory> GetApproveHistoryByTaskInstanceId(string taskInstanceId)
+        {
+            IList<ParameterBase> parameters = new[]
+                    {
+                        new DefaultParameter {Name = "@p_WFTaskInstanceID", Value = taskInstanceId, Direction = Direction.Input},
+                    };
+            return DatabaseService.ExecuteReader<JalriMex.FormObject.ApproveHistory>("P1GetApproveHistoryByWFTaskInstanceID", parameters);
+        }
+
+        /// <summary>
+        /// 跳转校验：环节模板允许来往跳转(IsJumpSelf)且该组织、职务、用户已在本流程实例中发起或办理过时返回true，环节自动通过
+        /// </summary>
+        public bool JumpPersonCHK(string wfTaskTemplateID, string wfInstanceID, string orgID, string dutyID, string userID)
+        {
+            IList<ParameterBase> parameters = new[]
+                    {
+                        new DefaultParameter {Name = "@p_WFTaskTemplateID", Value = wfTaskTemplateID, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_WFInstanceID", Value = wfInstanceID, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_OrgID", Value = orgID, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_DutyID", Value = dutyID, Direction = Direction.Input},
+                        new DefaultParameter {Name = "@p_UserID", Value = userID, Direction = Direction.Input}
+                    };
+            return Convert.ToBoolean(DatabaseService.ExecuteScalar("P1JumpPersonChk", parameters));
+        }
         #endregion
     }
 }

@@ -229,6 +229,48 @@ namespace JalriMex.BPM.ObjectManager
             return DatabaseService.ExecuteReader<IndicatorType>("P1GetIndicatorType", param);
         }
 
+        /// <summary>
+        /// 添加指标类型
+        /// </summary>
+        public IEnumerable<IndicatorType> AddIndicatorType(IEnumerable<IndicatorType> indicatorTypes)
+        {
+            string xml = JalriMex.BPM.DataAccess.Common.Utility.Serializer<IndicatorType>(indicatorTypes);
+            IList<ParameterBase> param = new ParameterBase[]{
+                new DefaultParameter(){Name="@p_xmlIndicatorType",Direction=Direction.Input,Value=xml}
+            };
+            return DatabaseService.ExecuteReader<IndicatorType>("P1AddIndicatorType", param);
+        }
+
+        /// <summary>
+        /// 更新指标类型
+        /// </summary>
+        public bool UpdateIndicatorType(IEnumerable<IndicatorType> indicatorTypes)
+        {
+            string xml = JalriMex.BPM.DataAccess.Common.Utility.Serializer<IndicatorType>(indicatorTypes);
+            IList<ParameterBase> param = new ParameterBase[]{
+                new DefaultParameter(){Name="@p_xmlIndicatorType",Direction=Direction.Input,Value=xml}
+            };
+            DatabaseService.ExecuteNonQuery("P1UpdateIndicatorType", param);
+            return true;
+        }
+
+        /// <summary>
+        /// 删除指标类型，ID使用分号隔开
+        /// </summary>
+        public bool DeleteIndicatorType(IEnumerable<IndicatorType> indicatorTypes)
+        {
+            return this.DeleteIndicatorType(string.Join(";", indicatorTypes.Select(s => s.IndicatorTypeID)));
+        }
+
+        public bool DeleteIndicatorType(string indicatorTypeIds)
+        {
+            IList<ParameterBase> param = new ParameterBase[]{
+                new DefaultParameter(){Name="@p_IndicatorTypeIDs",Direction=Direction.Input,Value=indicatorTypeIds}
+            };
+            DatabaseService.ExecuteNonQuery("P1DeleteIndicatorType", param);
+            return true;
+        }
+
         #endregion
 
         #region Indicator
@@ -281,7 +323,7 @@ namespace JalriMex.BPM.ObjectManager
         /// <returns></returns>
         public IEnumerable<Indicator> GetIndicatorByParentId(string parentIndicatorId)
         {
-            return DatabaseService.ExecuteReader<Indicator>("P1GetIndicatorChildren", new DefaultParameter() { Name = "@IndicatorID", Value = parentIndicatorId, Direction = Direction.Input });
+            return DatabaseService.ExecuteReader<Indicator>("P1GetIndicatorChildren", new[] { new DefaultParameter() { Name = "@IndicatorID", Value = parentIndicatorId, Direction = Direction.Input } });
         }
 
         public IEnumerable<Indicator> GetIndicatorByType(string indicatorTypeIds, string userId)
@@ -291,6 +333,48 @@ namespace JalriMex.BPM.ObjectManager
                 new DefaultParameter() { Name = "@p_IndicatorTypeID", Value = indicatorTypeIds, Direction = Direction.Input }
                                         };
             return DatabaseService.ExecuteReader<Indicator>("P1GetIndicatorByIndicatorType", param);
+        }
+
+        /// <summary>
+        /// 添加指标
+        /// </summary>
+        public IEnumerable<Indicator> AddIndicator(IEnumerable<Indicator> indicators)
+        {
+            string xml = JalriMex.BPM.DataAccess.Common.Utility.Serializer<Indicator>(indicators);
+            IList<ParameterBase> param = new ParameterBase[]{
+                new DefaultParameter(){Name="@p_xmlIndicator",Direction=Direction.Input,Value=xml}
+            };
+            return DatabaseService.ExecuteReader<Indicator>("P1AddIndicator", param);
+        }
+
+        /// <summary>
+        /// 更新指标
+        /// </summary>
+        public bool UpdateIndicator(IEnumerable<Indicator> indicators)
+        {
+            string xml = JalriMex.BPM.DataAccess.Common.Utility.Serializer<Indicator>(indicators);
+            IList<ParameterBase> param = new ParameterBase[]{
+                new DefaultParameter(){Name="@p_xmlIndicator",Direction=Direction.Input,Value=xml}
+            };
+            DatabaseService.ExecuteNonQuery("P1UpdateIndicator", param);
+            return true;
+        }
+
+        /// <summary>
+        /// 删除指标，ID使用分号隔开
+        /// </summary>
+        public bool DeleteIndicator(IEnumerable<Indicator> indicators)
+        {
+            return this.DeleteIndicator(string.Join(";", indicators.Select(s => s.IndicatorID)));
+        }
+
+        public bool DeleteIndicator(string indicatorIds)
+        {
+            IList<ParameterBase> param = new ParameterBase[]{
+                new DefaultParameter(){Name="@p_IndicatorIDs",Direction=Direction.Input,Value=indicatorIds}
+            };
+            DatabaseService.ExecuteNonQuery("P1DeleteIndicator", param);
+            return true;
         }
         #endregion
 
@@ -351,6 +435,58 @@ namespace JalriMex.BPM.ObjectManager
                 new DefaultParameter(){Name="@p_WFInstanceID",Value=WFInstanceID,Direction=Direction.Input}
             };
             return DatabaseService.ExecuteReader<IndicatorValues>("P1GetInWFIndicatorByTaskInstance", param);
+        }
+
+        /// <summary>
+        /// 获取指标值
+        /// </summary>
+        public IEnumerable<IndicatorValues> GetIndicatorValue(string userId)
+        {
+            IList<ParameterBase> param = new ParameterBase[]{
+                new DefaultParameter(){Name="@p_UserID",Direction=Direction.Input,Value=userId}
+            };
+            return DatabaseService.ExecuteReader<IndicatorValues>("P1GetIndicatorValue", param);
+        }
+
+        /// <summary>
+        /// 根据指标ID获取指标值
+        /// </summary>
+        public IEnumerable<IndicatorValues> GetIndicatorValueByIndicator(string indicatorIds)
+        {
+            IList<ParameterBase> param = new ParameterBase[]{
+                new DefaultParameter(){Name="@p_IndicatorIDs",Direction=Direction.Input,Value=indicatorIds}
+            };
+            return DatabaseService.ExecuteReader<IndicatorValues>("P1GetIndicatorValueByIndicatorID", param);
+        }
+
+        /// <summary>
+        /// 更新指标值
+        /// </summary>
+        public bool UpdateIndicatorValue(IEnumerable<IndicatorValues> indicatorValues)
+        {
+            string xml = JalriMex.BPM.DataAccess.Common.Utility.Serializer<IndicatorValues>(indicatorValues);
+            IList<ParameterBase> param = new ParameterBase[]{
+                new DefaultParameter(){Name="@XML",Direction=Direction.Input,Value=xml}
+            };
+            DatabaseService.ExecuteNonQuery("P1UpdateIndicatorValue", param);
+            return true;
+        }
+
+        /// <summary>
+        /// 删除指标值，ID使用分号隔开
+        /// </summary>
+        public bool DeleteIndicatorValue(IEnumerable<IndicatorValues> indicatorValues)
+        {
+            return this.DeleteIndicatorValue(string.Join(";", indicatorValues.Select(s => s.IndicatorValueID)));
+        }
+
+        public bool DeleteIndicatorValue(string indicatorValueIds)
+        {
+            IList<ParameterBase> param = new ParameterBase[]{
+                new DefaultParameter(){Name="@p_IndicatorValueIDs",Direction=Direction.Input,Value=indicatorValueIds}
+            };
+            DatabaseService.ExecuteNonQuery("P1DeleteIndicatorValue", param);
+            return true;
         }
         #endregion
 
@@ -660,6 +796,47 @@ namespace JalriMex.BPM.ObjectManager
             // procedure selects after inserting. The input objects are not returned.
             return DatabaseService.ExecuteReader<FormInstance>("P1AddFormInstance", param);
         }
+
+        /// <summary>
+        /// 根据用户ID获取表单实例
+        /// </summary>
+        public IEnumerable<FormInstance> GetFormInstance(string userId)
+        {
+            IList<ParameterBase> param = new ParameterBase[]{
+                new DefaultParameter(){Name="@p_UserID",Direction=Direction.Input,Value=userId}
+            };
+            return DatabaseService.ExecuteReader<FormInstance>("P1GetFormInstance", param);
+        }
+
+        /// <summary>
+        /// 更新表单实例
+        /// </summary>
+        public bool UpdateFormInstance(IEnumerable<FormInstance> formInstances)
+        {
+            string xml = JalriMex.BPM.DataAccess.Common.Utility.Serializer<FormInstance>(formInstances);
+            IList<ParameterBase> param = new ParameterBase[]{
+                new DefaultParameter(){Name="@p_xmlFormInstance",Direction=Direction.Input,Value=xml}
+            };
+            DatabaseService.ExecuteNonQuery("P1UpdateFormInstance", param);
+            return true;
+        }
+
+        /// <summary>
+        /// 删除表单实例
+        /// </summary>
+        public bool DeleteFormInstance(IEnumerable<FormInstance> formInstances)
+        {
+            return this.DeleteFormInstance(string.Join(",", formInstances.Select(s => s.FormInstanceID)));
+        }
+
+        public bool DeleteFormInstance(string formInstanceIds)
+        {
+            IList<ParameterBase> param = new ParameterBase[]{
+                new DefaultParameter(){Name="@p_FormInstanceIDs",Direction=Direction.Input,Value=formInstanceIds}
+            };
+            DatabaseService.ExecuteNonQuery("P1DeleteFormInstance", param);
+            return true;
+        }
         #endregion
 
         #region FormTemplateIndicator
@@ -704,6 +881,34 @@ namespace JalriMex.BPM.ObjectManager
                 new DefaultParameter(){Name="@p_xmlFormTemplateIndicator",Direction=Direction.Input,Value=xmlFormTemplateIndicator}
             };
             DatabaseService.ExecuteNonQuery("P1UpdateFormTemplateIndicator", param);
+            return true;
+        }
+
+        /// <summary>
+        /// 获取流程模板关联的指标集合
+        /// </summary>
+        public IEnumerable<FormTemplateIndicator> GetFormTemplateIndicator(string userId)
+        {
+            IList<ParameterBase> param = new ParameterBase[]{
+                new DefaultParameter(){Name="@p_UserID",Direction=Direction.Input,Value=userId}
+            };
+            return DatabaseService.ExecuteReader<FormTemplateIndicator>("P1GetFormTemplateIndicatorByUserID", param);
+        }
+
+        /// <summary>
+        /// 删除流程模板关联的指标
+        /// </summary>
+        public bool DeleteFormTemplateIndicator(IEnumerable<FormTemplateIndicator> formTemplateIndicators)
+        {
+            return this.DeleteFormTemplateIndicator(string.Join(",", formTemplateIndicators.Select(s => s.FormTemplateIndicatorID)));
+        }
+
+        public bool DeleteFormTemplateIndicator(string formTemplateIndicatorIds)
+        {
+            IList<ParameterBase> param = new ParameterBase[]{
+                new DefaultParameter(){Name="@p_FormTemplateIndicatorIDs",Direction=Direction.Input,Value=formTemplateIndicatorIds}
+            };
+            DatabaseService.ExecuteNonQuery("P1DeleteFormTemplateIndicator", param);
             return true;
         }
         #endregion
@@ -803,6 +1008,33 @@ namespace JalriMex.BPM.ObjectManager
             };
             IList<IndicatorPermission> result = DatabaseService.ExecuteReader<IndicatorPermission>("P1GetIndicatorByFormTemplateID", param);
             return result;
+        }
+
+        /// <summary>
+        /// 根据任务实例和表单模板获得指标权限
+        /// </summary>
+        public IEnumerable<IndicatorPermission> GetIndicatorPermissionByTaskInstanceID(string wfTaskInstanceId, string formTemplateId)
+        {
+            IList<ParameterBase> param = new ParameterBase[]{
+                new DefaultParameter(){Name="@p_WFTaskInstanceID",Direction=Direction.Input,Value=wfTaskInstanceId},
+                new DefaultParameter(){Name="@p_FormTemplateID",Direction=Direction.Input,Value=formTemplateId}
+            };
+            return DatabaseService.ExecuteReader<IndicatorPermission>("P1GetIndicatorPermissionByWFTaskInstanceID", param);
+        }
+
+        /// <summary>
+        /// 添加表单指标权限
+        /// </summary>
+        public bool AddFormIndicatorPermission(string formTemplateID, string taskTemplateID, IEnumerable<IndicatorPermission> indicatorPermissions)
+        {
+            string xml = JalriMex.BPM.DataAccess.Common.Utility.Serializer<IndicatorPermission>(indicatorPermissions);
+            IList<ParameterBase> param = new ParameterBase[]{
+                new DefaultParameter(){Name="@p_FormTemplateID",Direction=Direction.Input,Value=formTemplateID},
+                new DefaultParameter(){Name="@p_WFTaskTemplateID",Direction=Direction.Input,Value=taskTemplateID},
+                new DefaultParameter(){Name="@p_xmlIndicatorPermission",Direction=Direction.Input,Value=xml}
+            };
+            DatabaseService.ExecuteNonQuery("P1AddFormIndicatorPermission", param);
+            return true;
         }
         #endregion
 
@@ -1935,10 +2167,10 @@ namespace JalriMex.BPM.ObjectManager
 
             paras.Add(new DefaultParameter() { Name = "@p_OrgID", Value = orgId, Direction = Direction.Input });
             paras.Add(new DefaultParameter() { Name = "@EmployeeID", Value = employeeId, Direction = Direction.Input });
-            // The procedure's first value is taken as the balance. If it returns no rows, the
-            // result is 0.
-            var total = DatabaseService.ExecuteReader<decimal>("P1BYJBlnGet", paras).FirstOrDefault();
-            return total;
+            // The procedure's first value is taken as the balance. If it returns no rows or NULL,
+            // the result is 0.
+            object total = DatabaseService.ExecuteScalar("P1BYJBlnGet", paras);
+            return total == null || total is DBNull ? 0 : Convert.ToDecimal(total);
         }
 
         /// <summary>

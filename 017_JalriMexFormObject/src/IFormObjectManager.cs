@@ -719,7 +719,7 @@ namespace JalriMex.FormObject
         /// </summary>
         /// <param name="formTemplateIndicators"></param>
         /// <returns>返回带主键的对象</returns>
-        IEnumerable<FormTemplateIndicator> AddFormTemplateIndicator(IEnumerable<FormTemplateItem> formTemplateIndicators);
+        IEnumerable<FormTemplateIndicator> AddFormTemplateIndicator(IEnumerable<FormTemplateIndicator> formTemplateIndicators);
 
         /// <summary>
         /// 更新流程模板关联的指标
