@@ -421,7 +421,7 @@ namespace JalriMex.Presentation
 		public Theme LoadTheme(string path, string fileName)
 		{
 			// path is also the base for icon files: an image named "save.png" loads from
-			// path\Icons\save.png.
+			// path/Icons/save.png.
 			string file = Path.Combine(path, fileName);
 			using (XmlReader reader = XmlReader.Create(file))
 			{
@@ -580,13 +580,14 @@ namespace JalriMex.Presentation
 		{
 			do
 			{
-				// Reads the element text and moves past its end tag, so ReadToNextSibling starts
-				// from the right place.
+				// Reads the element text and moves past its end tag. That can leave the reader on
+				// the next Image already (unindented XML), which IsStartElement finds; otherwise
+				// ReadToNextSibling looks further.
 				var name = reader.ReadElementContentAsString();
 				// An image named "save.png" maps to the resource
 				// "JalriMex.Presentation.Icons.save.png".
 				this.AddImage(name, string.Format("JalriMex.Presentation.Icons.{0}", name), assembly);
-			} while (reader.ReadToNextSibling("Image"));
+			} while (reader.IsStartElement("Image") || reader.ReadToNextSibling("Image"));
 		}
 
 		/// <summary>
@@ -610,8 +611,8 @@ namespace JalriMex.Presentation
 			do
 			{
 				var name = reader.ReadElementContentAsString();
-				this.AddImage(name, string.Format("{0}\\Icons\\{1}", path, name));
-			} while (reader.ReadToNextSibling("Image"));
+				this.AddImage(name, Path.Combine(path, "Icons", name));
+			} while (reader.IsStartElement("Image") || reader.ReadToNextSibling("Image"));
 		}
 
 		/// <summary>

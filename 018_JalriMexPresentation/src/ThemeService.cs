@@ -156,8 +156,8 @@ namespace JalriMex.Presentation
 			}
 			else
 			{
-				// A name such as "Dark" reads Theme\Dark\Theme.config beside the assembly file.
-				var path = Path.Combine(Path.GetDirectoryName(assembly.Location), string.Format("Theme\\{0}", name));
+				// A name such as "Dark" reads Theme/Dark/Theme.config beside the assembly file.
+				var path = Path.Combine(Path.GetDirectoryName(assembly.Location), "Theme", name);
 				theme.LoadTheme(path, "Theme.config");
 			}
 

@@ -450,8 +450,9 @@ namespace JalriMex.Presentation.Controls
 
             // The fill starts one pixel in and is shifted by the horizontal scroll. Its width is
             // the total width of the visible columns, so it scrolls with the content and stops at
-            // the last column rather than the client edge.
-            Rectangle drawBounds = new Rectangle(1 - HorizontalScrollingOffset, rowBounds.Top, Columns.GetColumnsWidth(DataGridViewElementStates.Visible), rowBounds.Height);
+            // the last column rather than the client edge. The widths are summed here because
+            // Mono's Columns.GetColumnsWidth always returns 0.
+            Rectangle drawBounds = new Rectangle(1 - HorizontalScrollingOffset, rowBounds.Top, Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Sum(c => c.Width), rowBounds.Height);
 	
             // Draw row backcolor
             if (groupable && grouper.IsGroupRow(rowIndex))
@@ -495,6 +496,8 @@ namespace JalriMex.Presentation.Controls
                     rowColor = Color.White;
                 }
                 GraphicsUtils.FillBackground(e.Graphics, drawBounds, rowColor);
+                // This fill is the cells' background: Mono would paint over it in white.
+                e.PaintParts &= ~DataGridViewPaintParts.Background;
 
                 if (Enabled && AllowSelect && (e.State & DataGridViewElementStates.Selected) == DataGridViewElementStates.Selected)
                 {
