@@ -22,10 +22,10 @@ namespace JalriMex.DraviTec
         public IEnumerable<BPMObjectWrapper.WFTemplateWrapper> GetWFTemplate(string wfTemplateCode, string wfTemplateVer)
         {
             // Every call goes through ChannelPoolWrapper with the endpoint name "BPMService", the
-            // value 3 and a new ExceptionHit<EldeRen>; keep all methods on the same arguments so
+            // value 3 and a new ExceptionHit<CYSqlFault>; keep all methods on the same arguments so
             // they share one pooled channel and one error handler.
             List<WFTemplate> lstWFTemplate = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.GetWFTemplate(wfTemplateCode, wfTemplateVer).ToList(), new ExceptionHit<EldeRen>());
+                (client) => client.GetWFTemplate(wfTemplateCode, wfTemplateVer).ToList(), new ExceptionHit<CYSqlFault>());
             // Each record is wrapped one to one in the order the service returned them; no
             // filtering or deduplication happens on the client.
             List<BPMObjectWrapper.WFTemplateWrapper> lstWrapper = (from template in lstWFTemplate select new BPMObjectWrapper.WFTemplateWrapper(template)).ToList();
@@ -39,7 +39,7 @@ namespace JalriMex.DraviTec
         public IEnumerable<BPMObjectWrapper.WFTemplateWrapper> GetWFTemplatesByTaskID(string taskId)
         {
             List<WFTemplate> lstWFTemplate = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.GetWFTemplatesByTaskID(taskId).ToList(), new ExceptionHit<EldeRen>());
+                (client) => client.GetWFTemplatesByTaskID(taskId).ToList(), new ExceptionHit<CYSqlFault>());
             List<BPMObjectWrapper.WFTemplateWrapper> lstWrapper = (from template in lstWFTemplate select new BPMObjectWrapper.WFTemplateWrapper(template)).ToList();
 
             return lstWrapper;
@@ -55,7 +55,7 @@ namespace JalriMex.DraviTec
             // The sequence is read inside the lambda, so a lazy query passed in runs once per
             // attempt.
             bool result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.UpdateWFTemplate(wfTasks.Select(wfTemp => wfTemp.OriginalWFTemplate).ToArray()), new ExceptionHit<EldeRen>());
+                (client) => client.UpdateWFTemplate(wfTasks.Select(wfTemp => wfTemp.OriginalWFTemplate).ToArray()), new ExceptionHit<CYSqlFault>());
             return result;
         }
 
@@ -67,7 +67,7 @@ namespace JalriMex.DraviTec
             // Server-assigned values come back in the returned records, so callers should use the
             // new wrappers rather than the ones they passed in.
             List<WFTemplate> lstWFTemplate = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.AddWFTemplates(newTasks.Select(temp => temp.OriginalWFTemplate).ToArray()).ToList(), new ExceptionHit<EldeRen>());
+                (client) => client.AddWFTemplates(newTasks.Select(temp => temp.OriginalWFTemplate).ToArray()).ToList(), new ExceptionHit<CYSqlFault>());
 
             // The result is fully materialised with ToList, so later changes to the underlying
             // service list do not alter what the caller holds. An empty reply gives an empty list.
@@ -82,7 +82,7 @@ namespace JalriMex.DraviTec
         public bool DeleteWFTemplates(IEnumerable<BPMObjectWrapper.WFTemplateWrapper> wfTemplates)
         {
             bool result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.DeleteWFTemplates(wfTemplates.Select(temp => temp.OriginalWFTemplate).ToArray()), new ExceptionHit<EldeRen>());
+                (client) => client.DeleteWFTemplates(wfTemplates.Select(temp => temp.OriginalWFTemplate).ToArray()), new ExceptionHit<CYSqlFault>());
             return result;
         }
 
@@ -92,7 +92,7 @@ namespace JalriMex.DraviTec
         public IEnumerable<BPMObjectWrapper.WFInstanceWrapper> GetWFInstances(string userId)
         {
             List<WFInstance> lstWfInstance = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.GetWFInstances(userId).ToList(), new ExceptionHit<EldeRen>());
+                (client) => client.GetWFInstances(userId).ToList(), new ExceptionHit<CYSqlFault>());
 
             List<BPMObjectWrapper.WFInstanceWrapper> lstWrapper = (from template in lstWfInstance select new BPMObjectWrapper.WFInstanceWrapper(template)).ToList();
 
@@ -107,7 +107,7 @@ namespace JalriMex.DraviTec
             // Instance wrappers expose their record through OrginalWFInstance, spelled differently
             // from the other wrappers; use that exact name here.
             bool result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.UpdateWFInstances(wfInstances.Select(wfIns => wfIns.OrginalWFInstance).ToArray()), new ExceptionHit<EldeRen>());
+                (client) => client.UpdateWFInstances(wfInstances.Select(wfIns => wfIns.OrginalWFInstance).ToArray()), new ExceptionHit<CYSqlFault>());
 
             return result;
         }
@@ -118,7 +118,7 @@ namespace JalriMex.DraviTec
         public bool DeleteWFInstances(IEnumerable<BPMObjectWrapper.WFInstanceWrapper> wfInstances)
         {
             bool result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.DeleteWFInstances(wfInstances.Select(temp => temp.OrginalWFInstance).ToArray()), new ExceptionHit<EldeRen>());
+                (client) => client.DeleteWFInstances(wfInstances.Select(temp => temp.OrginalWFInstance).ToArray()), new ExceptionHit<CYSqlFault>());
             return result;
         }
 
@@ -130,7 +130,7 @@ namespace JalriMex.DraviTec
         public IEnumerable<BPMObjectWrapper.WFTaskInstanceWrapper> GetWFTasks(string userId)
         {
             List<WFTaskInstance> lstWFTask = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.GetWFTasks(userId).ToList(), new ExceptionHit<EldeRen>());
+                (client) => client.GetWFTasks(userId).ToList(), new ExceptionHit<CYSqlFault>());
             List<BPMObjectWrapper.WFTaskInstanceWrapper> lstWrapper = (from template in lstWFTask select new BPMObjectWrapper.WFTaskInstanceWrapper(template)).ToList();
 
             return lstWrapper;
@@ -144,7 +144,7 @@ namespace JalriMex.DraviTec
             // The extended task list uses its own service call and wrapper type,
             // WFTaskInstanceExtWrapper, and is not interchangeable with GetWFTasks results.
             List<WFTaskInstanceExt> lstWFTask = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.GetWFTasksExt(userId).ToList(), new ExceptionHit<EldeRen>());
+                (client) => client.GetWFTasksExt(userId).ToList(), new ExceptionHit<CYSqlFault>());
             List<BPMObjectWrapper.WFTaskInstanceExtWrapper> lstWrapper = (from template in lstWFTask select new BPMObjectWrapper.WFTaskInstanceExtWrapper(template)).ToList();
 
             return lstWrapper;
@@ -158,7 +158,7 @@ namespace JalriMex.DraviTec
             // The lambda parameter name has no special meaning; it is just each task wrapper being
             // unwrapped to OriginalWFTaskInstance.
             bool result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.UpdateWFTasks(wfTasks.Select(callback => callback.OriginalWFTaskInstance).ToArray()), new ExceptionHit<EldeRen>());
+                (client) => client.UpdateWFTasks(wfTasks.Select(callback => callback.OriginalWFTaskInstance).ToArray()), new ExceptionHit<CYSqlFault>());
             return result;
         }
 
@@ -169,7 +169,7 @@ namespace JalriMex.DraviTec
         {
 
             bool result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.DeleteWFTasks(wfTasks.Select(temp => temp.OriginalWFTaskInstance).ToArray()), new ExceptionHit<EldeRen>());
+                (client) => client.DeleteWFTasks(wfTasks.Select(temp => temp.OriginalWFTaskInstance).ToArray()), new ExceptionHit<CYSqlFault>());
             return result;
         }
         #endregion
@@ -185,7 +185,7 @@ namespace JalriMex.DraviTec
             // wfTaskTemplateIds is one string passed unchanged to the service, so any multi-ID
             // format is decided by the service, not split here.
             List<WFTaskTemplate> lstWFTaskTemplate = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.GetWFTaskTemplatesByIDs(wfTaskTemplateIds).ToList(), new ExceptionHit<EldeRen>());
+                (client) => client.GetWFTaskTemplatesByIDs(wfTaskTemplateIds).ToList(), new ExceptionHit<CYSqlFault>());
             List<BPMObjectWrapper.WFTaskTemplateWrapper> lstWrapper = (from template in lstWFTaskTemplate select new BPMObjectWrapper.WFTaskTemplateWrapper(template)).ToList();
 
             return lstWrapper;
@@ -197,7 +197,7 @@ namespace JalriMex.DraviTec
         public IEnumerable<BPMObjectWrapper.WFTaskTemplateWrapper> GetWFTaskTemplatesByTemplateIDAndName(string wfTemplateId, string displayName)
         {
             List<WFTaskTemplate> lstWFTaskTemplate = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.GetWFTaskTemplatesByTemplateIDAndName(wfTemplateId, displayName).ToList(), new ExceptionHit<EldeRen>());
+                (client) => client.GetWFTaskTemplatesByTemplateIDAndName(wfTemplateId, displayName).ToList(), new ExceptionHit<CYSqlFault>());
             List<BPMObjectWrapper.WFTaskTemplateWrapper> lstWrapper = (from template in lstWFTaskTemplate select new BPMObjectWrapper.WFTaskTemplateWrapper(template)).ToList();
 
             return lstWrapper;
@@ -211,7 +211,7 @@ namespace JalriMex.DraviTec
             // The parameter name is plural but it is sent as a single string, just like
             // wfTemplateIds in the other lookups.
             List<WFTaskTemplate> lstWFTaskTemplate = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.GetWFTaskTemplates(wfTemplateIds).ToList(), new ExceptionHit<EldeRen>());
+                (client) => client.GetWFTaskTemplates(wfTemplateIds).ToList(), new ExceptionHit<CYSqlFault>());
             List<BPMObjectWrapper.WFTaskTemplateWrapper> lstWrapper = (from template in lstWFTaskTemplate select new BPMObjectWrapper.WFTaskTemplateWrapper(template)).ToList();
 
             return lstWrapper;
@@ -227,7 +227,7 @@ namespace JalriMex.DraviTec
             // The boolean is whatever the service returned for the whole batch; there is no
             // per-item result.
             bool result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.UpdateWFTaskTemplates(wfTaskTemplates.Select(callback => callback.OriginalWFTaskTemplate).ToArray()), new ExceptionHit<EldeRen>());
+                (client) => client.UpdateWFTaskTemplates(wfTaskTemplates.Select(callback => callback.OriginalWFTaskTemplate).ToArray()), new ExceptionHit<CYSqlFault>());
             return result;
         }
 
@@ -240,7 +240,7 @@ namespace JalriMex.DraviTec
             // The pooled call sends newTaskTemplates as one array, so all the templates go in a
             // single request.
             List<WFTaskTemplate> lstWFTaskTemplate = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.AddWFTaskTemplates(newTaskTemplates.Select(temp => temp.OriginalWFTaskTemplate).ToArray()).ToList(), new ExceptionHit<EldeRen>());
+                (client) => client.AddWFTaskTemplates(newTaskTemplates.Select(temp => temp.OriginalWFTaskTemplate).ToArray()).ToList(), new ExceptionHit<CYSqlFault>());
 
             List<BPMObjectWrapper.WFTaskTemplateWrapper> lstWrapper = (from emp in lstWFTaskTemplate select new BPMObjectWrapper.WFTaskTemplateWrapper(emp)).ToList();
 
@@ -257,7 +257,7 @@ namespace JalriMex.DraviTec
             // true or false comes straight from the service; an empty input still makes a remote
             // call with an empty array.
             bool result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
-                (client) => client.DeleteWFTaskTemplates(wfTaskTemplates.Select(temp => temp.OriginalWFTaskTemplate).ToArray()), new ExceptionHit<EldeRen>());
+                (client) => client.DeleteWFTaskTemplates(wfTaskTemplates.Select(temp => temp.OriginalWFTaskTemplate).ToArray()), new ExceptionHit<CYSqlFault>());
             return result;
         }
         #endregion

@@ -19,11 +19,11 @@ namespace JalriMex.DraviTec
         /// </summary>
         public IEnumerable<WFTaskOptionWrapper> GetTaskOptions(string taskTempId)
         {
-            // Every call here goes through the pooled "BPMService" channel with a CYSqlFault as
+            // Every call here goes through the pooled "BPMService" channel with an ExceptionHit<CYSqlFault> as
             // the last argument; the service call itself runs only inside the delegate.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
                  (client) =>
-               client.GetTaskOptions(taskTempId).ToList(), new CYSqlFault()
+               client.GetTaskOptions(taskTempId).ToList(), new ExceptionHit<CYSqlFault>()
            );
             // The channel is only held inside the Using delegate, so ToList in the delegate
             // materialises the reply before the channel goes back to the pool; wrapping happens
@@ -44,7 +44,7 @@ namespace JalriMex.DraviTec
             // while the channel is held. The boolean from the service is returned unchanged.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
                  (client) =>
-                     client.UpdateTaskOptions(wfTaskOptions.Select(callback => callback.OriginalWFTaskOption).ToArray()), new CYSqlFault()
+                     client.UpdateTaskOptions(wfTaskOptions.Select(callback => callback.OriginalWFTaskOption).ToArray()), new ExceptionHit<CYSqlFault>()
                  );
             return list;
 
@@ -61,7 +61,7 @@ namespace JalriMex.DraviTec
             // objects passed in.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
                     (client) =>
-                            client.AddTaskOptions(taskTempId, newTaskOptions.Select(temp => temp.OriginalWFTaskOption).ToArray()), new CYSqlFault()
+                            client.AddTaskOptions(taskTempId, newTaskOptions.Select(temp => temp.OriginalWFTaskOption).ToArray()), new ExceptionHit<CYSqlFault>()
                         );
             List<WFTaskOptionWrapper> result = list.Select(emp => new WFTaskOptionWrapper(emp)).ToList();
             return result;
@@ -75,7 +75,7 @@ namespace JalriMex.DraviTec
             // The options are unwrapped in the same way as for an update; a null wfTaskOptions
             // throws during the projection.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
-                 (client) => client.DeleteWFTaskOptions(wfTaskOptions.Select(temp => temp.OriginalWFTaskOption).ToArray()), new CYSqlFault()
+                 (client) => client.DeleteWFTaskOptions(wfTaskOptions.Select(temp => temp.OriginalWFTaskOption).ToArray()), new ExceptionHit<CYSqlFault>()
              );
             return list;
         }
@@ -93,7 +93,7 @@ namespace JalriMex.DraviTec
             // own WFBisTypeWrapper.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
                  (client) =>
-               client.GetAllWFBisTypes().ToList(), new CYSqlFault()
+               client.GetAllWFBisTypes().ToList(), new ExceptionHit<CYSqlFault>()
            );
             List<WFBisTypeWrapper> result = list.Select(template => new WFBisTypeWrapper(template)).ToList();
 
@@ -110,7 +110,7 @@ namespace JalriMex.DraviTec
             // decided by the service.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
                  (client) =>
-               client.GetWFBisTypes(IdentityType, IdentityID).ToList(), new CYSqlFault()
+               client.GetWFBisTypes(IdentityType, IdentityID).ToList(), new ExceptionHit<CYSqlFault>()
            );
             List<WFBisTypeWrapper> result = list.Select(template => new WFBisTypeWrapper(template)).ToList();
 
@@ -127,7 +127,7 @@ namespace JalriMex.DraviTec
             // service's boolean is returned as is.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
                  (client) =>
-                     client.UpdateWFBisTypes(wfBisTypes.Select(callback => callback.OriginalWFBusinessType).ToArray()), new CYSqlFault()
+                     client.UpdateWFBisTypes(wfBisTypes.Select(callback => callback.OriginalWFBusinessType).ToArray()), new ExceptionHit<CYSqlFault>()
                  );
             return list;
         }
@@ -141,7 +141,7 @@ namespace JalriMex.DraviTec
             // appear in the result.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
                     (client) =>
-                      client.AddWFBisTypes(newBisTypes.Select(temp => temp.OriginalWFBusinessType).ToArray()), new CYSqlFault()
+                      client.AddWFBisTypes(newBisTypes.Select(temp => temp.OriginalWFBusinessType).ToArray()), new ExceptionHit<CYSqlFault>()
                   );
             List<WFBisTypeWrapper> result = list.Select(emp => new WFBisTypeWrapper(emp)).ToList();
             return result;
@@ -156,7 +156,7 @@ namespace JalriMex.DraviTec
             // The business types are sent as an array of their original objects; an empty input is
             // sent as an empty array.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
-                 (client) => client.DeleteWFBisTypes(wfBisTypes.Select(temp => temp.OriginalWFBusinessType).ToArray()), new CYSqlFault() 
+                 (client) => client.DeleteWFBisTypes(wfBisTypes.Select(temp => temp.OriginalWFBusinessType).ToArray()), new ExceptionHit<CYSqlFault>() 
              );
             return list;
         }
@@ -176,7 +176,7 @@ namespace JalriMex.DraviTec
             // order of the param tags above.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
                  (client) =>
-               client.GetUserBisTypeByUserIDAndOrgIDAndDutyID(userId, dutyId, orgId).ToList(), new CYSqlFault()
+               client.GetUserBisTypeByUserIDAndOrgIDAndDutyID(userId, dutyId, orgId).ToList(), new ExceptionHit<CYSqlFault>()
            );
             List<UserBisTypeWrapper> result = list.Select(template => new UserBisTypeWrapper(template)).ToList();
 
@@ -194,7 +194,7 @@ namespace JalriMex.DraviTec
             // throws before the call.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
                  (client) =>
-                     client.UpdateUserBizTypeAuthorize(userBisType.ToArray()), new CYSqlFault()
+                     client.UpdateUserBizTypeAuthorize(userBisType.ToArray()), new ExceptionHit<CYSqlFault>()
                  );
             return list;
         }
@@ -211,7 +211,7 @@ namespace JalriMex.DraviTec
             // by null.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
                  (client) =>
-               client.GetUserWFBisType(userId, orgId, dutyId).ToList(), new CYSqlFault()
+               client.GetUserWFBisType(userId, orgId, dutyId).ToList(), new ExceptionHit<CYSqlFault>()
            );
             List<UserBisTypeWrapper> result = list.Select(template => new UserBisTypeWrapper(template)).ToList();
 
@@ -238,7 +238,7 @@ namespace JalriMex.DraviTec
             // boolean.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
                  (client) =>
-                     client.UpdateWFTaskInstanceStatus(wfInstanceID, status), new CYSqlFault()
+                     client.UpdateWFTaskInstanceStatus(wfInstanceID, status), new ExceptionHit<CYSqlFault>()
                  );
             return list;
         }
@@ -254,7 +254,7 @@ namespace JalriMex.DraviTec
             // again into new SubWFInstanceWrapper objects.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
                     (client) =>
-                            client.AddSubWFInstance(subWFInstance.Select(temp => temp.OriginalSubWFInstance).ToArray()), new CYSqlFault()
+                            client.AddSubWFInstance(subWFInstance.Select(temp => temp.OriginalSubWFInstance).ToArray()), new ExceptionHit<CYSqlFault>()
                         );
             List<SubWFInstanceWrapper> result = list.Select(emp => new SubWFInstanceWrapper(emp)).ToList();
             return result;
@@ -284,7 +284,7 @@ namespace JalriMex.DraviTec
             return ChannelPoolWrapper<IBPMService>.Using("BPMService",
              (client) =>
                  client.StartWorkflow(wfTemplateID, instance.OrginalWFInstance, startStatus.OrginalWFStatus, nextStatus.OrginalWFStatus, otherStatusList.Select(status => status.OrginalWFStatus).ToArray(), form.Select(temp => temp.OriginalFormTemplateItem).ToArray()),
-             new CYSqlFault()
+             new ExceptionHit<CYSqlFault>()
          );
         }
         #endregion
@@ -303,7 +303,7 @@ namespace JalriMex.DraviTec
             // submitData throws once the channel is taken.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
              (client) =>
-                 client.SubmitWorkflow(taskInstanceID, instanceGuid, bookmarkName, submitData.OriginalSubmitData), new CYSqlFault()
+                 client.SubmitWorkflow(taskInstanceID, instanceGuid, bookmarkName, submitData.OriginalSubmitData), new ExceptionHit<CYSqlFault>()
          );
             return list;
         }
@@ -319,7 +319,7 @@ namespace JalriMex.DraviTec
             // unwrapped submit data.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
              (client) =>
-                 client.SubmitWorkflowByWFInstanceID(wfInstanceID, submitData.OriginalSubmitData), new CYSqlFault()
+                 client.SubmitWorkflowByWFInstanceID(wfInstanceID, submitData.OriginalSubmitData), new ExceptionHit<CYSqlFault>()
          );
             return list;
         }
@@ -338,7 +338,7 @@ namespace JalriMex.DraviTec
             // from the failure message.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
                  (client) =>
-                     client.WorkflowCancel(wfInstanceGuid), new CYSqlFault()
+                     client.WorkflowCancel(wfInstanceGuid), new ExceptionHit<CYSqlFault>()
              );
             return list;
         }
@@ -359,7 +359,7 @@ namespace JalriMex.DraviTec
             // FormTemplateWrapper per record.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
                  (client) =>
-               client.GetFormTemplate( userId).ToList(), new CYSqlFault()
+               client.GetFormTemplate( userId).ToList(), new ExceptionHit<CYSqlFault>()
            );
             List<FormTemplateWrapper> result = list.Select(template => new FormTemplateWrapper(template)).ToList();
 
@@ -376,7 +376,7 @@ namespace JalriMex.DraviTec
             // are split is left to the service.
             var list = ChannelPoolWrapper<IBPMService>.Using("BPMService",
                  (client) =>
-               client.GetFormTemplateByID(formTemplateIds).ToList(), new CYSqlFault()
+               client.GetFormTemplateByID(formTemplateIds).ToList(), new ExceptionHit<CYSqlFault>()
            );
             List<FormTemplateWrapper> result = list.Select(template => new FormTemplateWrapper(template)).ToList();
 

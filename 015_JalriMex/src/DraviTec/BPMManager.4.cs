@@ -22,12 +22,12 @@ namespace JalriMex.DraviTec
         public IEnumerable<FormTemplateWrapper> GetFormTemplateByFormInstanceID(string formInstanceId)
         {
             // Every call in this class uses the same pattern: borrow a pooled IBPMService channel
-            // registered under "BPMService", pass 3 to Using, and list EldeRen as the exception
+            // registered under "BPMService", pass 3 to Using, and list CYSqlFault as the exception
             // type to hit. Keep the three arguments the same across methods so that every service
             // call is pooled and handled the same way.
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.GetFormTemplateByFormInstanceID(formInstanceId).ToList(),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
             // The service result is already a List, so this projection runs locally. ToList below
             // builds the wrappers now, and the caller gets a finished collection instead of a
             // query that would run again on each enumeration.
@@ -48,7 +48,7 @@ namespace JalriMex.DraviTec
             // formTemplates throws here, before anything reaches the service.
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.AddFormTemplate(formTemplates.Select(temp => temp.OriginalFormTemplate).ToArray()).ToList(),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
             // The service's returned templates are wrapped, not the inputs. Callers should use
             // this result when they need values that the service filled in on add.
             var returnValue = from emp in result
@@ -67,9 +67,9 @@ namespace JalriMex.DraviTec
             // so a false result does not say which template failed.
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.UpdateFormTemplate(formTemplates.Select(callback => callback.OriginalFormTemplate).ToArray()),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
 
-            // The result is returned unchanged. Any handling of EldeRen faults happens inside
+            // The result is returned unchanged. Any handling of CYSqlFault faults happens inside
             // Using, not in this method.
             return result;
         }
@@ -85,7 +85,7 @@ namespace JalriMex.DraviTec
             // its OriginalFormTemplate.
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.DeleteFormTemplate(formTemplates.Select(temp => temp.OriginalFormTemplate).ToArray()),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
             return result;
         }
 
@@ -100,7 +100,7 @@ namespace JalriMex.DraviTec
             // getters, so the caller receives whatever sequence the service call produced.
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.GetTableColumns(tableName),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
             return result;
         }
 
@@ -114,7 +114,7 @@ namespace JalriMex.DraviTec
             // id produces whatever the service returns for it.
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.GetFormInstance(userId).ToList(),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
 
             var returnValue = from template in result
                               select new FormInstanceWrapper(template);
@@ -131,7 +131,7 @@ namespace JalriMex.DraviTec
             // list, not a single item.
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.GetFormInstanceByWFInstanceId(wfInstanceId).ToList(),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
 
             var returnValue = from template in result
                               select new FormInstanceWrapper(template);
@@ -148,7 +148,7 @@ namespace JalriMex.DraviTec
             // it is empty instead of assuming exactly one element.
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.GetFormInstanceById(fromInstanceId).ToList(),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
 
             var returnValue = from template in result
                               select new FormInstanceWrapper(template);
@@ -163,7 +163,7 @@ namespace JalriMex.DraviTec
         {
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.GetFormInstanceByWFTaskInstanceId(wfTaskInsId).ToList(),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
 
             var returnValue = from template in result
                               select new FormInstanceWrapper(template);
@@ -180,7 +180,7 @@ namespace JalriMex.DraviTec
             // comes from the service, not from the input wrappers.
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.AddFormInstance(formInstances.Select(temp => temp.OriginalFormInstance).ToArray()).ToList(),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
             var returnValue = from emp in result
                               select new FormInstanceWrapper(emp);
             return returnValue.ToList();
@@ -195,7 +195,7 @@ namespace JalriMex.DraviTec
             // The bool from the service is the only result, and it covers the whole batch.
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.UpdateFormInstance(formInstances.Select(callback => callback.OriginalFormInstance).ToArray()),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
             return result;
         }
 
@@ -209,7 +209,7 @@ namespace JalriMex.DraviTec
             // set cannot be deleted through this call.
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.DeleteFormInstance(formInstances.Select(temp => temp.OriginalFormInstance).ToArray()),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
             return result;
         }
 
@@ -225,7 +225,7 @@ namespace JalriMex.DraviTec
             // instance on this template.
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.GetIndicatorPermissionByTaskInstanceID(wfTaskInstanceId, formTemplateId).ToList(),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
 
             var returnValue = from template in result
                               select new IndicatorPermissionWrapper(template);
@@ -244,7 +244,7 @@ namespace JalriMex.DraviTec
             // Used when configuring a workflow. This lists the templates for one document type.
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.GetFormTemplateByBisTypeID(bisTypeID).ToList(),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
             var returnValue = from template in result
                               select new FormTemplateWrapper(template);
             return returnValue.ToList();
@@ -262,7 +262,7 @@ namespace JalriMex.DraviTec
             // and "1" is the internal view, and no check is made here.
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.GetApproverList(wfTemplateID, type).ToList(),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
             var returnValue = from template in result
                               select new ApproverWrapper(template);
             return returnValue.ToList();
@@ -284,7 +284,7 @@ namespace JalriMex.DraviTec
             // whose field permissions (read-only, readable or hidden) are returned.
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.GetIndicatorPermission(formTemplateID, identityID, identityType).ToList(),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
             var returnValue = from template in result
                               select new IndicatorPermissionWrapper(template);
             return returnValue.ToList();
@@ -305,7 +305,7 @@ namespace JalriMex.DraviTec
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.AddFormIndicatorPermission(formTemplateID,
                       taskTemplateID, indicatorPermissions.Select(callback => callback.OriginalIndicatorPermission).ToArray()),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
             return result;
         }
 
@@ -321,7 +321,7 @@ namespace JalriMex.DraviTec
             // operation it calls, so keep both names in step.
             var result = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
               client => client.GetFromTemplateByWFTaskInstanceId(wfTaskInstanceId).ToList(),
-              new IExceptionHit[] { new ExceptionHit<EldeRen>() });
+              new IExceptionHit[] { new ExceptionHit<CYSqlFault>() });
             var returnValue = from template in result
                               select new FormTemplateWrapper(template);
             return returnValue.ToList();

@@ -26,7 +26,7 @@ namespace JalriMex.DraviTec
                                "BPMService",
                                3,
                                client => client.UpdateBudgeIndicator(budgeIndicatorList.Select(bi => bi.OriginalBudgeIndicator).ToArray()).ToList(),
-                               new ExceptionHit<EldeRen>());
+                               new ExceptionHit<CYSqlFault>());
             // The service's reply is what gets wrapped, not the input list, so the result reflects
             // whatever the service stored or changed.
             List<BudgeIndicatorWrapper> wrapperList = dataList.Select(template => new BudgeIndicatorWrapper(template)).ToList();
@@ -46,7 +46,7 @@ namespace JalriMex.DraviTec
                                "BPMService",
                                3,
                                client => client.GetLeafIndicators(pIndicatorIds).ToList(),
-                               new ExceptionHit<EldeRen>());
+                               new ExceptionHit<CYSqlFault>());
             List<BudgeIndicatorWrapper> wrapperList = dataList.Select(template => new BudgeIndicatorWrapper(template)).ToList();
             return wrapperList;
         }
@@ -63,7 +63,7 @@ namespace JalriMex.DraviTec
                                "BPMService",
                                3,
                                client => client.UpdateBudgeDuty(budgeDuty.OriginalBudgeDuty),
-                               new ExceptionHit<EldeRen>());
+                               new ExceptionHit<CYSqlFault>());
 
             return dataList;
         }
@@ -80,7 +80,7 @@ namespace JalriMex.DraviTec
                           "BPMService",
                           3,
                           client => client.CancelBudgetMainDuty(budgeDutyId),
-                          new ExceptionHit<EldeRen>());
+                          new ExceptionHit<CYSqlFault>());
 
             return flag;
         }
@@ -93,12 +93,12 @@ namespace JalriMex.DraviTec
         {
 
             // Each call goes through the pooled client for the "BPMService" endpoint, with 3
-            // passed as the pool argument and failures routed to the EldeRen exception handler.
+            // passed as the pool argument and failures routed to the CYSqlFault exception handler.
             bool flag = ChannelPoolWrapper<IBPMService>.Using(
                         "BPMService",
                         3,
                         client => client.GetSyncBudgetData(),
-                        new ExceptionHit<EldeRen>());
+                        new ExceptionHit<CYSqlFault>());
 
             return flag;
         }
@@ -113,7 +113,7 @@ namespace JalriMex.DraviTec
                         "BPMService",
                         3,
                         client => client.SyncBudgetDataToQMYS(),
-                        new ExceptionHit<EldeRen>());
+                        new ExceptionHit<CYSqlFault>());
 
             return flag;
         }
@@ -134,7 +134,7 @@ namespace JalriMex.DraviTec
                                 "BPMService",
                                 3,
                                 client => client.GetCalcUnitList().ToList(),
-                                new ExceptionHit<EldeRen>());
+                                new ExceptionHit<CYSqlFault>());
             List<CalcUnitWrapper> wrapperList = dataList.Select(template => new CalcUnitWrapper(template)).ToList();
             return wrapperList;
         }
@@ -163,7 +163,7 @@ namespace JalriMex.DraviTec
                                 3,
                                 client => client.GetWFTasksExtByWhere
                                 (userId, pageSize, pageRow, orderField, orderType, strWhere, out count).ToList(),
-                                new ExceptionHit<EldeRen>());
+                                new ExceptionHit<CYSqlFault>());
             {
                 // total is written only when Using returns; if it throws, the caller never sees a
                 // count.
@@ -196,7 +196,7 @@ namespace JalriMex.DraviTec
                                 3,
                                 client => client.GetWFTasksByKeywords
                                 (userId, pageSize, pageRow, orderField, orderType, strWhere, keyWords, out count).ToList(),
-                                new ExceptionHit<EldeRen>());
+                                new ExceptionHit<CYSqlFault>());
             {
                 total = count;
                 // Unlike the other overload, this returns the raw service objects without wrapping
@@ -218,7 +218,7 @@ namespace JalriMex.DraviTec
                                 "BPMService",
                                 3,
                                 client => client.GetFormTemplatesByWFTemlateID(wfTemplateID).ToList(),
-                                new ExceptionHit<EldeRen>());
+                                new ExceptionHit<CYSqlFault>());
             List<FormTemplateWrapper> wrapperList = dataList.Select(template => new FormTemplateWrapper(template)).ToList();
             return wrapperList;
         }
@@ -238,7 +238,7 @@ namespace JalriMex.DraviTec
                          "BPMService",
                          3,
                          client => client.CreateCertificate(wfTaskInstanceID, formInstanceID, name),
-                         new ExceptionHit<EldeRen>());
+                         new ExceptionHit<CYSqlFault>());
             return flag;
         }
 
@@ -253,7 +253,7 @@ namespace JalriMex.DraviTec
                             "BPMService",
                             3,
                             client => client.PreviewCertificate(formInstanceID).ToList(),
-                            new ExceptionHit<EldeRen>());
+                            new ExceptionHit<CYSqlFault>());
 
             List<CertificateWrapper> wrapperList = dataList.Select(template => new CertificateWrapper(template)).ToList();
             // The fresh wrappers are pushed into the local cache before being returned, so cached
@@ -278,7 +278,7 @@ namespace JalriMex.DraviTec
              "BPMService",
              3,
              client => client.AddFormTemplateVch(formTemplateVch.Select(s => s.OriginalFormTemplateVch).ToArray()),
-             new ExceptionHit<EldeRen>());
+             new ExceptionHit<CYSqlFault>());
             return flag;
         }
 
@@ -294,7 +294,7 @@ namespace JalriMex.DraviTec
                          "BPMService",
                          3,
                          client => client.DeleteFormTemplateVch(formTemplateVchIDs),
-                         new ExceptionHit<EldeRen>());
+                         new ExceptionHit<CYSqlFault>());
             return flag;
         }
 
@@ -311,7 +311,7 @@ namespace JalriMex.DraviTec
                          "BPMService",
                          3,
                          client => client.GetFormTemplateEx(formTemplateIds),
-                         new ExceptionHit<EldeRen>());
+                         new ExceptionHit<CYSqlFault>());
             return flag;
         }
 
@@ -328,7 +328,7 @@ namespace JalriMex.DraviTec
                          "BPMService",
                          3,
                          client => client.AddFormTemplateEx(formTemplateExs.ToArray()),
-                         new ExceptionHit<EldeRen>());
+                         new ExceptionHit<CYSqlFault>());
             return flag;
         }
         /// <summary>
@@ -344,7 +344,7 @@ namespace JalriMex.DraviTec
                          "BPMService",
                          3,
                          client => client.UpdateFormTemplateEx(formTemplateExs.ToArray()),
-                         new ExceptionHit<EldeRen>());
+                         new ExceptionHit<CYSqlFault>());
             return flag;
         }
         /// <summary>
@@ -359,7 +359,7 @@ namespace JalriMex.DraviTec
                           "BPMService",
                           3,
                           client => client.DeleteFormTemplateEx(formTemplateExIds),
-                          new ExceptionHit<EldeRen>());
+                          new ExceptionHit<CYSqlFault>());
             return flag;
 
         }
@@ -375,7 +375,7 @@ namespace JalriMex.DraviTec
                             "BPMService",
                             3,
                             client => client.GetFormTemplateVchList(formTemlateID, taskTempalteID).ToList(),
-                            new ExceptionHit<EldeRen>());
+                            new ExceptionHit<CYSqlFault>());
 
             List<FormTemplateVchWrapper> wrapperList = dataList.Select(template => new FormTemplateVchWrapper(template)).ToList();
             // The cache is refreshed with the wrappers before they are returned; callers and the
@@ -399,7 +399,7 @@ namespace JalriMex.DraviTec
                             "BPMService",
                             3,
                             client => client.GetCertificateItems(workInstanceID, formTemlateID, taskTempalteID).ToList(),
-                            new ExceptionHit<EldeRen>());
+                            new ExceptionHit<CYSqlFault>());
 
             List<FormTemplateVchWrapper> wrapperList = dataList.Select(template => new FormTemplateVchWrapper(template)).ToList();
             // The cache is updated with the same wrappers the caller receives.
@@ -418,7 +418,7 @@ namespace JalriMex.DraviTec
                             "BPMService",
                             3,
                             client => client.GetJournalizingList(workInstanceID, wfTaskTemplateID).ToList(),
-                            new ExceptionHit<EldeRen>());
+                            new ExceptionHit<CYSqlFault>());
             List<JournalizingWrapper> wrapperList = dataList.Select(template => new JournalizingWrapper(template)).ToList();
             // The journal entries are placed in the local cache before being returned.
             UpdateCache(wrapperList);
@@ -435,7 +435,7 @@ namespace JalriMex.DraviTec
                             "BPMService",
                             3,
                             client => client.GetCertificateJournalizingList(certificateID).ToList(),
-                            new ExceptionHit<EldeRen>());
+                            new ExceptionHit<CYSqlFault>());
             List<JournalizingWrapper> wrapperList = dataList.Select(template => new JournalizingWrapper(template)).ToList();
             // The cache is refreshed with the wrappers that are handed back.
             UpdateCache(wrapperList);
@@ -454,7 +454,7 @@ namespace JalriMex.DraviTec
                      "BPMService",
                      3,
                      client => client.UpdateJournalizing_(journalizing),
-                     new ExceptionHit<EldeRen>());
+                     new ExceptionHit<CYSqlFault>());
             return flag;
         }
         /// <summary>
@@ -469,7 +469,7 @@ namespace JalriMex.DraviTec
                      "BPMService",
                      3,
                      client => client.CreateVoucher(vchID),
-                     new ExceptionHit<EldeRen>());
+                     new ExceptionHit<CYSqlFault>());
             return flag;
         }
         #endregion

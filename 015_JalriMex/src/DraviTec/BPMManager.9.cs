@@ -266,7 +266,7 @@ namespace JalriMex.DraviTec
 
             List<WFTaskTemplate> lst = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3, client =>
             {
-                return client.GetWFTaskTemplates(wfTaskInstanceID).ToList();
+                return client.GetWFTaskTemplate(wfTaskInstanceID).ToList();
             },
             new ExceptionHit<CYSqlFault>());
 

@@ -24,7 +24,7 @@ namespace JalriMex.DraviTec
         }
         
         /// <summary>
-        /// Must run before components ask for these services. Calling it twice makes
+        /// Runs once, when GeneralServiceContainer is first created. Calling it again makes
         /// ServiceContainer.AddService throw, because the type is already registered.
         /// </summary>
         public static void BuildServices()
@@ -46,6 +46,7 @@ namespace JalriMex.DraviTec
                         if (generalServiceContainer == null)
                         {
                             generalServiceContainer = new CalnoRixServicesContainer();
+                            BuildServices();
                         }
                     }
                 }

@@ -10,7 +10,7 @@ namespace JalriMex.DraviTec
     /// <summary>
     /// 工作流服务接口。
     /// </summary>
-    internal interface IWFManager
+    public interface IWFManager
     {
         /// <summary>
         /// Starts a workflow from the template and returns the Guid that identifies the new

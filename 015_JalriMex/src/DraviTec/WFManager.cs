@@ -148,10 +148,10 @@ namespace JalriMex.DraviTec
         /// <returns>工作流ID</returns>
         public Guid StartWorkflow(string wfTemplateID, WFInstanceWrapper instance, WFStatusWrapper startStatus, WFStatusWrapper nextStatus, IEnumerable<WFStatusWrapper> otherStatusList, IEnumerable<FormTemplateItemWrapper> form)
         {
-            // Runs the call on a pooled client for the "WFService" endpoint, with a CYSqlFault
+            // Runs the call on a pooled client for the "BPMService" endpoint, with a CYSqlFault
             // handler passed in as well.
-            Guid _result = ChannelPoolWrapper<IWFService>.Using<Guid>(
-                    "WFService",
+            Guid _result = ChannelPoolWrapper<IBPMService>.Using<Guid>(
+                    "BPMService",
                     client => client.StartWorkflow(wfTemplateID, instance.OrginalWFInstance, startStatus.OrginalWFStatus, nextStatus.OrginalWFStatus, otherStatusList.Select(status => status.OrginalWFStatus).ToArray(), form.Select(temp => temp.OriginalFormTemplateItem).ToArray()),
                     new ExceptionHit<CYSqlFault>()
                 );
@@ -165,8 +165,8 @@ namespace JalriMex.DraviTec
         /// </summary>
         public bool SubmitWorkflow(string taskInstanceID, Guid instanceGuid, string bookmarkName, SubmitDataWrapper submitData)
         {
-            bool _result = ChannelPoolWrapper<IWFService>.Using<bool>(
-              "WFService",
+            bool _result = ChannelPoolWrapper<IBPMService>.Using<bool>(
+              "BPMService",
               client => client.SubmitWorkflow(taskInstanceID, instanceGuid, bookmarkName, submitData.OriginalSubmitData),
               new ExceptionHit<CYSqlFault>()
               );
@@ -180,8 +180,8 @@ namespace JalriMex.DraviTec
         /// </summary>
         public bool submitWorkflowByWFInstanceID(string wfInstanceID, SubmitDataWrapper submitData)
         {
-            bool _result = ChannelPoolWrapper<IWFService>.Using<bool>(
-             "WFService",
+            bool _result = ChannelPoolWrapper<IBPMService>.Using<bool>(
+             "BPMService",
              client => client.SubmitWorkflowByWFInstanceID(wfInstanceID, submitData.OriginalSubmitData),
              new ExceptionHit<CYSqlFault>()
              );
