@@ -218,7 +218,7 @@ namespace JalriMex.Shared {
         public static string Path {
             get {
                 StringBuilder builder = new StringBuilder(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData));
-                builder.Append("\\SYBPM\\");
+                builder.Append(System.IO.Path.DirectorySeparatorChar).Append("SYBPM").Append(System.IO.Path.DirectorySeparatorChar);
                 return builder.ToString();
             }
         }

@@ -32,7 +32,15 @@ namespace JalriMex.Shared
         {
             // The two zero arguments ask for no flag output; the call reports only whether the
             // system considers itself online.
-            return InternetGetConnectedState(0, 0);
+            try
+            {
+                return InternetGetConnectedState(0, 0);
+            }
+            catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+            {
+                // Without wininet.dll (Mono), any network connection that is up counts as online.
+                return NetworkInterface.GetIsNetworkAvailable();
+            }
         }
 
         /// <summary>

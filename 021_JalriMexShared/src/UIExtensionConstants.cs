@@ -1,5 +1,3 @@
-using JalriMex.Shared.UIExtension;
-
 namespace JalriMex.Shared {
     /// <summary>
     /// 扩展区域的名称常量。

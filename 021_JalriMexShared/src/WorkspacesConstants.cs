@@ -1,5 +1,3 @@
-using JalriMex.Shared.UIExtension;
-
 namespace JalriMex.Shared {
     /// <summary>
     /// workspace常量

@@ -89,7 +89,7 @@ namespace JalriMex.Shared.WizardFramework
             this.AccessibleName = resources.GetString("$this.AccessibleName");
             this.MinimumSize = new System.Drawing.Size(400, 300);
             this.Name = "WizardPage";
-            this.Size = (System.Drawing.Size)resources.GetObject("$this.Size");
+            this.Size = new System.Drawing.Size(400, 300);
         }
     }
 }
