@@ -724,7 +724,7 @@ namespace JalriMex.BPM.Base.TaskLib
 
         #region IActivityTemplateFactory 成员
 
-        public Activity Create(DependencalnoRix target)
+        public Activity Create(DependencyObject target)
         {
             count++;
             // A new designer instance gets a fresh template ID and a numbered default name, for

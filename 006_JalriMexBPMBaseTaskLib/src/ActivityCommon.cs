@@ -9,8 +9,6 @@ namespace JalriMex.BPM.Base.TaskLib
 
     using JalriMex.BPM.ObjectManager;
 
-    using JalriMex.Utility;
-
     public static class ActivityCommon
     {
         internal static bool IsCreateTask(string wfInstanceID, string taskTemplateID, string orgID, string dutyID)

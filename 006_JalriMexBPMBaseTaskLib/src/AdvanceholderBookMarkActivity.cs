@@ -500,8 +500,8 @@ namespace JalriMex.BPM.Base.TaskLib
                     task.ApprovalOpinion = "";
                     wFTasks.Add(task);
 
-                    // These node types are added with the extra true flag. All other types use the
-                    // single-argument AddTasks.
+                    // These node types are added with the flag true. All other types are added with
+                    // false.
                     if (task.WFTaskInstanceType == EnumWFTaskInstanceType.CEODepartment ||
                         task.WFTaskInstanceType == EnumWFTaskInstanceType.EnterpriseHeadquarters ||
                         task.WFTaskInstanceType == EnumWFTaskInstanceType.LoanDept ||
@@ -511,7 +511,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     }
                     else
                     {
-                        BPMObjectManager.ManagerInstance().AddTasks(wFTasks);
+                        BPMObjectManager.ManagerInstance().AddTasks(wFTasks, false);
                     }
                     //创建任务后调用IOA短信接口
                     Task.Factory.StartNew<bool>(() => IOAService.SendMsg(task));
@@ -594,7 +594,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     TaskID.Set(context, task.WFTaskInstanceID);
                     wFTasks.Add(task);
 
-                    BPMObjectManager.ManagerInstance().AddTasks(wFTasks);
+                    BPMObjectManager.ManagerInstance().AddTasks(wFTasks, false);
                     // The outputs are filled only when the template duty equals the task duty. For
                     // context-assigned types this depends on the bound Duty. For the other types
                     // it is always true.

@@ -15,7 +15,7 @@ namespace JalriMex.BPM.Base.TaskLib
         /// Runs each time the template is dropped. The Guid is made once here, so all branches
         /// share one TaskTmpID.
         /// </summary>
-        public Activity Create(DependencalnoRix target)
+        public Activity Create(DependencyObject target)
         {
             // Every approver gets its own branch, and the step finishes only when all branches
             // finish. An empty list finishes at once with no tasks. The VB expressions are checked

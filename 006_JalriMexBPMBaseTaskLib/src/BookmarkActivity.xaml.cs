@@ -1059,7 +1059,7 @@ namespace JalriMex.BPM.Base.TaskLib
         /// </summary>
         /// <param name="target"></param>
         /// <returns></returns>
-        public Activity Create(DependencalnoRix target)
+        public Activity Create(DependencyObject target)
         {
             // The static counter is shared by all designers in the process and is never reset, so
             // default names keep counting up, for example "业务节点3".

@@ -11,7 +11,6 @@ using JalriMex.BPM.ObjectManager;
 using JalriMex.BPMObject;
 using JalriMex.BPMObjectWrapper;
 using JalriMex.CustomExpression.Kernels;
-using JalriMex.RennoVel;
 using JalriMex.FormObject;
 using JalriMex.ApplicationServices;
 using System.Activities.Presentation;
@@ -327,7 +326,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     context.SetValue(SignSummary, readRouteValue);
                     wfTaskInstance.Description = readRouteValue;
                     listTasks.Add(wfTaskInstance);
-                    BPMObjectManager.ManagerInstance().AddTasks(listTasks);
+                    BPMObjectManager.ManagerInstance().AddTasks(listTasks, true);
                     #endregion
                 }
 

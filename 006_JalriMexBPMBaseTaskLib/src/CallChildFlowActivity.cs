@@ -280,7 +280,7 @@ namespace JalriMex.BPM.Base.TaskLib
                 instance.WFInstanceCode = WFTemplate.WFTemplateName;
 
                 //启动
-                String subWorkflowInstanceID = WorkflowEngineManager.StartWorkflow(WFTemplates.First().WFTemplateData, instance, status, submitstatus, wfstatus, paramters).ToString();
+                String subWorkflowInstanceID = WorkflowEngineManager.StartWorkflow(WFTemplates.First().WFLoadXaml, instance, status, submitstatus, wfstatus, paramters).ToString();
                 //通过心参数确定是否回调 在子流程启动后生产一个代办事宜 等待子流程的返回值~
                 if (instance.IsCallBack)
                 {
@@ -401,7 +401,7 @@ namespace JalriMex.BPM.Base.TaskLib
         /// Toolbox factory: each drop gets a new TaskTmpID and a numbered default name such as
         /// "调用子流程3", with a time limit of 0 in days.
         /// </summary>
-        public Activity Create(DependencalnoRix target)
+        public Activity Create(DependencyObject target)
         {
             count++;
             return new CallChildFlowActivity()

@@ -211,7 +211,7 @@ namespace JalriMex.BPM.Base.TaskLib
         /// Toolbox factory: each drop gets a new TaskTmpID and a numbered default name such as
         /// "预算汇总上报2", with a time limit of 0 in days.
         /// </summary>
-        public Activity Create(DependencalnoRix target)
+        public Activity Create(DependencyObject target)
         {
             count++;
             return new CreateBudgeVerActivity()

@@ -7,13 +7,11 @@ using JalriMex.AuthorizationObject;
 using JalriMex.BPM.Engine;
 using JalriMex.BPM.ObjectManager;
 using JalriMex.BPMObject;
-using JalriMex.RennoVel;
 using JalriMex.FormObject;
 using JalriMex.ApplicationServices;
 using System;
 using JalriMex.BPMObjectWrapper;
 using JalriMex.AuthorizationObjectWrapper;
-using JalriMex.FormObject.CYObjectMapping;
 using JalriMex.CustomExpression.Kernels;
 
 namespace JalriMex.BPM.Base.TaskLib

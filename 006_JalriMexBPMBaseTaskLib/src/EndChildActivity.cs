@@ -28,14 +28,11 @@ namespace JalriMex.BPM.Base.TaskLib
 
                         if (ins != null && ins.IsCallBack && ins.IsSubWFInstance)
                         {
-                            // First() throws if the parent instance record is missing.
-                            WFInstance handleWftask = BPMObjectManager.ManagerInstance().GetWFInstancesBywfInstanceID(ins.PWFInstanceID).First();
-
-                            SubmitData data=new SubmitData();
-                            data.SubmitStatus.EmployeeName = "system";
+                            // The parent waits at CallBackTag on its pending "等待子流程" task.
+                            WFTaskInstance waitTask = BPMObjectManager.ManagerInstance().GetWFTasksByWFInstanceId(ins.PWFInstanceID).First(t => t.BookMark == ins.CallBackTag && t.WFTaskInstanceStatus == EnumWFStatus.等待);
 
                             //调用父级节点，进行回调操作
-                            WorkflowEngineManager.submitWorkflow(handleWftask.WFTemplateData,Guid.Parse(ins.PWFInstanceID),ins.CallBackTag,data);
+                            WorkflowEngineManager.submitWorkflowBySystem(ins.PWFInstanceID, ins.CallBackTag, waitTask.WFTaskInstanceID);
                         }
 
                     }

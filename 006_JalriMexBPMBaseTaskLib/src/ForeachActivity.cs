@@ -8,7 +8,6 @@ using JalriMex.BPMObject;
 using Microsoft.VisualBasic.Activities;
 using System.Collections.Generic;
 using JalriMex.FormObject;
-using JalriMex.FormObjectWrapper;
 
 
 

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Activities.Statements;
 using System.Activities;
 using JalriMex.FormObject;
-using JalriMex.FormObjectWrapper;
 using JalriMex.AuthorizationObject;
 using Microsoft.VisualBasic.Activities;
 using System.Collections.Generic;

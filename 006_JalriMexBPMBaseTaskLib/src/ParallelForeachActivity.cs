@@ -19,7 +19,7 @@ namespace JalriMex.BPM.Base.TaskLib
         /// workflow's OtherPermission argument. An empty list completes at once without creating
         /// any task.
         /// </summary>
-        public Activity Create(DependencalnoRix target)
+        public Activity Create(DependencyObject target)
         {
             ParallelForEach<WFStatus> paralle = new ParallelForEach<WFStatus>();
             // The expression text must match a workflow argument named OtherPermission, which

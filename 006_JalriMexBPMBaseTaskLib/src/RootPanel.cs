@@ -238,7 +238,7 @@ namespace JalriMex.BPM.Base.TaskLib
         /// an end step. It also declares the workflow-level arguments that the expressions above
         /// read and write.
         /// </summary>
-        public Activity Create(DependencalnoRix target)
+        public Activity Create(DependencyObject target)
         {
             RootPanel root = new RootPanel()
             {

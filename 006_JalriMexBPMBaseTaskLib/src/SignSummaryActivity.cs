@@ -3,14 +3,11 @@ using System.Activities;
 using System.Windows;
 using Microsoft.VisualBasic.Activities;
 using System.ComponentModel;
-using JalriMex.BPM.Base.TaskLib.Core;
-using Microsoft.Practices.Prism.Events;
 using JalriMex.BPMObject;
 using System.Linq;
 using System.Collections.Generic;
 using System.Activities.Presentation;
 using JalriMex.BPM.ObjectManager;
-using JalriMex.Utility;
 using JalriMex.ApplicationServices;
 using JalriMex.BPM.Engine;
 using JalriMex.FormObject;
@@ -47,7 +44,7 @@ namespace JalriMex.BPM.Base.TaskLib
          /// Called for each toolbox drop. The first drop is named 汇总结果1 and the second 汇总结果2, each
          /// with a new TaskTmpID.
          /// </summary>
-         public Activity Create(DependencalnoRix target)
+         public Activity Create(DependencyObject target)
          {
              count++;
              return new SignSummaryActivity()

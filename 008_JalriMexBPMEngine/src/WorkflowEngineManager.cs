@@ -838,6 +838,7 @@ namespace JalriMex.BPM.Engine
                     pass.StartDT = DateTime.Now;
                     pass.WFTaskInstanceStatus = EnumWFStatus.完成;
                     pass.WFInstanceID = instance.WFInstanceID;
+                    pass.WFTemplateID = instance.WFTemplateID;
                     pass.WFTaskInstanceName = "start";
                     pass.Description = "";
                     pass.PreWFTaskInstanceID = "";

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Diagnostics.CodeAnalysis;
-using JalriMex.BPMObject.Define;
-using JalriMex.FormObject.Define;
 namespace JalriMex.BPM.Engine
 {
     /// <summary>

@@ -373,7 +373,7 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
         {
             ParentVm.StartBusy("加载任务信息...");
 
-            var template = BpmManager.GetWFTaskTemplatesByIDs(new[] { taskTemplateId }).Select(f => f.OriginalWFTaskTemplate).FirstOrDefault();
+            var template = BpmManager.GetWFTaskTemplatesByIDs(taskTemplateId).Select(f => f.OriginalWFTaskTemplate).FirstOrDefault();
             if (template != null)
             {
                 TaskTemplate = template;
