@@ -6,7 +6,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using JalriMex.BPM.Wrapper;
 using JalriMex.BPMObject;
 using JalriMex.FormObject;
 using JalriMex.RennoVel;

@@ -6,7 +6,6 @@ using JalriMex.BPM.ObjectManager;
 using JalriMex.BPM.Base.TaskLib.ViewModels;
 using JalriMex.BPM.Base.TaskLib.Views;
 using JalriMex.Utility;
-using JalriMex.BPM.Wrapper;
 using JalriMex.BPMObject;
 using JalriMex.FormObject;
 using JalriMex.RennoVel;

@@ -4,7 +4,7 @@ using JalriMex.CustomExpression.ViewModels;
 namespace JalriMex.CustomExpression
 {
     /// <summary>
-    /// Interaction logic for ExpressionWindow1.xaml
+    /// Interaction logic for ExpressionWindow.xaml
     /// </summary>
     public partial class ExpressionWindow : Window
     {

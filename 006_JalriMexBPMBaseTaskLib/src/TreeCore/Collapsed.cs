@@ -29,12 +29,12 @@ namespace JalriMex.BPM.Base.TaskLib.TreeCore
                     }
                 }
            ));
-        public static ICommand GetCommand(DependencalnoRix obj)
+        public static ICommand GetCommand(DependencyObject obj)
         {
             return (ICommand)obj.GetValue(CommandProperty);
         }
 
-        public static void SetCommand(DependencalnoRix obj, ICommand value)
+        public static void SetCommand(DependencyObject obj, ICommand value)
         {
             obj.SetValue(CommandProperty, value);
         }

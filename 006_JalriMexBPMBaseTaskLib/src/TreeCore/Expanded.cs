@@ -29,12 +29,12 @@ namespace JalriMex.BPM.Base.TaskLib.TreeCore
         /// </summary>
         private static readonly DependencyProperty ExpandedBehaviorProperty = DependencyProperty.RegisterAttached("ExpandedBehavior", typeof(TreeExpandedBehavior), typeof(Expanded), null);
 
-        public static ICommand GetCommand(DependencalnoRix obj)
+        public static ICommand GetCommand(DependencyObject obj)
         {
             return (ICommand)obj.GetValue(CommandProperty);
         }
 
-        public static void SetCommand(DependencalnoRix obj, ICommand value)
+        public static void SetCommand(DependencyObject obj, ICommand value)
         {
             obj.SetValue(CommandProperty, value);
         }
@@ -71,7 +71,7 @@ namespace JalriMex.BPM.Base.TaskLib.TreeCore
                 }
             }));
         
-        public static object GetCommandParameter(DependencalnoRix obj)
+        public static object GetCommandParameter(DependencyObject obj)
         {
             return obj.GetValue(CommandParameterProperty);
         }
@@ -80,7 +80,7 @@ namespace JalriMex.BPM.Base.TaskLib.TreeCore
         /// 设置绑定的命令参数
         /// </summary>
         /// <param name="value">绑定的命令参数可以是数组</param>
-        public static void SetCommandParameter(DependencalnoRix obj, object value)
+        public static void SetCommandParameter(DependencyObject obj, object value)
         {
             obj.SetValue(CommandParameterProperty, value);
         }

@@ -16,7 +16,7 @@ namespace JalriMex.BPM.Base.TaskLib.TreeCore
         /// Only top-level containers are created here. Nested items are still caught because
         /// Expanded and Collapsed bubble up through them.
         /// </summary>
-        protected override DependencalnoRix GetContainerForItemOverride()
+        protected override DependencyObject GetContainerForItemOverride()
         {
             TreeViewItem item = new TreeViewItem();
             item.Expanded += new RoutedEventHandler((s, e) => { this.RaiseEvent(this.Expanded, s, e); });

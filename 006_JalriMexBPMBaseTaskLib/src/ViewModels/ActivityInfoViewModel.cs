@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using JalriMex.BPMObject;
 using Microsoft.Practices.Prism.Commands;
-using JalriMex.BPM.Base.TaskLib.Objects;
 using JalriMex.ApplicationServices;
 using System.Xml.Linq;
 using System.IO;
@@ -266,7 +265,7 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
                     selecttasktypecmd = new DelegateCommand(() =>
                         {
                             var ss = SelectedTaskType;
-                            TaskTemplate.WFTaskTemplateType = ss;
+                            TaskTemplate.WFTaskTemplateType = (EnumWFTaskInstanceType)ss;
                             IsShowHuiQianPassRegion = ss == EnumWFTaskTemplateType.会签节点 ? true : false;
                         });
                 }
@@ -377,7 +376,7 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
             if (template != null)
             {
                 TaskTemplate = template;
-                SelectedTaskType = template.WFTaskTemplateType;
+                SelectedTaskType = (EnumWFTaskTemplateType)template.WFTaskTemplateType;
 
                 // Any unit other than "D", null included, ends as hours. The true setter then
                 // writes the code back, so a null unit becomes "H". The overtime rule follows the
@@ -388,7 +387,7 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
                 var operate = TaskTemplate.OverTimeOperate == "W" ? true : false;
                 TimeOutOperateIsWorkday = operate;
                 TimeOutOperateIsCalendar = !operate;
-                if (template.WFTaskTemplateType == EnumWFTaskTemplateType.会签节点)
+                if ((EnumWFTaskTemplateType)template.WFTaskTemplateType == EnumWFTaskTemplateType.会签节点)
                 {
                     // This setter already shows the percent region for 会签占比. The next check
                     // repeats that result.

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using JalriMex.BPM.Engine.Data;
 
 namespace JalriMex.BPM.Base.TaskLib.Views
 {

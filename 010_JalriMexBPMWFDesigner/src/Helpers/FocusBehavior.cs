@@ -19,12 +19,12 @@ namespace JalriMex.BPM.WFDesigner.Helpers
             }
         }));
 
-        public static bool GetIsFocus(DependencalnoRix obj)
+        public static bool GetIsFocus(DependencyObject obj)
         {
             return (bool)obj.GetValue(IsFocusProperty);
         }
 
-        public static void SetIsFocus(DependencalnoRix obj, bool value)
+        public static void SetIsFocus(DependencyObject obj, bool value)
         {
             obj.SetValue(IsFocusProperty, value);
         }

@@ -29,7 +29,7 @@ namespace JalriMex.BPM.WFDesigner.Helpers
         /// <summary>
         /// 获取绑定属性是密码的文本
         /// </summary>
-        public static string GetPassowrdText(DependencalnoRix obj)
+        public static string GetPassowrdText(DependencyObject obj)
         {
             return (string)obj.GetValue(PassowrdTextProperty);
         }
@@ -37,7 +37,7 @@ namespace JalriMex.BPM.WFDesigner.Helpers
         /// <summary>  
         /// 设置绑定属性是密码的文本  
         /// </summary>  
-        public static void SetPassowrdText(DependencalnoRix obj, string value)
+        public static void SetPassowrdText(DependencyObject obj, string value)
         {
             obj.SetValue(PassowrdTextProperty, value);
         }
@@ -65,7 +65,7 @@ namespace JalriMex.BPM.WFDesigner.Helpers
         /// <summary>  
         /// 获取是否密码绑定  
         /// </summary>  
-        public static bool GetIsBandingPassword(DependencalnoRix obj)
+        public static bool GetIsBandingPassword(DependencyObject obj)
         {
             return (bool)obj.GetValue(IsBandingPasswordProperty);
         }
@@ -73,7 +73,7 @@ namespace JalriMex.BPM.WFDesigner.Helpers
         /// <summary>  
         /// 设置是否密码绑定  
         /// </summary>  
-        public static void SetIsBandingPassword(DependencalnoRix obj, bool value)
+        public static void SetIsBandingPassword(DependencyObject obj, bool value)
         {
             obj.SetValue(IsBandingPasswordProperty, value);
         }

@@ -19,13 +19,14 @@ using System.Windows.Input;
 
 using JalriMex.BPM.Base.TaskLib;
 using JalriMex.BPM.Base.TaskLib.ViewModels;
-using JalriMex.BPM.Engine.Managers;
+using JalriMex.BPM.WFDesigner.Helper;
 using JalriMex.BPM.WFDesigner.Models;
 using JalriMex.BPM.WFDesigner.Views;
 using JalriMex.BPMObject;
 using JalriMex.BPMObjectWrapper;
 using JalriMex.AuthorizationObject;
 using JalriMex.CustomTask;
+using DesignerViewHelper = JalriMex.CustomExpression.Kernels.DesignerViewHelper;
 using JalriMex.Shared;
 using JalriMex.Utility;
 
@@ -811,7 +812,7 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
         /// </summary>
         /// <param name="view"></param>
         /// <param name="text"></param>
-        private void ChangeDesignerViewTitle(DependencalnoRix view, string text)
+        private void ChangeDesignerViewTitle(DependencyObject view, string text)
         {
             // The 50 ms delay lets the designer finish building its visual tree before the title
             // text is changed. The timer fires on a pool thread, hence Dispatcher.Invoke.

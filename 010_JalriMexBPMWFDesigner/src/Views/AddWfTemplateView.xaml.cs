@@ -1,14 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Practices.Prism.Events;
-using JalriMex.BPM.Services.API;
-using JalriMex.FormObject.Interface;
-using JalriMex.Shared.IToolBar;
-using JalriMex.Service.UI;
-using JalriMex.BPM.Model;
 using JalriMex.Utility;
 using JalriMex.BPM.WFDesigner.ViewModels;
-using JalriMex.BPM.Model.Interface;
 
 namespace JalriMex.BPM.WFDesigner.Views
 {

@@ -131,6 +131,43 @@ namespace JalriMex.CustomExpression.Kernels
             return stack.Pop();
         }
 
+        /// <summary>
+        /// 验证表达式：括号成对，每个运算符两侧各有一个操作数，比较（= > ≥ < ≤ In NotIn）的两侧是值，
+        /// And、Or的两侧是比较，整个表达式是一个比较
+        /// </summary>
+        public bool ValidateExpression(string expression)
+        {
+            Stack<bool> isCondition = new Stack<bool>();
+            try
+            {
+                foreach (string token in ToRPN(Split(expression)))
+                {
+                    if (token == "(" || token == ")")
+                    {
+                        return false;
+                    }
+                    if (!operators.ContainsKey(token))
+                    {
+                        isCondition.Push(false);
+                        continue;
+                    }
+                    bool right = isCondition.Pop();
+                    bool left = isCondition.Pop();
+                    bool logic = operators[token] < 3;
+                    if (left != logic || right != logic)
+                    {
+                        return false;
+                    }
+                    isCondition.Push(operators[token] <= 3);
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            return isCondition.Count == 1 && isCondition.Pop();
+        }
+
         private static object Operate(string oper, object left, object right)
         {
             string l = Convert.ToString(left, CultureInfo.InvariantCulture);

@@ -27,7 +27,7 @@ namespace JalriMex.CustomExpression.Views
             {
                 System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
-                    return Dispatcher.Invoke(new Action(() => Kernels.DesignerViewHelper.GetVisualTree(cb)));
+                    return Dispatcher.Invoke((Delegate)new Action(() => Kernels.DesignerViewHelper.GetVisualTree(cb)));
                 });
             };
             // Drag-selection, double-click word selection and right-click are swallowed, so
