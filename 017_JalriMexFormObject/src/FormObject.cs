@@ -108,6 +108,7 @@ namespace JalriMex.FormObject
     /// parent through ParentID.
     /// </summary>
     [DataContract(Namespace = "http://JalriMex.Services/FormObject")]
+    [KnownType(typeof(BudgeIndicator)), KnownType(typeof(BudgeSort)), KnownType(typeof(IndicatorType)), KnownType(typeof(Indicator))]
     public abstract class IndicatorBase
     {
         /// <summary>

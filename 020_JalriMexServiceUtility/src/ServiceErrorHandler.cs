@@ -1,4 +1,5 @@
 using System;
+using System.Data.Common;
 using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Channels;
 using System.ServiceModel;
@@ -20,7 +21,10 @@ namespace JalriMex.Service.Utility
 
         public void ProvideFault(Exception error, MessageVersion version, ref Message fault)
         {
-            var faultEx = new FaultException<string>(error.Message, new FaultReason(error.Message));
+            // 数据库出错时返回契约声明的CYSqlFault
+            FaultException faultEx = error is DbException
+                ? new FaultException<CYSqlFault>(new CYSqlFault(), new FaultReason(error.Message))
+                : (FaultException)new FaultException<string>(error.Message, new FaultReason(error.Message));
 
             fault = Message.CreateMessage(version, faultEx.CreateMessageFault(), faultEx.Action);
         }
