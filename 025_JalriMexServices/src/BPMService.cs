@@ -1,5 +1,6 @@
 using JalriMex.ApplicationServices;
 using JalriMex.AuthorizationObject;
+using JalriMex.BPM.Engine;
 using JalriMex.BPM.ObjectManager;
 using JalriMex.BPMObject;
 using JalriMex.FormObject;
@@ -15,7 +16,8 @@ namespace JalriMex.Services
 {
     /// <summary>
     /// BPM服务（终结点BPMService和BusinessService）：每个操作交给持有其逻辑的管理类
-    /// （BPMObjectManager、FormObjectManager、BudgetManagement、BudgetReportManagement、ContractManagement），列表以数组返回
+    /// （BPMObjectManager、FormObjectManager、BudgetManagement、BudgetReportManagement、ContractManagement，
+    /// 发起、提交和取消交给WorkflowEngineManager），列表以数组返回
     /// </summary>
     public class BPMService : IBPMService
     {
@@ -316,22 +318,26 @@ namespace JalriMex.Services
 
         public Guid StartWorkflow(string wfTemplateID, WFInstance instance, WFStatus startStatus, WFStatus nextStatus, WFStatus[] otherStatusList, FormTemplateItem[] form)
         {
-            throw new NotImplementedException(); // TODO
+            // 引擎执行流程模板的WFLoadXaml
+            string xamlString = BPMObjectManager.ManagerInstance().GetWFTemplatesByID(wfTemplateID).First().WFLoadXaml;
+            return WorkflowEngineManager.StartWorkflowServer(xamlString, instance, startStatus, nextStatus, otherStatusList.ToList(), form.ToList());
         }
 
         public bool SubmitWorkflow(string taskInstanceID, Guid instanceGuid, string bookmarkName, SubmitData submitData)
         {
-            throw new NotImplementedException(); // TODO
+            string xamlString = BPMObjectManager.ManagerInstance().GetWFTemplatesByTaskID(taskInstanceID).First().WFLoadXaml;
+            return WorkflowEngineManager.submitWorkflow(xamlString, instanceGuid, bookmarkName, submitData);
         }
 
         public bool SubmitWorkflowByWFInstanceID(string wfInstanceID, SubmitData submitData)
         {
-            throw new NotImplementedException(); // TODO
+            return WorkflowEngineManager.submitWorkflowByWFInstanceIDServer(wfInstanceID, submitData);
         }
 
         public string WorkflowCancel(string wfInstanceGuid)
         {
-            throw new NotImplementedException(); // TODO
+            string xamlString = BPMObjectManager.ManagerInstance().GetWFTemplatesByWFInstanceID(wfInstanceGuid).First().WFLoadXaml;
+            return WorkflowEngineManager.WorkflowCancelServer(xamlString, Guid.Parse(wfInstanceGuid));
         }
 
         public bool BackWFTask(string wfTaskInstanceID)
