@@ -18,7 +18,7 @@ namespace JalriMex.Tests
                 new CYOrg { OrgID = "o2", OrgName = "分部", OrgSort = OrgNature.临时机构 }
             };
 
-            string xml = Utility.Serializer(orgs);
+            string xml = BPM.DataAccess.Common.Utility.Serializer(orgs);
 
             Assert.StartsWith("<?xml version=\"1.0\"?>\r\n<root>", xml);
             var items = XDocument.Parse(xml).Root.Elements("Org").ToList();
