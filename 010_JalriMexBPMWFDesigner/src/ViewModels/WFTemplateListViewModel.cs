@@ -360,10 +360,10 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
             Version maxVersion = new Version(wfTemplateModel.WFTemplateVer);
             if (wfTemplateList.Count > 0)
             {
-                // Takes the highest version among loaded templates with the same code and business
-                // type. Given 1.0.2 and 1.0.5, the copy gets 1.0.5 with its version increased.
+                // Takes the highest version among loaded templates with the same code, business type
+                // and creating department. Given 1.0.2 and 1.0.5, the copy gets 1.0.5 with its version increased.
                 var finderTemplateModelList = wfTemplateList.FindAll(s => s.WFTemplateCode == wfTemplateModel.WFTemplateCode
-                && s.WFBisTypeID == wfTemplateModel.WFBisTypeID && wfTemplateModel.CreateDeptID == wfTemplateModel.CreateDeptID);
+                && s.WFBisTypeID == wfTemplateModel.WFBisTypeID && s.CreateDeptID == wfTemplateModel.CreateDeptID);
 
                 foreach (var f in finderTemplateModelList)
                 {
