@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
-using System.Data.Common;
-using System.IO;
 using System.Linq;
 using JalriMex.AuthorizationObject;
 using JalriMex.BPM.DataAccess.Common;
@@ -17,15 +14,7 @@ namespace JalriMex.Tests
     {
         static DatabaseTests()
         {
-            var setting = ConfigurationManager.ConnectionStrings["defaultConnectionString"];
-            using (DbConnection conn = DbProviderFactories.GetFactory(setting.ProviderName).CreateConnection())
-            {
-                conn.ConnectionString = setting.ConnectionString;
-                conn.Open();
-                DbCommand cmd = conn.CreateCommand();
-                cmd.CommandText = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(DatabaseTests).Assembly.Location), "DatabaseTests.sql"));
-                cmd.ExecuteNonQuery();
-            }
+            TestDatabase.ExecuteFile("DatabaseTests.sql");
         }
 
         private static ParameterBase[] Parameter(string name, object value, Direction direction = Direction.Input)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
-using System.Data.Common;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -35,28 +34,9 @@ namespace JalriMex.Tests
             object client = system.GetValue(null);
             RuntimeHelpers.RunClassConstructor(typeof(HttpRuntime).TypeHandle);
             system.SetValue(null, client);
-            Execute(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EngineTests.sql")));
+            TestDatabase.ExecuteFile("EngineTests.sql");
         }
 
-        static void Execute(string sql, params object[] values)
-        {
-            var setting = ConfigurationManager.ConnectionStrings["defaultConnectionString"];
-            using (DbConnection conn = DbProviderFactories.GetFactory(setting.ProviderName).CreateConnection())
-            {
-                conn.ConnectionString = setting.ConnectionString;
-                conn.Open();
-                DbCommand cmd = conn.CreateCommand();
-                cmd.CommandText = sql;
-                for (int i = 0; i < values.Length; i++)
-                {
-                    DbParameter p = cmd.CreateParameter();
-                    p.ParameterName = "@p" + i;
-                    p.Value = values[i];
-                    cmd.Parameters.Add(p);
-                }
-                cmd.ExecuteNonQuery();
-            }
-        }
 
         static T Wait<T>(Func<T> get) where T : class
         {
@@ -89,7 +69,7 @@ namespace JalriMex.Tests
             var instance = new WFInstance { WFTemplateID = "e-wf1", WFInstanceName = "报销", StartDeptID = "d0", StartDutyID = "p0", StartUserID = "u0" };
             Guid id = WorkflowEngineManager.StartWorkflowServer(xaml, instance, new WFStatus { OrgID = "d0", DutyID = "p0", UserID = "u0" },
                 new WFStatus { OrgID = "d1", DutyID = "p1", UserID = "u1" }, new List<WFStatus>(), new List<FormTemplateItem>());
-            Execute("INSERT INTO FormInstance (FormInstanceID, WFInstanceID, FormTemplateID) VALUES (@p0, @p0, 'e-ft1');" +
+            TestDatabase.Execute("INSERT INTO FormInstance (FormInstanceID, WFInstanceID, FormTemplateID) VALUES (@p0, @p0, 'e-ft1');" +
                 "INSERT INTO FormData (FormDataID, FormInstanceID, FormTemplateItemID, DataValue) VALUES (@p0, @p0, 'e-fti1', @p1);", id.ToString(), amount);
             return id;
         }

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using System.Configuration;
 using System.Data;
-using System.Data.Common;
-using System.IO;
 using LORROVAN.Manager;
 using Xunit;
 
@@ -15,15 +12,7 @@ namespace JalriMex.Tests
     {
         static LorrovanTests()
         {
-            var setting = ConfigurationManager.ConnectionStrings["defaultConnectionString"];
-            using (DbConnection conn = DbProviderFactories.GetFactory(setting.ProviderName).CreateConnection())
-            {
-                conn.ConnectionString = setting.ConnectionString;
-                conn.Open();
-                DbCommand cmd = conn.CreateCommand();
-                cmd.CommandText = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(LorrovanTests).Assembly.Location), "LorrovanTests.sql"));
-                cmd.ExecuteNonQuery();
-            }
+            TestDatabase.ExecuteFile("LorrovanTests.sql");
         }
 
         [Fact]

@@ -1,6 +1,3 @@
-using System.Configuration;
-using System.Data.Common;
-using System.IO;
 using JalriMex.BPM.ObjectManager;
 using Xunit;
 
@@ -13,15 +10,7 @@ namespace JalriMex.Tests
     {
         static ObjectManagerTests()
         {
-            var setting = ConfigurationManager.ConnectionStrings["defaultConnectionString"];
-            using (DbConnection conn = DbProviderFactories.GetFactory(setting.ProviderName).CreateConnection())
-            {
-                conn.ConnectionString = setting.ConnectionString;
-                conn.Open();
-                DbCommand cmd = conn.CreateCommand();
-                cmd.CommandText = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(ObjectManagerTests).Assembly.Location), "ObjectManagerTests.sql"));
-                cmd.ExecuteNonQuery();
-            }
+            TestDatabase.ExecuteFile("ObjectManagerTests.sql");
         }
 
         [Fact]

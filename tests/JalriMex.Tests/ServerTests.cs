@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
-using System.Data.Common;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -56,19 +54,8 @@ namespace JalriMex.Tests
         {
             // EngineTests' rows: the task templates of Data/ApprovalWorkflow.xaml, here template e-wf1's WFLoadXaml.
             RuntimeHelpers.RunClassConstructor(typeof(EngineTests).TypeHandle);
-            var setting = ConfigurationManager.ConnectionStrings["defaultConnectionString"];
-            using (DbConnection conn = DbProviderFactories.GetFactory(setting.ProviderName).CreateConnection())
-            {
-                conn.ConnectionString = setting.ConnectionString;
-                conn.Open();
-                DbCommand cmd = conn.CreateCommand();
-                cmd.CommandText = "REPLACE INTO WFTemplate (WFTemplateID, WFTemplateName, WFLoadXaml) VALUES ('e-wf1', '报销', @xaml)";
-                DbParameter xaml = cmd.CreateParameter();
-                xaml.ParameterName = "@xaml";
-                xaml.Value = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "ApprovalWorkflow.xaml"));
-                cmd.Parameters.Add(xaml);
-                cmd.ExecuteNonQuery();
-            }
+            TestDatabase.Execute("REPLACE INTO WFTemplate (WFTemplateID, WFTemplateName, WFLoadXaml) VALUES ('e-wf1', '报销', @p0)",
+                File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "ApprovalWorkflow.xaml")));
 
             Guid id = BPMManager.Manager.StartWorkflow("e-wf1", new WFInstanceWrapper(new WFInstance { WFTemplateID = "e-wf1", WFInstanceName = "报销", StartUserID = "u0" }),
                 new WFStatusWrapper(new WFStatus { OrgID = "d0", DutyID = "p0", UserID = "u0" }), new WFStatusWrapper(new WFStatus { OrgID = "d1", DutyID = "p1", UserID = "u1" }),
