@@ -1,8 +1,12 @@
 using System;
+using System.Activities;
+using System.Activities.XamlIntegration;
+using System.IO;
 using System.Runtime.CompilerServices;
 using JalriMex.ApplicationServices;
 using JalriMex.BPM.WFDesigner.Helper;
 using JalriMex.CustomExpression.Kernels;
+using JalriMex.Utility;
 using Xunit;
 
 namespace System.Runtime.CompilerServices
@@ -38,6 +42,15 @@ namespace JalriMex.Tests
             Assert.Equal("1.0.3", new Version("1.0.2").IncreaseVersion().ToString());
             Assert.Equal("1.3", new Version("1.2").IncreaseVersion().ToString());
             Assert.Equal("2.0.0.10", new Version("2.0.0.9").IncreaseVersion().ToString());
+        }
+
+        /// <summary>New template: its data is a workflow with no root yet, for RootPanel from the toolbox.</summary>
+        [Fact]
+        public void NewTemplateDataLoadsAsAnEmptyWorkflow()
+        {
+            var workflow = (DynamicActivity)ActivityXamlServices.Load(new StringReader(FileHelper.EmptyWorkflow));
+            Assert.Equal("ActivityBuilder", workflow.Name);
+            Assert.Null(workflow.Implementation);
         }
 
         /// <summary>Route rule editor: only a well-formed condition is accepted.</summary>

@@ -22,6 +22,13 @@ namespace JalriMex.Utility
         };
 
         /// <summary>
+        /// 空流程：设计器保存的空ActivityBuilder，从工具箱拖入RootPanel作为流程的根
+        /// </summary>
+        public const string EmptyWorkflow = "<Activity mc:Ignorable=\"sap\" x:Class=\"ActivityBuilder\" xmlns=\"http://schemas.microsoft.com/netfx/2009/xaml/activities\" "
+            + "xmlns:mc=\"http://schemas.openxmlformats.org/markup-compatibility/2006\" xmlns:sap=\"http://schemas.microsoft.com/netfx/2009/xaml/activities/presentation\" "
+            + "xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" />";
+
+        /// <summary>
         /// 由设计器的Xaml得到ActivityBuilder
         /// </summary>
         public static ActivityBuilder ActivityBuilderFromXaml(string xaml)

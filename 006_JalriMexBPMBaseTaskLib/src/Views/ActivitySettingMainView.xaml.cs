@@ -12,6 +12,7 @@ namespace JalriMex.BPM.Base.TaskLib.Views {
         public ActivitySettingMainView(string taskTemplateId, bool flag) {
             InitializeComponent();
             this.DataContext = new JalriMex.BPM.Base.TaskLib.ViewModels.ActivitySettingMainViewModel(taskTemplateId, flag);
+            OpenInfoPage();
         }
 
         public ActivitySettingMainView(string taskTemplateId, bool flag, bool onlyShowInfo) {
@@ -22,6 +23,7 @@ namespace JalriMex.BPM.Base.TaskLib.Views {
                 viewModel.IsShowApproveMenu = viewModel.IsShowApproveRecordMenu = viewModel.IsShowFormMenu = viewModel.IsShowOptionenu = viewModel.IsShowCertificationMenu = false;
             }
             this.DataContext = viewModel;
+            OpenInfoPage();
         }
 
         public ActivitySettingMainView(string taskTemplateId, bool flag, bool showApprove, bool showApproveRecord, bool showForm) {
@@ -36,6 +38,16 @@ namespace JalriMex.BPM.Base.TaskLib.Views {
             // Assigned only after the flags are set, so the one-time IsChecked binding on the info
             // menu reads the final IsShowInfoMenu value.
             this.DataContext = viewModel;
+        }
+
+        /// <summary>
+        /// 基本信息 opens checked: its page gets its view model as a click on its menu item would give it.
+        /// </summary>
+        private void OpenInfoPage() {
+            var viewModel = (ViewModels.ActivitySettingMainViewModel)DataContext;
+            if (viewModel.IsShowInfoMenu) {
+                viewModel.MenuCmd.Execute(new object[] { infoView, mActivityInfoView });
+            }
         }
     }
 }

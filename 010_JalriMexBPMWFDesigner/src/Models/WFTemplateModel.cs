@@ -60,6 +60,7 @@ namespace JalriMex.BPM.WFDesigner.Models
                 {
                     this._taskTplName = value;
                     this.RaisePropertyChanged(() => this.WFTemplateName);
+                    this.RaisePropertyChanged(() => this.ShowTemplateName);
                 }
             }
         }

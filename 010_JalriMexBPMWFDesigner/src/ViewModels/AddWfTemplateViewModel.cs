@@ -1,6 +1,7 @@
 using System;
 using JalriMex.BPM.WFDesigner.Helper;
 using JalriMex.BPM.WFDesigner.Models;
+using JalriMex.Utility;
 
 namespace JalriMex.BPM.WFDesigner.ViewModels
 {
@@ -10,7 +11,7 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
     public class AddWfTemplateViewModel : EditWfTemplateViewModel
     {
         public AddWfTemplateViewModel()
-            : base(new WFTemplateModel { WFTemplateID = Guid.NewGuid().ToString(), WFTemplateVer = "1.0.0", WFTemplateStatus = 1 })
+            : base(new WFTemplateModel { WFTemplateID = Guid.NewGuid().ToString(), WFTemplateVer = "1.0.0", WFTemplateStatus = 1, WFTemplateData = FileHelper.EmptyWorkflow })
         {
         }
 
