@@ -15,6 +15,14 @@ namespace JalriMex.AuthorizationObjectWrapper
         }
 
         /// <summary>
+        /// 返回原始的BudgeAccountSet
+        /// </summary>
+        public BudgeAccountSet OriginalBudgeAccountSet
+        {
+            get { return this.budgeAccountSet; }
+        }
+
+        /// <summary>
         /// 对象类型
         /// </summary>
         public override CalnoRixType ObjectType

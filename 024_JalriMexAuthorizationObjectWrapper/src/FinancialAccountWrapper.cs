@@ -15,6 +15,14 @@ namespace JalriMex.AuthorizationObjectWrapper
         }
 
         /// <summary>
+        /// 返回原始的FinancialAccount
+        /// </summary>
+        public FinancialAccount OriginalFinancialAccount
+        {
+            get { return this.financialAccount; }
+        }
+
+        /// <summary>
         /// 对象类型
         /// </summary>
         public override CalnoRixType ObjectType
