@@ -40,8 +40,15 @@ CREATE TABLE IF NOT EXISTS CYDictItem (
 -- CYUserMappingType) to the BPM user mapping procedures. Both load after this file.
 CREATE TABLE IF NOT EXISTS BudgeIndicator (
   BudgeIndicatorID VARCHAR(36) NOT NULL PRIMARY KEY,
-  BudgeIndicatorCode VARCHAR(50), BudgeIndicatorName VARCHAR(200), PBudgeIndicatorID VARCHAR(36), OrgID VARCHAR(36),
-  IsLowest TINYINT(1) NOT NULL DEFAULT 1, IsDeleted TINYINT(1) NOT NULL DEFAULT 0, EffDate DATETIME, ExpDate DATETIME
+  CalcUnitID VARCHAR(36), OrgID VARCHAR(36), BudgeSortID VARCHAR(36), BudgeIndicatorCode VARCHAR(50),
+  BudgeIndicatorName VARCHAR(200), BudgeIndicatorFullName VARCHAR(500), PBudgeIndicatorID VARCHAR(36),
+  `Level` SMALLINT NOT NULL DEFAULT 1, DataFormat VARCHAR(50), RangeType INT NOT NULL DEFAULT 0,
+  LowerLimitValue FLOAT NOT NULL DEFAULT 0, UpperLimitValue FLOAT NOT NULL DEFAULT 0,
+  IsCollUp TINYINT(1) NOT NULL DEFAULT 0, IsCtrl TINYINT(1) NOT NULL DEFAULT 0, IsValid TINYINT(1) NOT NULL DEFAULT 1,
+  IsOverallRationing TINYINT(1) NOT NULL DEFAULT 0, OutlayPaymentFlag INT NOT NULL DEFAULT 0,
+  IsDeleted TINYINT(1) NOT NULL DEFAULT 0, EffDate DATETIME, ExpDate DATETIME, Remark VARCHAR(500),
+  IsLowest TINYINT(1) NOT NULL DEFAULT 1,
+  KEY (PBudgeIndicatorID)
 );
 
 CREATE TABLE IF NOT EXISTS CYUserMappingType (
