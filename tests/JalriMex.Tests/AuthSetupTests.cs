@@ -146,6 +146,10 @@ namespace JalriMex.Tests
             Assert.Equal("t25-u,张t25", m.GetUserCodeBYExternalUserCodeLK6("T25U1", "t25OA", "t25-plat1"));
             Assert.Equal("t25-u,张t25", m.GetUserCodeBYExternalUserCodeLK6(@"T25\zhang", "t25AD", null));
             Assert.Equal(",", m.GetUserCodeBYExternalUserCodeLK6("T25U1", "t25OA", "t25-other"));
+            // 009's save and lookup (through BPMService) take the same procedures: the user's mapping of the type changes.
+            Assert.True(BPMManager.Manager.SaveUserMapping(new[] { new CYUserORM { UserID = "t25-u", UserMappingTypeID = "t25-mtad", MappingUserID = @"T25\li" } }));
+            Assert.Equal("t25-u,张t25", BPMManager.Manager.GetUserCodeBYExternalUserCode(@"T25\li", "t25AD"));
+            Assert.Equal(new[] { @"T25\li" }, m.GetUserMapping("t25-u", "t25AD").Select(x => x.MappingUserID));
 
             // A mapping without an outside user is removed; so is the OA user's with the OA user.
             Assert.True(m.UpdateUserMapping(new[] { new CYUserMappingEntity { UserID = "t25-u", UserMappingTypeID = "t25-mtad" } }));
