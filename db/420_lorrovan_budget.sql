@@ -202,22 +202,30 @@ END$$
 
 -- The indicators under PBudgeIndicatorID (the top ones when it is empty) with the department's beginning
 -- budget of the year: YearValue all of it, QuarterN the values within the quarter, MonthN the values of
--- that month alone; IsModify while none of it is valid (approved), IsDim when the indicator has
--- dimensions. QueryDim does not narrow the rows: each period's columns sum what is there.
+-- that month alone, as far as QueryDim's period goes (a quarterly sheet has no months, a yearly one only
+-- YearValue); IsModify while none of it is valid (approved), IsDim when the indicator has dimensions.
 CREATE PROCEDURE P1GetBudgeValueBeginning(IN PBudgeIndicatorID VARCHAR(36), IN DeptID VARCHAR(36), IN BudgeYear VARCHAR(10), IN QueryDim VARCHAR(20))
   SELECT b.BudgeIndicatorID AS BaseID, b.BudgeIndicatorName AS Name, b.IsLowest, b.PBudgeIndicatorID AS ParentID, b.BudgeIndicatorID,
     b.CalcUnitID, b.OrgID, b.BudgeSortID, b.BudgeIndicatorCode, b.BudgeIndicatorName, b.BudgeIndicatorFullName, b.PBudgeIndicatorID, b.`Level`,
     b.DataFormat, b.IsCtrl, b.IsValid, b.Remark, MAX(v.BudgeTaskID) AS BudgeTaskID, NOT IFNULL(MAX(v.IsValid), 0) AS IsModify,
     EXISTS (SELECT 1 FROM BudgeIndicatorDim d WHERE d.BudgeIndicatorID = b.BudgeIndicatorID) AS IsDim,
     SUM(v.BudgeValue) AS YearValue,
-    SUM(IF(v.BeginMonth >= 1 AND v.EndMonth <= 3, v.BudgeValue, NULL)) AS Quarter1, SUM(IF(v.BeginMonth >= 4 AND v.EndMonth <= 6, v.BudgeValue, NULL)) AS Quarter2,
-    SUM(IF(v.BeginMonth >= 7 AND v.EndMonth <= 9, v.BudgeValue, NULL)) AS Quarter3, SUM(IF(v.BeginMonth >= 10 AND v.EndMonth <= 12, v.BudgeValue, NULL)) AS Quarter4,
-    SUM(IF(v.BeginMonth = 1 AND v.EndMonth = 1, v.BudgeValue, NULL)) AS Month1, SUM(IF(v.BeginMonth = 2 AND v.EndMonth = 2, v.BudgeValue, NULL)) AS Month2,
-    SUM(IF(v.BeginMonth = 3 AND v.EndMonth = 3, v.BudgeValue, NULL)) AS Month3, SUM(IF(v.BeginMonth = 4 AND v.EndMonth = 4, v.BudgeValue, NULL)) AS Month4,
-    SUM(IF(v.BeginMonth = 5 AND v.EndMonth = 5, v.BudgeValue, NULL)) AS Month5, SUM(IF(v.BeginMonth = 6 AND v.EndMonth = 6, v.BudgeValue, NULL)) AS Month6,
-    SUM(IF(v.BeginMonth = 7 AND v.EndMonth = 7, v.BudgeValue, NULL)) AS Month7, SUM(IF(v.BeginMonth = 8 AND v.EndMonth = 8, v.BudgeValue, NULL)) AS Month8,
-    SUM(IF(v.BeginMonth = 9 AND v.EndMonth = 9, v.BudgeValue, NULL)) AS Month9, SUM(IF(v.BeginMonth = 10 AND v.EndMonth = 10, v.BudgeValue, NULL)) AS Month10,
-    SUM(IF(v.BeginMonth = 11 AND v.EndMonth = 11, v.BudgeValue, NULL)) AS Month11, SUM(IF(v.BeginMonth = 12 AND v.EndMonth = 12, v.BudgeValue, NULL)) AS Month12
+    IF(BudgeSheetPeriod(QueryDim) <> 'Year', SUM(IF(v.BeginMonth >= 1 AND v.EndMonth <= 3, v.BudgeValue, NULL)), NULL) AS Quarter1,
+    IF(BudgeSheetPeriod(QueryDim) <> 'Year', SUM(IF(v.BeginMonth >= 4 AND v.EndMonth <= 6, v.BudgeValue, NULL)), NULL) AS Quarter2,
+    IF(BudgeSheetPeriod(QueryDim) <> 'Year', SUM(IF(v.BeginMonth >= 7 AND v.EndMonth <= 9, v.BudgeValue, NULL)), NULL) AS Quarter3,
+    IF(BudgeSheetPeriod(QueryDim) <> 'Year', SUM(IF(v.BeginMonth >= 10 AND v.EndMonth <= 12, v.BudgeValue, NULL)), NULL) AS Quarter4,
+    IF(BudgeSheetPeriod(QueryDim) = 'Month', SUM(IF(v.BeginMonth = 1 AND v.EndMonth = 1, v.BudgeValue, NULL)), NULL) AS Month1,
+    IF(BudgeSheetPeriod(QueryDim) = 'Month', SUM(IF(v.BeginMonth = 2 AND v.EndMonth = 2, v.BudgeValue, NULL)), NULL) AS Month2,
+    IF(BudgeSheetPeriod(QueryDim) = 'Month', SUM(IF(v.BeginMonth = 3 AND v.EndMonth = 3, v.BudgeValue, NULL)), NULL) AS Month3,
+    IF(BudgeSheetPeriod(QueryDim) = 'Month', SUM(IF(v.BeginMonth = 4 AND v.EndMonth = 4, v.BudgeValue, NULL)), NULL) AS Month4,
+    IF(BudgeSheetPeriod(QueryDim) = 'Month', SUM(IF(v.BeginMonth = 5 AND v.EndMonth = 5, v.BudgeValue, NULL)), NULL) AS Month5,
+    IF(BudgeSheetPeriod(QueryDim) = 'Month', SUM(IF(v.BeginMonth = 6 AND v.EndMonth = 6, v.BudgeValue, NULL)), NULL) AS Month6,
+    IF(BudgeSheetPeriod(QueryDim) = 'Month', SUM(IF(v.BeginMonth = 7 AND v.EndMonth = 7, v.BudgeValue, NULL)), NULL) AS Month7,
+    IF(BudgeSheetPeriod(QueryDim) = 'Month', SUM(IF(v.BeginMonth = 8 AND v.EndMonth = 8, v.BudgeValue, NULL)), NULL) AS Month8,
+    IF(BudgeSheetPeriod(QueryDim) = 'Month', SUM(IF(v.BeginMonth = 9 AND v.EndMonth = 9, v.BudgeValue, NULL)), NULL) AS Month9,
+    IF(BudgeSheetPeriod(QueryDim) = 'Month', SUM(IF(v.BeginMonth = 10 AND v.EndMonth = 10, v.BudgeValue, NULL)), NULL) AS Month10,
+    IF(BudgeSheetPeriod(QueryDim) = 'Month', SUM(IF(v.BeginMonth = 11 AND v.EndMonth = 11, v.BudgeValue, NULL)), NULL) AS Month11,
+    IF(BudgeSheetPeriod(QueryDim) = 'Month', SUM(IF(v.BeginMonth = 12 AND v.EndMonth = 12, v.BudgeValue, NULL)), NULL) AS Month12
   FROM BudgeIndicator b
   LEFT JOIN BudgeValue v ON v.BudgeIndicatorID = b.BudgeIndicatorID AND v.IsAdjust = 0 AND v.DeptID = DeptID AND v.BudgeYear = BudgeYear
   WHERE b.IsValid AND NOT b.IsDeleted AND IFNULL(b.PBudgeIndicatorID, '') = IFNULL(PBudgeIndicatorID, '')
