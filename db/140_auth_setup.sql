@@ -698,13 +698,16 @@ BEGIN
     SET e = CONCAT('/root/User[', i, ']');
     SET code = WFXmlValue(OAUserXml, CONCAT(e, '/UserCode'));
     SET dept = WFXmlValue(OAUserXml, CONCAT(e, '/DeptID'));
-    SET codes = CONCAT(codes, ',', code);
-    UPDATE CYOAUser u SET u.OAUserName = WFXmlValue(OAUserXml, CONCAT(e, '/UserName')), u.DeptID = dept,
-      u.SIP = WFXmlValue(OAUserXml, CONCAT(e, '/SIP')), u.ListOrder = i, u.ModifyDate = NOW()
-    WHERE u.OAServerID = OAServerID AND u.OAUserCode = code;
-    IF ROW_COUNT() = 0 THEN
-      INSERT INTO CYOAUser (OAUserID, OAServerID, OAUserCode, OAUserName, DeptID, SIP, ListOrder, ModifyDate)
-      VALUES (CAST(UUID() AS CHAR(36)), OAServerID, code, WFXmlValue(OAUserXml, CONCAT(e, '/UserName')), dept, WFXmlValue(OAUserXml, CONCAT(e, '/SIP')), i, NOW());
+    IF code IS NOT NULL THEN
+      SET codes = CONCAT(codes, ',', code);
+      IF EXISTS (SELECT 1 FROM CYOAUser u WHERE u.OAServerID = OAServerID AND u.OAUserCode = code) THEN
+        UPDATE CYOAUser u SET u.OAUserName = WFXmlValue(OAUserXml, CONCAT(e, '/UserName')), u.DeptID = dept,
+          u.SIP = WFXmlValue(OAUserXml, CONCAT(e, '/SIP')), u.ListOrder = i, u.ModifyDate = NOW()
+        WHERE u.OAServerID = OAServerID AND u.OAUserCode = code;
+      ELSE
+        INSERT INTO CYOAUser (OAUserID, OAServerID, OAUserCode, OAUserName, DeptID, SIP, ListOrder, ModifyDate)
+        VALUES (CAST(UUID() AS CHAR(36)), OAServerID, code, WFXmlValue(OAUserXml, CONCAT(e, '/UserName')), dept, WFXmlValue(OAUserXml, CONCAT(e, '/SIP')), i, NOW());
+      END IF;
     END IF;
     SET i = i + 1;
   END WHILE;
