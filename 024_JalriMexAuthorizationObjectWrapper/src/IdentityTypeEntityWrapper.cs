@@ -15,6 +15,14 @@ namespace JalriMex.AuthorizationObjectWrapper
         }
 
         /// <summary>
+        /// 返回原始的IdentityTypeEntity
+        /// </summary>
+        public IdentityTypeEntity OriginalIdentityTypeEntity
+        {
+            get { return this.identityType; }
+        }
+
+        /// <summary>
         /// 对象类型
         /// </summary>
         public override CalnoRixType ObjectType
