@@ -1,10 +1,11 @@
 -- Rights (claims), identity types and functions with the menu (004 AuthorizationManager .2, .3, .5,
--- .6, .7): a claim grants a right (005 RightType) on resources of one resource type (005 ResourceType,
--- kept as its number, EnumValue) to an identity (005 IdentityType: user 0, duty 1, organisation 2,
--- user's duty 3, task template 4, workflow template 8). An identity's claims form its claim set
--- (CYClaimSet); a claim (CYClaim) holds one right on one resource type, its resources are the rows
--- of CYClaimList. Functions (CYFunc) form a tree; a function is granted as a claim on resource type
--- Function (3), to a duty or to a user in one of the duties he holds (the CYUserDuty row).
+-- .6, .7). A row of CYClaim grants a right (005 RightType) on one resource (Resources) of a resource
+-- type (005 ResourceType: its number EnumValue, and the ResourceType row of that number when there is
+-- one) to an identity (005 IdentityType: user 0, duty 1, organisation 2, user's duty 3, task template
+-- 4, workflow template 8); all rows of an identity share its ClaimSetID. A claim as 005 CYClaim shows
+-- it is the rows of one identity, resource type and right, Resources their comma list, ClaimID the
+-- first row's id. Functions (CYFunc) form a tree; a function is granted as a claim on resource type
+-- Function (3), to a duty or to a user in one of the duties he holds (identity 3, the CYUserDuty row).
 
 -- Resource types: the table, id, code and name columns of each type's resources (017 ResourceTypeEntity).
 CREATE TABLE IF NOT EXISTS ResourceType (
@@ -24,22 +25,11 @@ CREATE TABLE IdentityType (
   IdentityTypeCode VARCHAR(50), IdentityTypeName VARCHAR(100), ResourceTypeID VARCHAR(36)
 );
 
-CREATE TABLE CYClaimSet (
-  ClaimSetID VARCHAR(36) NOT NULL PRIMARY KEY,
-  IdentityType INT NOT NULL, IdentityID VARCHAR(36) NOT NULL,
-  UNIQUE KEY (IdentityType, IdentityID)
-);
-
 CREATE TABLE CYClaim (
   ClaimID VARCHAR(36) NOT NULL PRIMARY KEY,
-  ClaimSetID VARCHAR(36), ResourceTypeID VARCHAR(36), EnumValue INT, ClaimRight SMALLINT NOT NULL DEFAULT 0,
-  KEY (ClaimSetID)
-);
-
-CREATE TABLE CYClaimList (
-  ClaimListID VARCHAR(36) NOT NULL PRIMARY KEY,
-  ClaimID VARCHAR(36) NOT NULL, ResourceID VARCHAR(36) NOT NULL,
-  KEY (ClaimID), KEY (ResourceID)
+  ClaimSetID VARCHAR(36), IdentityType INT NOT NULL, IdentityID VARCHAR(36) NOT NULL,
+  ResourceTypeID VARCHAR(36), EnumValue INT, Resources VARCHAR(36) NOT NULL, ClaimRight SMALLINT NOT NULL DEFAULT 0,
+  KEY (IdentityID, IdentityType), KEY (Resources)
 );
 
 CREATE TABLE CYFunc (
@@ -82,79 +72,56 @@ CREATE FUNCTION AuthClaimTypeID(id VARCHAR(36), v INT) RETURNS VARCHAR(36) READS
 
 -- Whether the identity holds a claim on the resource of the resource type number.
 CREATE FUNCTION AuthHasClaim(it INT, iid VARCHAR(36), v INT, r VARCHAR(36)) RETURNS TINYINT(1) READS SQL DATA
-  RETURN EXISTS (SELECT 1 FROM CYClaimSet s JOIN CYClaim c ON c.ClaimSetID = s.ClaimSetID JOIN CYClaimList l ON l.ClaimID = c.ClaimID
-    WHERE s.IdentityType = it AND s.IdentityID = iid AND c.EnumValue = v AND l.ResourceID = r)$$
+  RETURN EXISTS (SELECT 1 FROM CYClaim c WHERE c.IdentityType = it AND c.IdentityID = iid AND c.EnumValue = v AND c.Resources = r)$$
 
--- Claims (005 CYClaim): Resources is the comma list of the claim's resources.
+-- The claim set of an identity: the one its claims have, else a new one.
+CREATE FUNCTION AuthClaimSetID(it INT, iid VARCHAR(36)) RETURNS VARCHAR(36) READS SQL DATA
+  RETURN IFNULL((SELECT MIN(c.ClaimSetID) FROM CYClaim c WHERE c.IdentityType = it AND c.IdentityID = iid), CAST(UUID() AS CHAR(36)))$$
+
+-- Claims (005 CYClaim).
 CREATE VIEW AuthClaimView AS
-  SELECT c.ClaimID, c.ClaimSetID, s.IdentityType, s.IdentityID, AuthClaimTypeID(c.ResourceTypeID, c.EnumValue) AS ResourceTypeID,
-    c.EnumValue, c.ClaimRight,
-    (SELECT GROUP_CONCAT(l.ResourceID ORDER BY l.ResourceID) FROM CYClaimList l WHERE l.ClaimID = c.ClaimID) AS Resources
-  FROM CYClaim c LEFT JOIN CYClaimSet s ON s.ClaimSetID = c.ClaimSetID$$
+  SELECT MIN(c.ClaimID) AS ClaimID, c.ClaimSetID, c.IdentityType, c.IdentityID, AuthClaimTypeID(c.ResourceTypeID, c.EnumValue) AS ResourceTypeID,
+    c.EnumValue, c.ClaimRight, GROUP_CONCAT(c.Resources ORDER BY c.Resources) AS Resources
+  FROM CYClaim c GROUP BY c.ClaimSetID, c.IdentityType, c.IdentityID, c.ResourceTypeID, c.EnumValue, c.ClaimRight$$
 
 -- Rights
 
 -- Grants the right on each resource of the list; a resource the identity holds under another right
--- moves to this one, one it holds with this right is skipped (the row count tells what changed).
+-- takes this one, one it holds with this right is skipped (the row count tells what changed).
 CREATE PROCEDURE P1AddClaim(IN IdentityType INT, IN IdentityID VARCHAR(36), IN ResourceType INT, IN Resources TEXT, IN ClaimRight SMALLINT)
 BEGIN
   DECLARE i INT DEFAULT 1;
   DECLARE r VARCHAR(255);
-  DECLARE v_set, v_claim, v_row VARCHAR(36);
-  DECLARE v_right SMALLINT;
-  SET v_set = (SELECT s.ClaimSetID FROM CYClaimSet s WHERE s.IdentityType = IdentityType AND s.IdentityID = IdentityID);
+  DECLARE v_set, v_row VARCHAR(36);
+  SET v_set = AuthClaimSetID(IdentityType, IdentityID);
   WHILE i <= AuthListCount(Resources, ',') DO
     SET r = AuthListItem(Resources, i, ',');
     -- (SET, not SELECT … INTO: that would count as a row affected)
-    SET v_row = (SELECT MIN(l.ClaimListID) FROM CYClaim c JOIN CYClaimList l ON l.ClaimID = c.ClaimID
-      WHERE c.ClaimSetID = v_set AND c.EnumValue = ResourceType AND l.ResourceID = r);
-    SET v_right = (SELECT c.ClaimRight FROM CYClaim c JOIN CYClaimList l ON l.ClaimID = c.ClaimID WHERE l.ClaimListID = v_row);
-    IF r <> '' AND (v_row IS NULL OR v_right <> ClaimRight) THEN
-      IF v_set IS NULL THEN
-        SET v_set = UUID();
-        INSERT INTO CYClaimSet (ClaimSetID, IdentityType, IdentityID) VALUES (v_set, IdentityType, IdentityID);
-      END IF;
-      IF v_claim IS NULL THEN
-        SET v_claim = (SELECT MIN(c.ClaimID) FROM CYClaim c WHERE c.ClaimSetID = v_set AND c.EnumValue = ResourceType AND c.ClaimRight = ClaimRight);
-      END IF;
-      IF v_claim IS NULL THEN
-        SET v_claim = UUID();
-        INSERT INTO CYClaim (ClaimID, ClaimSetID, ResourceTypeID, EnumValue, ClaimRight)
-        VALUES (v_claim, v_set, (SELECT MIN(t.ResourceTypeID) FROM ResourceType t WHERE t.EnumValue = ResourceType), ResourceType, ClaimRight);
-      END IF;
-      IF v_row IS NULL THEN
-        INSERT INTO CYClaimList (ClaimListID, ClaimID, ResourceID) VALUES (UUID(), v_claim, r);
-      ELSE
-        UPDATE CYClaimList l SET l.ClaimID = v_claim WHERE l.ClaimListID = v_row;
-      END IF;
+    SET v_row = (SELECT MIN(c.ClaimID) FROM CYClaim c
+      WHERE c.IdentityType = IdentityType AND c.IdentityID = IdentityID AND c.EnumValue = ResourceType AND c.Resources = r);
+    IF v_row IS NOT NULL THEN
+      UPDATE CYClaim c SET c.ClaimRight = ClaimRight WHERE c.ClaimID = v_row AND c.ClaimRight <> ClaimRight;
+    ELSEIF r <> '' THEN
+      INSERT INTO CYClaim (ClaimID, ClaimSetID, IdentityType, IdentityID, ResourceTypeID, EnumValue, Resources, ClaimRight)
+      VALUES (UUID(), v_set, IdentityType, IdentityID, (SELECT MIN(t.ResourceTypeID) FROM ResourceType t WHERE t.EnumValue = ResourceType),
+        ResourceType, r, ClaimRight);
     END IF;
     SET i = i + 1;
   END WHILE;
-  DELETE c FROM CYClaim c WHERE c.ClaimSetID = v_set AND c.EnumValue = ResourceType
-    AND NOT EXISTS (SELECT 1 FROM CYClaimList l WHERE l.ClaimID = c.ClaimID);
 END$$
 
 CREATE PROCEDURE P1DeleteClaim(IN IdentityID VARCHAR(36), IN IdentityType INT, IN ResourceType INT, IN Resources TEXT)
-BEGIN
-  DELETE l FROM CYClaimList l JOIN CYClaim c ON c.ClaimID = l.ClaimID JOIN CYClaimSet s ON s.ClaimSetID = c.ClaimSetID
-  WHERE s.IdentityType = IdentityType AND s.IdentityID = IdentityID AND c.EnumValue = ResourceType
-    AND FIND_IN_SET(l.ResourceID, REPLACE(Resources, ' ', ''));
-  IF ROW_COUNT() > 0 THEN
-    DELETE c FROM CYClaim c JOIN CYClaimSet s ON s.ClaimSetID = c.ClaimSetID
-    WHERE s.IdentityType = IdentityType AND s.IdentityID = IdentityID AND c.EnumValue = ResourceType
-      AND NOT EXISTS (SELECT 1 FROM CYClaimList l WHERE l.ClaimID = c.ClaimID);
-  END IF;
-END$$
+  DELETE c FROM CYClaim c
+  WHERE c.IdentityType = IdentityType AND c.IdentityID = IdentityID AND c.EnumValue = ResourceType
+    AND FIND_IN_SET(c.Resources, REPLACE(Resources, ' ', ''))$$
 
--- Every claim of the identity, with its claim set.
+-- Every claim of the identity.
 CREATE PROCEDURE P1DeleteAllClaim(IN IdentityID VARCHAR(36), IN IdentityType INT)
-  DELETE s, c, l FROM CYClaimSet s LEFT JOIN CYClaim c ON c.ClaimSetID = s.ClaimSetID LEFT JOIN CYClaimList l ON l.ClaimID = c.ClaimID
-  WHERE s.IdentityType = IdentityType AND s.IdentityID = IdentityID$$
+  DELETE c FROM CYClaim c WHERE c.IdentityType = IdentityType AND c.IdentityID = IdentityID$$
 
 -- Every claim of the identity on resources of the resource type.
 CREATE PROCEDURE P1DeleteAllClaimByResource(IN IdentityID VARCHAR(36), IN IdentityType INT, IN ResourceType INT)
-  DELETE c, l FROM CYClaimSet s JOIN CYClaim c ON c.ClaimSetID = s.ClaimSetID LEFT JOIN CYClaimList l ON l.ClaimID = c.ClaimID
-  WHERE s.IdentityType = IdentityType AND s.IdentityID = IdentityID AND c.EnumValue = ResourceType$$
+  DELETE c FROM CYClaim c WHERE c.IdentityType = IdentityType AND c.IdentityID = IdentityID AND c.EnumValue = ResourceType$$
 
 -- Claim lists (005 CYClaimList): the rows of tmpClaimList take the code and name of their resource
 -- from the table that the resource type names.
@@ -200,10 +167,10 @@ BEGIN
     ResourceTypeID VARCHAR(36), ResourceID VARCHAR(36), ClaimRight SMALLINT, EnumValue INT,
     ResourceCode VARCHAR(200), ResourceName VARCHAR(500));
   INSERT INTO tmpClaimList (ClaimListID, ClaimSetID, IdentityType, IdentityID, ClaimID, ResourceTypeID, ResourceID, ClaimRight, EnumValue)
-  SELECT l.ClaimListID, c.ClaimSetID, c.IdentityType, c.IdentityID, c.ClaimID, c.ResourceTypeID, l.ResourceID, c.ClaimRight, c.EnumValue
-  FROM AuthClaimView c JOIN CYClaimList l ON l.ClaimID = c.ClaimID LEFT JOIN ResourceType t ON t.ResourceTypeID = c.ResourceTypeID
+  SELECT c.ClaimID, c.ClaimSetID, c.IdentityType, c.IdentityID, c.ClaimID, AuthClaimTypeID(c.ResourceTypeID, c.EnumValue), c.Resources, c.ClaimRight, c.EnumValue
+  FROM CYClaim c LEFT JOIN ResourceType t ON t.ResourceTypeID = AuthClaimTypeID(c.ResourceTypeID, c.EnumValue)
   WHERE (IFNULL(it, '') = '' OR c.IdentityType = it) AND (IFNULL(iid, '') = '' OR c.IdentityID = iid)
-    AND (IFNULL(rt, '') = '' OR c.ResourceTypeID = rt OR t.ResourceTypeCode = rt);
+    AND (IFNULL(rt, '') = '' OR t.ResourceTypeID = rt OR t.ResourceTypeCode = rt OR c.ResourceTypeID = rt);
   CALL AuthClaimListRead();
 END$$
 
@@ -240,49 +207,63 @@ BEGIN
   ORDER BY c.IdentityType, c.EnumValue, c.ClaimRight, c.ClaimID;
 END$$
 
--- Writes each <Claim>: its right, resource type and resources (a new id makes a new claim in the
--- claim set); a resource it takes leaves the set's other claims on that resource type.
+-- Writes each <Claim>: the rows of its claim take its right, resource type and resources (those it
+-- drops go, those it adds leave the identity's other claims on that resource type); an unknown
+-- ClaimID makes a new claim for the identity of its ClaimSetID.
 CREATE PROCEDURE P1UpdateClaim(IN xmlClaim LONGTEXT)
 BEGIN
   DECLARE x LONGTEXT DEFAULT xmlClaim;
   DECLARE i INT DEFAULT 1;
   DECLARE j INT;
   DECLARE e VARCHAR(100);
-  DECLARE v_id, v_set VARCHAR(36);
-  DECLARE v_enum INT;
+  DECLARE v_id, v_set, v_iid, v_type VARCHAR(36);
+  DECLARE v_it, v_enum INT;
+  DECLARE v_right SMALLINT;
   DECLARE v_res TEXT;
+  SET SESSION group_concat_max_len = 1000000;
   WHILE i <= ExtractValue(x, 'count(/root/Claim)') DO
     SET e = CONCAT('/root/Claim[', i, ']');
     SET v_id = IFNULL(WFXmlValue(x, CONCAT(e, '/ClaimID')), CAST(UUID() AS CHAR(36)));
-    IF EXISTS (SELECT 1 FROM CYClaim c WHERE c.ClaimID = v_id) THEN
-      UPDATE CYClaim c SET
-        c.ClaimSetID = IF(WFXmlHas(x, CONCAT(e, '/ClaimSetID')), WFXmlValue(x, CONCAT(e, '/ClaimSetID')), c.ClaimSetID),
-        c.EnumValue = IF(WFXmlHas(x, CONCAT(e, '/ResourceTypeID')),
-          IFNULL((SELECT t.EnumValue FROM ResourceType t WHERE t.ResourceTypeID = WFXmlValue(x, CONCAT(e, '/ResourceTypeID'))), c.EnumValue), c.EnumValue),
-        c.ResourceTypeID = IF(WFXmlHas(x, CONCAT(e, '/ResourceTypeID')), WFXmlValue(x, CONCAT(e, '/ResourceTypeID')), c.ResourceTypeID),
-        c.ClaimRight = IF(WFXmlHas(x, CONCAT(e, '/ClaimRight')), IFNULL(WFXmlValue(x, CONCAT(e, '/ClaimRight')), 0), c.ClaimRight)
+    DROP TEMPORARY TABLE IF EXISTS tmpClaim;
+    CREATE TEMPORARY TABLE tmpClaim AS
+      SELECT g.* FROM CYClaim c JOIN CYClaim g ON g.IdentityType = c.IdentityType AND g.IdentityID = c.IdentityID
+        AND g.ClaimSetID <=> c.ClaimSetID AND g.ResourceTypeID <=> c.ResourceTypeID AND g.EnumValue <=> c.EnumValue AND g.ClaimRight = c.ClaimRight
       WHERE c.ClaimID = v_id;
-    ELSE
-      INSERT INTO CYClaim (ClaimID, ClaimSetID, ResourceTypeID, EnumValue, ClaimRight)
-      VALUES (v_id, WFXmlValue(x, CONCAT(e, '/ClaimSetID')), WFXmlValue(x, CONCAT(e, '/ResourceTypeID')),
-        (SELECT t.EnumValue FROM ResourceType t WHERE t.ResourceTypeID = WFXmlValue(x, CONCAT(e, '/ResourceTypeID'))),
-        IFNULL(WFXmlValue(x, CONCAT(e, '/ClaimRight')), 0));
+    SELECT MIN(k.ClaimSetID), MIN(k.IdentityType), MIN(k.IdentityID), MIN(k.ResourceTypeID), MIN(k.EnumValue), MIN(k.ClaimRight),
+        GROUP_CONCAT(k.Resources)
+      INTO v_set, v_it, v_iid, v_type, v_enum, v_right, v_res FROM tmpClaim k;
+    IF v_iid IS NULL THEN
+      SET v_set = WFXmlValue(x, CONCAT(e, '/ClaimSetID'));
+      SELECT MIN(c.IdentityType), MIN(c.IdentityID) INTO v_it, v_iid FROM CYClaim c WHERE c.ClaimSetID = v_set;
+    END IF;
+    IF WFXmlHas(x, CONCAT(e, '/ResourceTypeID')) THEN
+      SET v_type = WFXmlValue(x, CONCAT(e, '/ResourceTypeID'));
+      SET v_enum = IFNULL((SELECT t.EnumValue FROM ResourceType t WHERE t.ResourceTypeID = v_type), v_enum);
+    END IF;
+    IF WFXmlHas(x, CONCAT(e, '/ClaimRight')) THEN
+      SET v_right = IFNULL(WFXmlValue(x, CONCAT(e, '/ClaimRight')), 0);
     END IF;
     IF WFXmlHas(x, CONCAT(e, '/Resources')) THEN
-      SET v_res = REPLACE(IFNULL(WFXmlValue(x, CONCAT(e, '/Resources')), ''), ' ', '');
-      SELECT c.ClaimSetID, c.EnumValue INTO v_set, v_enum FROM CYClaim c WHERE c.ClaimID = v_id;
-      DELETE l FROM CYClaimList l WHERE l.ClaimID = v_id AND NOT FIND_IN_SET(l.ResourceID, v_res);
-      DELETE l FROM CYClaimList l JOIN CYClaim c ON c.ClaimID = l.ClaimID
-      WHERE c.ClaimSetID = v_set AND c.EnumValue = v_enum AND c.ClaimID <> v_id AND FIND_IN_SET(l.ResourceID, v_res);
+      SET v_res = IFNULL(WFXmlValue(x, CONCAT(e, '/Resources')), '');
+    END IF;
+    SET v_res = REPLACE(IFNULL(v_res, ''), ' ', '');
+    IF v_iid IS NOT NULL THEN
+      DELETE c FROM CYClaim c JOIN tmpClaim k ON k.ClaimID = c.ClaimID WHERE NOT FIND_IN_SET(c.Resources, v_res);
+      DELETE c FROM CYClaim c WHERE c.IdentityType = v_it AND c.IdentityID = v_iid AND c.EnumValue <=> v_enum
+        AND FIND_IN_SET(c.Resources, v_res) AND c.ClaimID NOT IN (SELECT k.ClaimID FROM tmpClaim k);
+      UPDATE CYClaim c JOIN tmpClaim k ON k.ClaimID = c.ClaimID SET c.ResourceTypeID = v_type, c.EnumValue = v_enum, c.ClaimRight = v_right;
       SET j = 1;
       WHILE j <= AuthListCount(v_res, ',') DO
-        IF AuthListItem(v_res, j, ',') <> ''
-           AND NOT EXISTS (SELECT 1 FROM CYClaimList l WHERE l.ClaimID = v_id AND l.ResourceID = AuthListItem(v_res, j, ',')) THEN
-          INSERT INTO CYClaimList (ClaimListID, ClaimID, ResourceID) VALUES (UUID(), v_id, AuthListItem(v_res, j, ','));
+        IF AuthListItem(v_res, j, ',') <> '' AND NOT EXISTS (SELECT 1 FROM CYClaim c WHERE c.IdentityType = v_it AND c.IdentityID = v_iid
+             AND c.EnumValue <=> v_enum AND c.Resources = AuthListItem(v_res, j, ',')) THEN
+          INSERT INTO CYClaim (ClaimID, ClaimSetID, IdentityType, IdentityID, ResourceTypeID, EnumValue, Resources, ClaimRight)
+          VALUES (IF(EXISTS (SELECT 1 FROM CYClaim c WHERE c.ClaimID = v_id), CAST(UUID() AS CHAR(36)), v_id),
+            IFNULL(v_set, AuthClaimSetID(v_it, v_iid)), v_it, v_iid, v_type, v_enum, AuthListItem(v_res, j, ','), v_right);
         END IF;
         SET j = j + 1;
       END WHILE;
     END IF;
+    DROP TEMPORARY TABLE tmpClaim;
     SET i = i + 1;
   END WHILE;
 END$$
@@ -301,27 +282,17 @@ CREATE PROCEDURE P1CopyClaim(IN p_IdentityType INT, IN p_SourceIdentityIDs TEXT,
 BEGIN
   DECLARE i INT DEFAULT 1;
   DECLARE v_src, v_dst VARCHAR(255);
-  DECLARE v_sset, v_dset VARCHAR(36);
+  DECLARE v_dset VARCHAR(36);
   WHILE i <= AuthListCount(p_SourceIdentityIDs, ',') DO
     SET v_src = AuthListItem(p_SourceIdentityIDs, i, ','), v_dst = AuthListItem(p_DestinationIdentityIDs, i, ',');
-    SET v_sset = (SELECT s.ClaimSetID FROM CYClaimSet s WHERE s.IdentityType = p_IdentityType AND s.IdentityID = v_src);
-    IF v_sset IS NOT NULL AND v_dst <> '' AND EXISTS (SELECT 1 FROM CYClaim c WHERE c.ClaimSetID = v_sset) THEN
-      SET v_dset = (SELECT s.ClaimSetID FROM CYClaimSet s WHERE s.IdentityType = p_IdentityType AND s.IdentityID = v_dst);
-      IF v_dset IS NULL THEN
-        SET v_dset = UUID();
-        INSERT INTO CYClaimSet (ClaimSetID, IdentityType, IdentityID) VALUES (v_dset, p_IdentityType, v_dst);
-      END IF;
-      INSERT INTO CYClaim (ClaimID, ClaimSetID, ResourceTypeID, EnumValue, ClaimRight)
-      SELECT UUID(), v_dset, c.ResourceTypeID, c.EnumValue, c.ClaimRight FROM CYClaim c
-      WHERE c.ClaimSetID = v_sset AND NOT EXISTS (SELECT 1 FROM CYClaim d WHERE d.ClaimSetID = v_dset
-        AND d.EnumValue <=> c.EnumValue AND d.ResourceTypeID <=> c.ResourceTypeID AND d.ClaimRight = c.ClaimRight);
-      INSERT INTO CYClaimList (ClaimListID, ClaimID, ResourceID)
-      SELECT UUID(), (SELECT MIN(d.ClaimID) FROM CYClaim d WHERE d.ClaimSetID = v_dset AND d.EnumValue <=> c.EnumValue
-          AND d.ResourceTypeID <=> c.ResourceTypeID AND d.ClaimRight = c.ClaimRight),
-        AuthListMap(l.ResourceID, p_SourceIdentityIDs, p_DestinationIdentityIDs)
-      FROM CYClaim c JOIN CYClaimList l ON l.ClaimID = c.ClaimID
-      WHERE c.ClaimSetID = v_sset AND NOT EXISTS (SELECT 1 FROM CYClaim d JOIN CYClaimList m ON m.ClaimID = d.ClaimID
-        WHERE d.ClaimSetID = v_dset AND d.EnumValue <=> c.EnumValue AND m.ResourceID = AuthListMap(l.ResourceID, p_SourceIdentityIDs, p_DestinationIdentityIDs));
+    IF v_src <> '' AND v_dst <> '' THEN
+      SET v_dset = AuthClaimSetID(p_IdentityType, v_dst);
+      INSERT INTO CYClaim (ClaimID, ClaimSetID, IdentityType, IdentityID, ResourceTypeID, EnumValue, Resources, ClaimRight)
+      SELECT UUID(), v_dset, p_IdentityType, v_dst, c.ResourceTypeID, c.EnumValue,
+        AuthListMap(c.Resources, p_SourceIdentityIDs, p_DestinationIdentityIDs), c.ClaimRight
+      FROM CYClaim c
+      WHERE c.IdentityType = p_IdentityType AND c.IdentityID = v_src
+        AND NOT AuthHasClaim(p_IdentityType, v_dst, c.EnumValue, AuthListMap(c.Resources, p_SourceIdentityIDs, p_DestinationIdentityIDs));
     END IF;
     SET i = i + 1;
   END WHILE;
@@ -448,7 +419,7 @@ BEGIN
     SELECT f.FuncID FROM CYFunc f WHERE FIND_IN_SET(f.FuncID, REPLACE(REPLACE(DeleteIDs, ';', ','), ' ', ''))
     UNION SELECT f.FuncID FROM CYFunc f JOIN d ON f.PFuncID = d.FuncID)
   SELECT d.FuncID FROM d;
-  DELETE l FROM CYClaimList l JOIN CYClaim c ON c.ClaimID = l.ClaimID JOIN tmpFuncDelete t ON t.FuncID = l.ResourceID WHERE c.EnumValue = 3;
+  DELETE c FROM CYClaim c JOIN tmpFuncDelete t ON t.FuncID = c.Resources WHERE c.EnumValue = 3;
   DELETE f FROM CYFunc f JOIN tmpFuncDelete t ON t.FuncID = f.FuncID;
   DROP TEMPORARY TABLE tmpFuncDelete;
   CALL AuthFuncTree();
