@@ -199,15 +199,16 @@ BEGIN
   END WHILE;
 END$$
 
--- Whether the identity sees the template: an administrator sees all; a user the templates he or an
--- organisation he holds a duty in made; an organisation its own; any identity those it is granted.
-CREATE FUNCTION FormTemplateVisible(f VARCHAR(36), createUser VARCHAR(36), createDept VARCHAR(36),
+-- Whether the identity sees the resource rid of resource type rt (a template 13, an indicator 12,
+-- an indicator type 11): an administrator sees all; a user what he or an organisation he holds a
+-- duty in made; an organisation its own; any identity what it is granted.
+CREATE FUNCTION FormIdentitySees(rt INT, rid VARCHAR(36), createUser VARCHAR(36), createDept VARCHAR(36),
   iid VARCHAR(36), it INT) RETURNS TINYINT(1) READS SQL DATA
   RETURN IFNULL(iid, '') = ''
     OR (it = 0 AND (createUser = iid OR EXISTS (SELECT 1 FROM CYUser u WHERE u.UserID = iid AND u.IsAdmin)
                     OR EXISTS (SELECT 1 FROM CYUserDuty d WHERE d.UserID = iid AND d.OrgID = createDept)))
     OR (it = 2 AND createDept = iid)
-    OR FormClaimRight(it, iid, 13, f, -1) >= 0$$
+    OR FormClaimRight(it, iid, rt, rid, -1) >= 0$$
 
 -- Templates
 
@@ -215,7 +216,7 @@ CREATE PROCEDURE P1GetFormTemplate(IN IdentityID VARCHAR(36), IN IdentityType VA
   SELECT f.*, b.WFBisTypeName,
     EXISTS (SELECT 1 FROM CYUserDuty d WHERE d.UserID = IdentityID AND d.OrgID = f.CreateDeptID) AS IsCurrentOrg
   FROM FormTemplate f LEFT JOIN WFBisType b ON b.WFBisTypeID = f.WFBisTypeID
-  WHERE FormTemplateVisible(f.FormTemplateID, f.CreateUserID, f.CreateDeptID, IdentityID, IFNULL(FormIdentityType(IdentityType), 0))
+  WHERE FormIdentitySees(13, f.FormTemplateID, f.CreateUserID, f.CreateDeptID, IdentityID, IFNULL(FormIdentityType(IdentityType), 0))
   ORDER BY f.FormTemplateCode, f.FormTemplateName$$
 
 CREATE PROCEDURE P1GetFormTemplateByFormTemplateID(IN p_FormTemplateID TEXT)
@@ -397,7 +398,7 @@ CREATE PROCEDURE P1GetFormTemplateIndicator(IN FormTemplateID VARCHAR(36))
 CREATE PROCEDURE P1GetFormTemplateIndicatorByUserID(IN p_UserID VARCHAR(36))
   SELECT t.* FROM FormTemplateIndicator t JOIN FormTemplate f ON f.FormTemplateID = t.FormTemplateID
   LEFT JOIN Indicator n ON n.IndicatorID = t.IndicatorID
-  WHERE FormTemplateVisible(f.FormTemplateID, f.CreateUserID, f.CreateDeptID, p_UserID, 0)
+  WHERE FormIdentitySees(13, f.FormTemplateID, f.CreateUserID, f.CreateDeptID, p_UserID, 0)
   ORDER BY t.FormTemplateID, n.ListOrder, n.IndicatorCode$$
 
 CREATE PROCEDURE P1AddFormTemplateIndicator(IN p_xmlFormTemplateIndicator LONGTEXT)
