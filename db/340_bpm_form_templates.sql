@@ -103,11 +103,17 @@ CREATE TABLE FormItemGroup (
   KEY (FormTemplateID)
 );
 
--- Claims (the authorization side's rights): a right on a resource granted to an identity.
+-- Rights (the authorization side's, db/120): a claim grants an identity a right on a resource
+-- (Resources) of a resource type (its number, EnumValue); resource types name their tables.
 CREATE TABLE IF NOT EXISTS CYClaim (
   ClaimID VARCHAR(36) NOT NULL PRIMARY KEY,
   ClaimSetID VARCHAR(36), IdentityType INT NOT NULL, IdentityID VARCHAR(36) NOT NULL,
-  ResourceTypeID VARCHAR(36) NOT NULL, Resources VARCHAR(36) NOT NULL, ClaimRight SMALLINT NOT NULL DEFAULT 0
+  ResourceTypeID VARCHAR(36), EnumValue INT, Resources VARCHAR(36) NOT NULL, ClaimRight SMALLINT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS ResourceType (
+  ResourceTypeID VARCHAR(36) NOT NULL PRIMARY KEY,
+  EnumValue INT, TableName VARCHAR(100), PKeyField VARCHAR(100), NameField VARCHAR(100), ParentIDField VARCHAR(100)
 );
 
 DELIMITER $$
@@ -115,15 +121,19 @@ DELIMITER $$
 -- The right the identity holds on the resource, dflt when it holds none.
 CREATE FUNCTION FormClaimRight(it INT, iid VARCHAR(36), rt INT, rid VARCHAR(36), dflt SMALLINT) RETURNS SMALLINT
   READS SQL DATA
-  RETURN IFNULL((SELECT c.ClaimRight FROM CYClaim c WHERE c.IdentityType = it AND c.IdentityID = iid
-    AND c.ResourceTypeID = rt AND c.Resources = rid LIMIT 1), dflt)$$
+  RETURN IFNULL((SELECT MIN(c.ClaimRight) FROM CYClaim c
+    WHERE c.IdentityType = it AND c.IdentityID = iid AND c.EnumValue = rt AND c.Resources = rid), dflt)$$
 
--- Grants the right on the resource to the identity, in place of the one it held.
+-- Grants the right on the resource to the identity, in place of the one it held (as P1AddClaim).
 CREATE PROCEDURE FormClaimSet(IN it INT, IN iid VARCHAR(36), IN rt INT, IN rid VARCHAR(36), IN r SMALLINT)
 BEGIN
-  DELETE FROM CYClaim WHERE IdentityType = it AND IdentityID = iid AND ResourceTypeID = rt AND Resources = rid;
-  INSERT INTO CYClaim (ClaimID, IdentityType, IdentityID, ResourceTypeID, Resources, ClaimRight)
-  VALUES (UUID(), it, iid, rt, rid, r);
+  IF EXISTS (SELECT 1 FROM CYClaim WHERE IdentityType = it AND IdentityID = iid AND EnumValue = rt AND Resources = rid) THEN
+    UPDATE CYClaim SET ClaimRight = r WHERE IdentityType = it AND IdentityID = iid AND EnumValue = rt AND Resources = rid;
+  ELSE
+    INSERT INTO CYClaim (ClaimID, ClaimSetID, IdentityType, IdentityID, ResourceTypeID, EnumValue, Resources, ClaimRight)
+    VALUES (UUID(), IFNULL((SELECT MIN(ClaimSetID) FROM CYClaim WHERE IdentityType = it AND IdentityID = iid), UUID()),
+      it, iid, (SELECT MIN(ResourceTypeID) FROM ResourceType WHERE EnumValue = rt), rt, rid, r);
+  END IF;
 END$$
 
 -- An identity type sent as its number or as a name (006 sends "WFTaskTemplate").
@@ -233,7 +243,7 @@ CREATE PROCEDURE P1GetFormTemplateByWFTemplateID(IN WFTemplateID VARCHAR(36))
 -- its form) and, for a workflow template, the forms it names.
 CREATE PROCEDURE P1GetFormTemplateExpand(IN p_IdentityID VARCHAR(36))
   SELECT f.*, b.WFBisTypeName FROM FormTemplate f LEFT JOIN WFBisType b ON b.WFBisTypeID = f.WFBisTypeID
-  WHERE EXISTS (SELECT 1 FROM CYClaim c WHERE c.IdentityID = p_IdentityID AND c.ResourceTypeID = 13 AND c.Resources = f.FormTemplateID)
+  WHERE EXISTS (SELECT 1 FROM CYClaim c WHERE c.IdentityID = p_IdentityID AND c.EnumValue = 13 AND c.Resources = f.FormTemplateID)
      OR EXISTS (SELECT 1 FROM WFTemplate w WHERE w.WFTemplateID = p_IdentityID AND FIND_IN_SET(f.FormTemplateID, w.FormTemplateID))
   ORDER BY f.FormTemplateCode, f.FormTemplateName$$
 

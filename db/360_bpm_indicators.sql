@@ -9,13 +9,6 @@ CREATE TABLE IndicatorValue (
   KEY (FormInstanceID), KEY (IndicatorID)
 );
 
--- Resource types (the authorization side's): the table, id, name and parent columns of a resource.
-CREATE TABLE IF NOT EXISTS ResourceType (
-  ResourceTypeID VARCHAR(36) NOT NULL PRIMARY KEY,
-  ResourceTypeCode VARCHAR(50), ResourceTypeName VARCHAR(100), TableName VARCHAR(64), PKeyField VARCHAR(64),
-  NameField VARCHAR(64), ParentIDField VARCHAR(64)
-);
-
 DELIMITER $$
 
 -- An id list joined with ';' or ','.
@@ -88,6 +81,7 @@ END$$
 CREATE PROCEDURE P1DeleteIndicatorType(IN p_IndicatorTypeIDs TEXT)
 BEGIN
   DECLARE ids TEXT;
+  SET SESSION group_concat_max_len = 1000000;
   WITH RECURSIVE s AS (SELECT IndicatorTypeID FROM IndicatorType WHERE FIND_IN_SET(IndicatorTypeID, FormIdList(p_IndicatorTypeIDs))
     UNION SELECT t.IndicatorTypeID FROM IndicatorType t JOIN s ON t.PIndicatorTypeID = s.IndicatorTypeID)
   SELECT GROUP_CONCAT(IndicatorTypeID) INTO ids FROM s;
@@ -153,6 +147,7 @@ END$$
 CREATE PROCEDURE P1DeleteIndicator(IN p_IndicatorIDs TEXT)
 BEGIN
   DECLARE ids TEXT;
+  SET SESSION group_concat_max_len = 1000000;
   WITH RECURSIVE s AS (SELECT IndicatorID FROM Indicator WHERE FIND_IN_SET(IndicatorID, FormIdList(p_IndicatorIDs))
     UNION SELECT n.IndicatorID FROM Indicator n JOIN s ON n.PIndicatorID = s.IndicatorID)
   SELECT GROUP_CONCAT(IndicatorID) INTO ids FROM s;
