@@ -1177,10 +1177,10 @@ namespace JalriMex.BPM.ObjectManager
         /// <returns></returns>
         public IEnumerable<A1FormData> GetImprestFormDataByUserID(string userId)
         {
-            // userId is bound to @p_FormInstanceIDs, and the form-data-by-form-instance procedure
-            // is called.
+            // userId is bound to @p_UserID of the form-data procedure, which then reads the data
+            // that user wrote.
             IList<ParameterBase> param = new List<ParameterBase>(){
-               new DefaultParameter(){Name="@p_FormInstanceIDs",Value=userId,Direction=Direction.Input}
+               new DefaultParameter(){Name="@p_UserID",Value=userId,Direction=Direction.Input}
            };
             return DatabaseService.ExecuteReader<A1FormData>("P1GetFormDataByFormInstanceID", param);
         }

@@ -240,7 +240,7 @@ string identityType
                      // uploaded indicators, and any other IndicatorBase subtype reads workflow
                      // indicators, so adding a new subtype means it falls into the WorkFlow
                      // branch.
-                     DataSource ds = typeof (T) == typeof (BudgeIndicator)
+                     DataSource ds = typeof (T) == typeof (BudgeSort)
                                          ? DataSource.BudgeIndicator
                                          : DataSource.Indicator;
 
@@ -276,7 +276,7 @@ string identityType
                  "BPMService",
                  client =>
                  {
-                     DataSource ds = typeof(T) == typeof(BudgeIndicator)
+                     DataSource ds = typeof(T) == typeof(BudgeSort)
                                          ? DataSource.BudgeIndicator
                                          : DataSource.Indicator;
 
