@@ -92,7 +92,12 @@ namespace JalriMex.BPM.ObjectManager
         /// <returns></returns>
         public Contract GetContractByID(string id)
         {
-            return new Contract();
+            List<ParameterBase> paraList = new List<ParameterBase>()
+            {
+                new DefaultParameter(){Name="@p_ContractIDs",Value=id,Direction=Direction.Input},
+            };
+            IList<Contract> list = DatabaseService.ExecuteReader<Contract>("P1GetContractByID", paraList);
+            return list.FirstOrDefault();
         }
 
         /// <summary>
@@ -179,7 +184,11 @@ namespace JalriMex.BPM.ObjectManager
 
         public int DeleteContract(string ids)
         {
-            return 0;
+            List<ParameterBase> paraList = new List<ParameterBase>()
+            {
+                new DefaultParameter(){Name="@p_ContractIDs",Value=ids,Direction=Direction.Input}
+            };
+            return DatabaseService.ExecuteNonQuery("P1DeleteContract", paraList);
         }
 
         public int UpdateContract(Contract contract)
@@ -196,7 +205,11 @@ namespace JalriMex.BPM.ObjectManager
 
         public int ReleaseContract(string ids)
         {
-            return 0;
+            List<ParameterBase> paraList = new List<ParameterBase>()
+            {
+                new DefaultParameter(){Name="@p_ContractIDs",Value=ids,Direction=Direction.Input}
+            };
+            return DatabaseService.ExecuteNonQuery("P1ReleaseContract", paraList);
         }
 
         #endregion
@@ -241,7 +254,12 @@ namespace JalriMex.BPM.ObjectManager
         /// <returns></returns>
         public int AddContractItem(ContractItem item)
         {
-            return 0;
+            string serialString = Utility.Serializer(item);
+            List<ParameterBase> paraList = new List<ParameterBase>()
+            {
+                new DefaultParameter(){Name="@p_xmlContractItem",Value=serialString,Direction=Direction.Input}
+            };
+            return DatabaseService.ExecuteNonQuery("P1AddContractItem", paraList);
         }
 
         /// <summary>
@@ -251,7 +269,11 @@ namespace JalriMex.BPM.ObjectManager
         /// <returns></returns>
         public int DeleteContractItem(string ids)
         {
-            return 0;
+            List<ParameterBase> paraList = new List<ParameterBase>()
+            {
+                new DefaultParameter(){Name="@p_ContractItemIDs",Value=ids,Direction=Direction.Input}
+            };
+            return DatabaseService.ExecuteNonQuery("P1DeleteContractItem", paraList);
         }
 
         /// <summary>
@@ -261,7 +283,12 @@ namespace JalriMex.BPM.ObjectManager
         /// <returns></returns>
         public int UpdateContractItem(ContractItem item)
         {
-            return 0;
+            string serialString = Utility.Serializer(item);
+            List<ParameterBase> paraList = new List<ParameterBase>()
+            {
+                new DefaultParameter(){Name="@p_xmlContractItem",Value=serialString,Direction=Direction.Input}
+            };
+            return DatabaseService.ExecuteNonQuery("P1UpdateContractItem", paraList);
         }
 
 
@@ -272,13 +299,22 @@ namespace JalriMex.BPM.ObjectManager
         /// <returns></returns>
         public bool ExistCode(string code)
         {
-            return false;
+            List<ParameterBase> paraList = new List<ParameterBase>()
+            {
+                new DefaultParameter(){Name="@p_ContractCode",Value=code,Direction=Direction.Input},
+            };
+            return DatabaseService.ExecuteReader<Contract>("P1GetContractByContractCode", paraList).Any();
         }
 
 
         public bool PayMentContractItem(string contractItemID, decimal paymoney)
         {
-            return false;
+            List<ParameterBase> paraList = new List<ParameterBase>()
+            {
+                new DefaultParameter(){Name="@p_ContractItemID",Value=contractItemID,Direction=Direction.Input},
+                new DefaultParameter(){Name="@p_PayMoney",Value=paymoney,Direction=Direction.Input}
+            };
+            return DatabaseService.ExecuteNonQuery("P1PayContractItem", paraList) > 0;
         }
 
         #endregion
