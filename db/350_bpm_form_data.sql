@@ -82,6 +82,7 @@ CREATE TABLE IF NOT EXISTS CYClaim (
   ClaimSetID VARCHAR(36), IdentityType INT NOT NULL, IdentityID VARCHAR(36) NOT NULL,
   ResourceTypeID VARCHAR(36) NOT NULL, Resources VARCHAR(36) NOT NULL, ClaimRight SMALLINT NOT NULL DEFAULT 0
 );
+ALTER TABLE CYClaim ADD COLUMN IF NOT EXISTS EnumValue INT;
 
 CREATE TABLE IF NOT EXISTS FormTemplate (
   FormTemplateID VARCHAR(36) NOT NULL PRIMARY KEY,
@@ -147,6 +148,11 @@ CREATE FUNCTION IdentityHolds(p_IdentityID VARCHAR(36), p_Type INT, p_ID VARCHAR
     OR EXISTS (SELECT 1 FROM CYUserDuty d WHERE d.UserID = p_IdentityID
       AND ((p_Type = 1 AND p_ID = d.DutyID) OR (p_Type = 2 AND p_ID = d.OrgID) OR (p_Type = 3 AND p_ID = d.UserDutyID)))$$
 
+-- Whether a claim (its resource type id and number) is on the resource type (its id and EnumValue).
+CREATE FUNCTION ClaimOfType(p_ClaimType VARCHAR(36), p_ClaimEnum INT, p_TypeID VARCHAR(36), p_TypeEnum BIGINT)
+  RETURNS TINYINT(1) DETERMINISTIC
+  RETURN p_ClaimType = p_TypeID OR (p_TypeEnum <> 0 AND (p_ClaimEnum = p_TypeEnum OR p_ClaimType = CAST(p_TypeEnum AS CHAR)))$$
+
 -- Whether an identity sees a resource: always when the type does not control data rights or no
 -- identity is given; else when the identity holds a claim on that resource.
 CREATE FUNCTION ResourceVisible(p_ResourceTypeID VARCHAR(36), p_ResourceID VARCHAR(36), p_IdentityID VARCHAR(36))
@@ -154,7 +160,7 @@ CREATE FUNCTION ResourceVisible(p_ResourceTypeID VARCHAR(36), p_ResourceID VARCH
   RETURN IFNULL(p_IdentityID, '') = ''
     OR NOT EXISTS (SELECT 1 FROM ResourceType WHERE ResourceTypeID = p_ResourceTypeID AND IsDataRight = 1)
     OR EXISTS (SELECT 1 FROM CYClaim c JOIN ResourceType t ON t.ResourceTypeID = p_ResourceTypeID
-      WHERE (c.ResourceTypeID = t.ResourceTypeID OR (t.EnumValue <> 0 AND c.ResourceTypeID = CAST(t.EnumValue AS CHAR)))
+      WHERE ClaimOfType(c.ResourceTypeID, c.EnumValue, t.ResourceTypeID, t.EnumValue)
         AND c.Resources = p_ResourceID AND IdentityHolds(p_IdentityID, c.IdentityType, c.IdentityID))$$
 
 -- Form instances
@@ -408,13 +414,13 @@ CREATE PROCEDURE P1GetResourceType(IN IdentityID VARCHAR(36), IN IdentityType IN
     t.CodeField, t.NameField, t.IsSelfJoin, t.Remark, t.ListOrder, t.IsFirstHand, t.IsDict, t.OrderField,
     t.IsDataRight, t.ProcName, t.ParentIDField, t.FullNameField,
     IFNULL((SELECT MAX(c.ClaimRight) FROM CYClaim c
-      WHERE (c.ResourceTypeID = t.ResourceTypeID OR (t.EnumValue <> 0 AND c.ResourceTypeID = CAST(t.EnumValue AS CHAR)))
+      WHERE ClaimOfType(c.ResourceTypeID, c.EnumValue, t.ResourceTypeID, t.EnumValue)
         AND ((c.IdentityType = IdentityType AND c.IdentityID = IdentityID)
           OR (IdentityType = 0 AND IdentityHolds(IdentityID, c.IdentityType, c.IdentityID)))), t.ClaimRight) AS ClaimRight
   FROM ResourceType t
   WHERE IFNULL(IdentityID, '') = '' OR t.IsDataRight = 0
     OR EXISTS (SELECT 1 FROM CYClaim c
-      WHERE (c.ResourceTypeID = t.ResourceTypeID OR (t.EnumValue <> 0 AND c.ResourceTypeID = CAST(t.EnumValue AS CHAR)))
+      WHERE ClaimOfType(c.ResourceTypeID, c.EnumValue, t.ResourceTypeID, t.EnumValue)
         AND ((c.IdentityType = IdentityType AND c.IdentityID = IdentityID)
           OR (IdentityType = 0 AND IdentityHolds(IdentityID, c.IdentityType, c.IdentityID))))
   ORDER BY t.ListOrder, t.ResourceTypeCode$$
