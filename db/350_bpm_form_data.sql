@@ -59,6 +59,11 @@ ALTER TABLE CalcUnit
 -- its id or its EnumValue); the
 -- form templates, groups and item groups of the form designer; indicator types and indicators;
 -- budget sorts and budget indicators.
+CREATE TABLE IF NOT EXISTS CYDictSort (
+  DictSortID VARCHAR(36) NOT NULL PRIMARY KEY,
+  DictSortCode VARCHAR(50), DictSortName VARCHAR(100)
+);
+
 CREATE TABLE IF NOT EXISTS CYDictItem (
   DictItemID VARCHAR(36) NOT NULL PRIMARY KEY
 );
@@ -425,18 +430,18 @@ CREATE PROCEDURE P1GetResourceType(IN IdentityID VARCHAR(36), IN IdentityType IN
           OR (IdentityType = 0 AND IdentityHolds(IdentityID, c.IdentityType, c.IdentityID))))
   ORDER BY t.ListOrder, t.ResourceTypeCode$$
 
--- Resources: the rows of the table a resource type names, as dictionary items (id, code, name,
--- parent, whether it has no children, full name, the type's code as DictItemSort). p_PDictItemID
--- gives a tree type's level (empty: the top); p_ResourceName narrows to names or codes that hold
--- it; the identity sees what ResourceVisible lets it. The names of the table and its columns are
+-- Resources: the rows of the table a resource type names (of a dictionary type, its sort's items),
+-- as dictionary items (id, code, name, parent, whether it has no children, full name, the type's
+-- code as DictItemSort). p_PDictItemID gives a tree type's level (empty: the top); p_ResourceName
+-- narrows to names or codes that hold it; the identity sees what ResourceVisible lets it. The names of the table and its columns are
 -- checked against information_schema before they go into the statement; the values are bound.
 CREATE PROCEDURE P1GetResourceRows(IN p_ResourceTypeID VARCHAR(36), IN p_IdentityID VARCHAR(36),
   IN p_PDictItemID VARCHAR(36), IN p_ResourceName VARCHAR(200))
 BEGIN
   DECLARE v_tbl, v_pk, v_code, v_name, v_parent, v_full, v_order, v_type VARCHAR(100);
-  DECLARE v_tree TINYINT(1);
-  SELECT TableName, PKeyField, CodeField, NameField, ParentIDField, FullNameField, OrderField, ResourceTypeCode, IsSelfJoin
-    INTO v_tbl, v_pk, v_code, v_name, v_parent, v_full, v_order, v_type, v_tree
+  DECLARE v_tree, v_dict TINYINT(1);
+  SELECT TableName, PKeyField, CodeField, NameField, ParentIDField, FullNameField, OrderField, ResourceTypeCode, IsSelfJoin, IsDict
+    INTO v_tbl, v_pk, v_code, v_name, v_parent, v_full, v_order, v_type, v_tree, v_dict
   FROM ResourceType WHERE ResourceTypeID = p_ResourceTypeID;
   -- A column name is kept only when the table has it.
   SET v_pk = (SELECT COLUMN_NAME FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = v_tbl AND COLUMN_NAME = v_pk);
@@ -449,6 +454,10 @@ BEGIN
     SET v_full = IFNULL((SELECT COLUMN_NAME FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = v_tbl AND COLUMN_NAME = v_full), v_name);
     SET v_order = IFNULL((SELECT COLUMN_NAME FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = v_tbl AND COLUMN_NAME = v_order), v_code);
     SET v_tbl = (SELECT TABLE_NAME FROM information_schema.TABLES WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = v_tbl);
+    -- A dictionary type (IsDict, or over the dictionary items) has the items of the sort whose id is
+    -- the type's id or whose code is the type's code.
+    SET v_dict = (v_dict OR v_tbl = 'CYDictItem') AND EXISTS (SELECT 1 FROM information_schema.COLUMNS
+      WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = v_tbl AND COLUMN_NAME = 'DictSortID');
     -- The level: a tree type's children of p_PDictItemID (its top when empty); every row when the
     -- type is no tree or p_PDictItemID is '*'.
     SET @resource_sql = CONCAT('SELECT r.`', v_pk, '` AS DictItemID, r.`', v_code, '` AS DictItemCode, r.`', v_name, '` AS DictItemName, ',
@@ -457,12 +466,14 @@ BEGIN
       'r.`', v_full, '` AS DictItemFullName, r.`', v_name, '` AS SummaryName, ? AS DictItemSort FROM `', v_tbl, '` r WHERE ',
       IF(v_parent IS NULL OR p_PDictItemID = '*', '(? IS NULL OR TRUE)', CONCAT('IFNULL(r.`', v_parent, '`, '''') = IFNULL(?, '''')')),
       ' AND (IFNULL(?, '''') = '''' OR r.`', v_name, '` LIKE CONCAT(''%'', ?, ''%'') OR r.`', v_code, '` LIKE CONCAT(?, ''%''))',
+      IF(v_dict, ' AND (r.DictSortID = ? OR r.DictSortID IN (SELECT s.DictSortID FROM CYDictSort s WHERE s.DictSortCode = ?))',
+        ' AND (? IS NULL OR TRUE) AND (? IS NULL OR TRUE)'),
       ' AND ResourceVisible(?, r.`', v_pk, '`, ?) ORDER BY r.`', v_order, '`, r.`', v_pk, '`');
     SET @resource_type_code = v_type, @resource_pid = p_PDictItemID, @resource_name = p_ResourceName,
         @resource_type = p_ResourceTypeID, @resource_identity = p_IdentityID;
     PREPARE resource_stmt FROM @resource_sql;
     EXECUTE resource_stmt USING @resource_type_code, @resource_pid, @resource_name, @resource_name, @resource_name,
-      @resource_type, @resource_identity;
+      @resource_type, @resource_type_code, @resource_type, @resource_identity;
     DEALLOCATE PREPARE resource_stmt;
   END IF;
 END$$

@@ -193,6 +193,10 @@ namespace JalriMex.Tests
             Assert.False(items[0].IsLowest);
             Assert.Equal("fd-d1", items[1].PDictItemID);
 
+            // A resource type over the dictionary items has those of the sort with its id.
+            BPMManager.Manager.AddResourceType(new[] { new ResourceTypeEntityWrapper(new ResourceTypeEntity { ResourceTypeID = "fd-ds", ResourceTypeCode = "FDDS", TableName = "CYDictItem", PKeyField = "DictItemID", CodeField = "DictItemCode", NameField = "DictItemName", ParentIDField = "PID", IsSelfJoin = true, IsDict = true }) });
+            Assert.Equal(new[] { "fd-d1", "fd-d3" }, BPMManager.Manager.GetResourceByResourceTypeID("fd-ds", "", "fd-u8").Select(w => w.OriginalDictItem.DictItemID));
+
             var units = BPMManager.Manager.GetCalcUnitList().Select(w => w.OriginalCalcUnit).Where(u => u.CalcUnitID.StartsWith("fd-")).ToList();
             Assert.Equal("元", units.Single().CalcUnitName);
 
