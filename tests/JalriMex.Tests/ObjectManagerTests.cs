@@ -4,7 +4,7 @@ using Xunit;
 namespace JalriMex.Tests
 {
     /// <summary>
-    /// 009's managers against the MariaDB of db/load.sh, with the procedure of ObjectManagerTests.sql.
+    /// 009's managers against the MariaDB of db/load.sh, with the rows of ObjectManagerTests.sql.
     /// </summary>
     public class ObjectManagerTests
     {
@@ -14,7 +14,7 @@ namespace JalriMex.Tests
         }
 
         [Fact]
-        public void DepositBalanceIsTheValueTheProcedureReturns()
+        public void DepositBalanceIsWhatTheEmployeeHoldsOnTheImprestAccount()
         {
             Assert.Equal(1234.50m, FormObjectManager.ManagerInstance().GetDepositBalance("o1", "e1"));
         }
