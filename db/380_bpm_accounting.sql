@@ -87,10 +87,16 @@ CREATE TABLE AccountTitle (
   KEY (OrgnID, FiscalYear)
 );
 
--- A table of another area that the reads join (its own file creates it whole).
+-- Tables of other areas that the reads join (their own files create them whole): a settlement mode
+-- posts to a financial account (005 FinancialAccount), or else to an account title.
 CREATE TABLE IF NOT EXISTS FormTemplate (
   FormTemplateID VARCHAR(36) NOT NULL PRIMARY KEY,
   FormTemplateCode VARCHAR(100), FormTemplateName VARCHAR(200)
+);
+CREATE TABLE IF NOT EXISTS FinancialAccount (
+  FinancialAccountID VARCHAR(36) NOT NULL PRIMARY KEY,
+  FinancialAccountNO VARCHAR(50), FinancialAccountName VARCHAR(200), PID VARCHAR(36),
+  IsLowest TINYINT(1) NOT NULL DEFAULT 1, FiscalYear INT, OrgID VARCHAR(36)
 );
 
 DELIMITER $$
@@ -398,12 +404,14 @@ CREATE PROCEDURE P1GetMappedAccOrg()
 CREATE PROCEDURE P1GetSettlementMode()
   SELECT * FROM SettlementModeItem ORDER BY ListOrder, DictItemCode$$
 
--- The settlement modes of an organisation and year with the account each posts to.
+-- The settlement modes of an organisation and year with the account each posts to (a financial account
+-- or an account title).
 CREATE PROCEDURE P1GetSettlementModeSet(IN OrgID VARCHAR(36), IN FiscalYear INT)
   SELECT s.SettlementModeSetID, s.DataFrom, s.SettlementModeID, i.DictItemCode AS SettlementModeNO, i.DictItemName AS SettlementModeName,
-         IFNULL(s.CashBankType, i.CashBankType) AS CashBankType, s.FinancialAccountID, a.AcctNO AS FinancialAccountNO,
-         a.AcctFullName AS FinancialAccountName, s.FiscalYear, s.OrgID, s.Description, s.ContrastSysNO, s.ContrastSysName, s.VchSortCode
+         IFNULL(s.CashBankType, i.CashBankType) AS CashBankType, s.FinancialAccountID, IFNULL(f.FinancialAccountNO, a.AcctNO) AS FinancialAccountNO,
+         IFNULL(f.FinancialAccountName, a.AcctFullName) AS FinancialAccountName, s.FiscalYear, s.OrgID, s.Description, s.ContrastSysNO, s.ContrastSysName, s.VchSortCode
   FROM SettlementModeSet s LEFT JOIN SettlementModeItem i ON i.DictItemID = s.SettlementModeID
+  LEFT JOIN FinancialAccount f ON f.FinancialAccountID = s.FinancialAccountID
   LEFT JOIN AccountTitle a ON a.AcctID = s.FinancialAccountID
   WHERE (IFNULL(OrgID, '') = '' OR s.OrgID = OrgID) AND (FiscalYear IS NULL OR FiscalYear = 0 OR s.FiscalYear = FiscalYear)
   ORDER BY i.ListOrder, i.DictItemCode$$
