@@ -8,7 +8,7 @@
 -- Function (3), to a duty or to a user in one of the duties he holds (identity 3, the CYUserDuty row).
 
 -- Resource types: the table, id, code and name columns of each type's resources (017 ResourceTypeEntity).
-CREATE TABLE IF NOT EXISTS ResourceType (
+CREATE TABLE ResourceType (
   ResourceTypeID VARCHAR(36) NOT NULL PRIMARY KEY,
   ResourceTypeCode VARCHAR(100), ResourceTypeName VARCHAR(200), EnumValue INT,
   TableName VARCHAR(100), PKeyField VARCHAR(100), CodeField VARCHAR(100), NameField VARCHAR(100),
@@ -43,7 +43,7 @@ CREATE TABLE CYFunc (
 );
 
 -- The users' duties (CYUserDuty) are the duties issue's; the menu reads UserDutyID, UserID, OrgID, DutyID.
-CREATE TABLE IF NOT EXISTS CYUserDuty (
+CREATE TABLE CYUserDuty (
   UserDutyID VARCHAR(36) NOT NULL PRIMARY KEY,
   UserID VARCHAR(36) NOT NULL, OrgID VARCHAR(36) NOT NULL, DutyID VARCHAR(36) NOT NULL
 );

@@ -105,16 +105,6 @@ CREATE TABLE FormItemGroup (
 
 -- Rights (the authorization side's, db/120): a claim grants an identity a right on a resource
 -- (Resources) of a resource type (its number, EnumValue); resource types name their tables.
-CREATE TABLE IF NOT EXISTS CYClaim (
-  ClaimID VARCHAR(36) NOT NULL PRIMARY KEY,
-  ClaimSetID VARCHAR(36), IdentityType INT NOT NULL, IdentityID VARCHAR(36) NOT NULL,
-  ResourceTypeID VARCHAR(36), EnumValue INT, Resources VARCHAR(36) NOT NULL, ClaimRight SMALLINT NOT NULL DEFAULT 0
-);
-
-CREATE TABLE IF NOT EXISTS ResourceType (
-  ResourceTypeID VARCHAR(36) NOT NULL PRIMARY KEY,
-  EnumValue INT, TableName VARCHAR(100), PKeyField VARCHAR(100), NameField VARCHAR(100), ParentIDField VARCHAR(100)
-);
 
 DELIMITER $$
 

@@ -16,9 +16,6 @@ CREATE TABLE FormInstanceAttachment (
 -- A resource type names the table of its resources and the columns that hold their id, code, name,
 -- parent (a tree when IsSelfJoin), full name and order. IsDataRight: only the resources on which
 -- an identity holds a claim are shown to it.
-CREATE TABLE IF NOT EXISTS ResourceType (
-  ResourceTypeID VARCHAR(36) NOT NULL PRIMARY KEY
-);
 ALTER TABLE ResourceType
   ADD COLUMN IF NOT EXISTS ResourceTypeCode VARCHAR(100),
   ADD COLUMN IF NOT EXISTS ResourceTypeName VARCHAR(200),
@@ -40,8 +37,10 @@ ALTER TABLE ResourceType
   ADD COLUMN IF NOT EXISTS FullNameField VARCHAR(100);
 
 -- Units of measure (017 CalcUnit).
-CREATE TABLE IF NOT EXISTS CalcUnit (
-  CalcUnitID VARCHAR(36) NOT NULL PRIMARY KEY
+CREATE TABLE CalcUnit (
+  CalcUnitID VARCHAR(36) NOT NULL PRIMARY KEY,
+  CalcUnitCode VARCHAR(50),
+  CalcUnitName VARCHAR(100)
 );
 ALTER TABLE CalcUnit
   ADD COLUMN IF NOT EXISTS CalcUnitCode VARCHAR(50),
@@ -59,14 +58,7 @@ ALTER TABLE CalcUnit
 -- its id or its EnumValue); the
 -- form templates, groups and item groups of the form designer; indicator types and indicators;
 -- budget sorts and budget indicators.
-CREATE TABLE IF NOT EXISTS CYDictSort (
-  DictSortID VARCHAR(36) NOT NULL PRIMARY KEY,
-  DictSortCode VARCHAR(50), DictSortName VARCHAR(100)
-);
 
-CREATE TABLE IF NOT EXISTS CYDictItem (
-  DictItemID VARCHAR(36) NOT NULL PRIMARY KEY
-);
 ALTER TABLE CYDictItem
   ADD COLUMN IF NOT EXISTS DictItemCode VARCHAR(50),
   ADD COLUMN IF NOT EXISTS DictSortID VARCHAR(36),
@@ -76,43 +68,20 @@ ALTER TABLE CYDictItem
   ADD COLUMN IF NOT EXISTS IsLowest TINYINT(1) NOT NULL DEFAULT 1,
   ADD COLUMN IF NOT EXISTS IsEnable TINYINT(1) NOT NULL DEFAULT 1;
 
-CREATE TABLE IF NOT EXISTS CommDictItemSet (
-  CommDictItemSetID VARCHAR(36) NOT NULL PRIMARY KEY,
-  OrgID VARCHAR(36), DictItemID VARCHAR(36), Description VARCHAR(500)
-);
 ALTER TABLE CommDictItemSet ADD COLUMN IF NOT EXISTS ResourceTypeID VARCHAR(36);
 
-CREATE TABLE IF NOT EXISTS CYClaim (
-  ClaimID VARCHAR(36) NOT NULL PRIMARY KEY,
-  ClaimSetID VARCHAR(36), IdentityType INT NOT NULL, IdentityID VARCHAR(36) NOT NULL,
-  ResourceTypeID VARCHAR(36) NOT NULL, Resources VARCHAR(36) NOT NULL, ClaimRight SMALLINT NOT NULL DEFAULT 0
-);
 ALTER TABLE CYClaim ADD COLUMN IF NOT EXISTS EnumValue INT;
 
-CREATE TABLE IF NOT EXISTS FormTemplate (
-  FormTemplateID VARCHAR(36) NOT NULL PRIMARY KEY,
-  FormTemplateName VARCHAR(200)
-);
-
-CREATE TABLE IF NOT EXISTS FormItemGroup (
-  FormItemGroupID VARCHAR(36) NOT NULL PRIMARY KEY
-);
 ALTER TABLE FormItemGroup
   ADD COLUMN IF NOT EXISTS GroupName VARCHAR(200),
   ADD COLUMN IF NOT EXISTS GroupOrder INT NOT NULL DEFAULT 0;
 ALTER TABLE FormTemplateItem ADD COLUMN IF NOT EXISTS FormItemGroupID VARCHAR(36);
 
-CREATE TABLE IF NOT EXISTS IndicatorType (
-  IndicatorTypeID VARCHAR(36) NOT NULL PRIMARY KEY
-);
 ALTER TABLE IndicatorType
   ADD COLUMN IF NOT EXISTS IndicatorTypeCode VARCHAR(50),
   ADD COLUMN IF NOT EXISTS IndicatorTypeName VARCHAR(200),
   ADD COLUMN IF NOT EXISTS PIndicatorTypeID VARCHAR(36);
 
-CREATE TABLE IF NOT EXISTS Indicator (
-  IndicatorID VARCHAR(36) NOT NULL PRIMARY KEY
-);
 ALTER TABLE Indicator
   ADD COLUMN IF NOT EXISTS IndicatorTypeID VARCHAR(36),
   ADD COLUMN IF NOT EXISTS IndicatorCode VARCHAR(50),
@@ -128,7 +97,7 @@ ALTER TABLE BudgeSort
   ADD COLUMN IF NOT EXISTS BudgeSortName VARCHAR(200),
   ADD COLUMN IF NOT EXISTS PBudgeSortID VARCHAR(36);
 
-CREATE TABLE IF NOT EXISTS BudgeIndicator (
+CREATE TABLE BudgeIndicator (
   BudgeIndicatorID VARCHAR(36) NOT NULL PRIMARY KEY
 );
 ALTER TABLE BudgeIndicator

@@ -11,9 +11,6 @@
 -- (Usage 0 initial spending, 1 occupied, 2 spent; ChangeType 0 pay, 1 income).
 
 -- Earlier files (authorization setup, form data) make BudgeIndicator with the columns they read.
-CREATE TABLE IF NOT EXISTS BudgeIndicator (
-  BudgeIndicatorID VARCHAR(36) NOT NULL PRIMARY KEY
-);
 ALTER TABLE BudgeIndicator
   ADD COLUMN IF NOT EXISTS CalcUnitID VARCHAR(36),
   ADD COLUMN IF NOT EXISTS OrgID VARCHAR(36),
@@ -98,10 +95,6 @@ CREATE TABLE IF NOT EXISTS CYOrg (
 CREATE TABLE IF NOT EXISTS CYDuty (
   DutyID VARCHAR(36) NOT NULL PRIMARY KEY,
   DutyName VARCHAR(100), OrgID VARCHAR(36)
-);
-CREATE TABLE IF NOT EXISTS CalcUnit (
-  CalcUnitID VARCHAR(36) NOT NULL PRIMARY KEY,
-  CalcUnitCode VARCHAR(50), CalcUnitName VARCHAR(100)
 );
 -- IsSum marks the amount item of a form row (017 FormTemplateItem.IsSum).
 ALTER TABLE FormTemplateItem ADD COLUMN IF NOT EXISTS IsSum TINYINT(1) NOT NULL DEFAULT 0;

@@ -89,10 +89,6 @@ CREATE TABLE AccountTitle (
 
 -- Tables of other areas that the reads join (their own files create them whole): a settlement mode
 -- posts to a financial account (005 FinancialAccount), or else to an account title.
-CREATE TABLE IF NOT EXISTS FormTemplate (
-  FormTemplateID VARCHAR(36) NOT NULL PRIMARY KEY,
-  FormTemplateCode VARCHAR(100), FormTemplateName VARCHAR(200)
-);
 CREATE TABLE IF NOT EXISTS FinancialAccount (
   FinancialAccountID VARCHAR(36) NOT NULL PRIMARY KEY,
   FinancialAccountNO VARCHAR(50), FinancialAccountName VARCHAR(200), PID VARCHAR(36),
