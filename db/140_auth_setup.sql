@@ -7,51 +7,33 @@
 -- DataSvc.GetAllData returns (<root><Dept><DeptID/><DeptName/><ParentID/></Dept>..</root> and
 -- <root><User><UserCode/><UserName/><DeptID/><SIP/></User>..</root>).
 
--- Tables of the other authorization files (organisations, employees, user duties, dictionaries), made
--- here only when they have not made them.
+-- Organisations and employees (005 CYOrg, CYEmployee) of the organisation and duty files, made here only
+-- when they have not made them, with their columns. The users' duties (CYUserDuty) come from db/120, the
+-- dictionaries (CYDictSort, CYDictItem) from db/130, the budget indicators (BudgeIndicator) from db/350;
+-- the procedures below read them when they run.
 CREATE TABLE IF NOT EXISTS CYOrg (
   OrgID VARCHAR(36) NOT NULL PRIMARY KEY,
-  OrgCode VARCHAR(50), OrgName VARCHAR(200), OrgSName VARCHAR(100), POrgID VARCHAR(36)
+  OrgCode VARCHAR(50), OrgName VARCHAR(200), OrgSName VARCHAR(100), OrgSort INT NOT NULL DEFAULT 0,
+  POrgID VARCHAR(36), IsColl TINYINT(1) NOT NULL DEFAULT 0, IsLowest TINYINT(1) NOT NULL DEFAULT 1,
+  CollType INT NOT NULL DEFAULT 0, GlobalOrder INT NOT NULL DEFAULT 0, ListOrder INT, Remark VARCHAR(500),
+  ApprovalCyclesUnit INT NOT NULL DEFAULT 0, ApprovalCycles INT NOT NULL DEFAULT 0, ApplyData INT NOT NULL DEFAULT 0,
+  LowerPaymentRatio DECIMAL(18,2) NOT NULL DEFAULT 0, UpperPaymentRatio DECIMAL(18,2) NOT NULL DEFAULT 0,
+  EffDate DATETIME, ExpDate DATETIME, `Level` INT NOT NULL DEFAULT 0, LevelCode VARCHAR(200),
+  IsAcctDataGet TINYINT(1) NOT NULL DEFAULT 0, IsBureauProj TINYINT(1) NOT NULL DEFAULT 0,
+  PrjSortID VARCHAR(36), PrjSortName VARCHAR(100),
+  KEY (POrgID), KEY (LevelCode)
 );
 
 CREATE TABLE IF NOT EXISTS CYEmployee (
   EmployeeID VARCHAR(36) NOT NULL PRIMARY KEY,
-  EmployeeCode VARCHAR(50), EmployeeName VARCHAR(50), OrgID VARCHAR(36)
+  OrgID VARCHAR(36), EmployeeCode VARCHAR(50), EmployeeName VARCHAR(100), PhoneCode VARCHAR(50), EMail VARCHAR(100),
+  Sex SMALLINT NOT NULL DEFAULT 0, Address VARCHAR(200), BirthDay DATETIME, ListOrder INT NOT NULL DEFAULT 0,
+  EffDate DATETIME, ExpDate DATETIME, IsValid TINYINT(1) NOT NULL DEFAULT 1, Signature MEDIUMTEXT, Remark VARCHAR(500),
+  KEY (OrgID)
 );
 
-CREATE TABLE IF NOT EXISTS CYUserDuty (
-  UserDutyID VARCHAR(36) NOT NULL PRIMARY KEY,
-  UserID VARCHAR(36) NOT NULL, OrgID VARCHAR(36) NOT NULL, DutyID VARCHAR(36) NOT NULL
-);
-
-CREATE TABLE IF NOT EXISTS CYDictSort (
-  DictSortID VARCHAR(36) NOT NULL PRIMARY KEY,
-  DictSortCode VARCHAR(50), DictSortName VARCHAR(100)
-);
-
-CREATE TABLE IF NOT EXISTS CYDictItem (
-  DictItemID VARCHAR(36) NOT NULL PRIMARY KEY,
-  DictItemCode VARCHAR(50), DictSortID VARCHAR(36), DictItemName VARCHAR(200), DictItemSName VARCHAR(100),
-  DispName VARCHAR(200), PID VARCHAR(36), ListOrder INT, IsLowest TINYINT(1) NOT NULL DEFAULT 1,
-  Level INT NOT NULL DEFAULT 1, LevelCode VARCHAR(100), IsEnable TINYINT(1) NOT NULL DEFAULT 1, Remark VARCHAR(500)
-);
-
--- Budget indicators (017 BudgeIndicator) belong to the BPM budget file; user mapping types (005
--- CYUserMappingType) to the BPM user mapping procedures. Both load after this file.
-CREATE TABLE IF NOT EXISTS BudgeIndicator (
-  BudgeIndicatorID VARCHAR(36) NOT NULL PRIMARY KEY,
-  CalcUnitID VARCHAR(36), OrgID VARCHAR(36), BudgeSortID VARCHAR(36), BudgeIndicatorCode VARCHAR(50),
-  BudgeIndicatorName VARCHAR(200), BudgeIndicatorFullName VARCHAR(500), PBudgeIndicatorID VARCHAR(36),
-  `Level` SMALLINT NOT NULL DEFAULT 1, DataFormat VARCHAR(50), RangeType INT NOT NULL DEFAULT 0,
-  LowerLimitValue FLOAT NOT NULL DEFAULT 0, UpperLimitValue FLOAT NOT NULL DEFAULT 0,
-  IsCollUp TINYINT(1) NOT NULL DEFAULT 0, IsCtrl TINYINT(1) NOT NULL DEFAULT 0, IsValid TINYINT(1) NOT NULL DEFAULT 1,
-  IsOverallRationing TINYINT(1) NOT NULL DEFAULT 0, OutlayPaymentFlag INT NOT NULL DEFAULT 0,
-  IsDeleted TINYINT(1) NOT NULL DEFAULT 0, EffDate DATETIME, ExpDate DATETIME, Remark VARCHAR(500),
-  IsLowest TINYINT(1) NOT NULL DEFAULT 1,
-  KEY (PBudgeIndicatorID)
-);
-
-CREATE TABLE IF NOT EXISTS CYUserMappingType (
+-- User mapping types (005 CYUserMappingType), read here first; the BPM user mapping procedures keep them.
+CREATE TABLE CYUserMappingType (
   UserMappingTypeID VARCHAR(36) NOT NULL PRIMARY KEY,
   UserMappingTypeCode VARCHAR(50), UserMappingTypeName VARCHAR(100), TableName VARCHAR(100), PKeyField VARCHAR(100),
   ListOrder INT NOT NULL DEFAULT 0

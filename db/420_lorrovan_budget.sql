@@ -6,42 +6,8 @@
 -- (Quarter1..Quarter4, months 1-3, 4-6, 7-9, 10-12), anything else the year (YearValue, months 1-12).
 -- Values come as text (002's *EA2 models); one that is not a number is refused.
 
--- The budget tables of db/370_bpm_budget.sql (loaded before this file), made here only when it has not
--- made them; and the organisation tables of the authorization files.
-CREATE TABLE IF NOT EXISTS BudgeDuty (
-  BudgeDutyID VARCHAR(36) NOT NULL PRIMARY KEY,
-  OrgID VARCHAR(36), BudgeIndicatorID VARCHAR(36), DeptID VARCHAR(36), DutyID VARCHAR(36), UserID VARCHAR(36),
-  KEY (BudgeIndicatorID)
-);
-
-CREATE TABLE IF NOT EXISTS BudgeValue (
-  BudgeValueID VARCHAR(36) NOT NULL PRIMARY KEY,
-  BudgeTaskID VARCHAR(36), OrgID VARCHAR(36), BudgeIndicatorID VARCHAR(36), DeptID VARCHAR(36),
-  BudgeYear SMALLINT NOT NULL DEFAULT 0, BeginMonth SMALLINT NOT NULL DEFAULT 1, EndMonth SMALLINT NOT NULL DEFAULT 12,
-  BudgeValue DECIMAL(18,2) NOT NULL DEFAULT 0, UpperLimitValue DOUBLE NOT NULL DEFAULT 0,
-  MedianLimitValue DOUBLE NOT NULL DEFAULT 0, LowerLimitValue DOUBLE NOT NULL DEFAULT 0,
-  IsAdjust TINYINT(1) NOT NULL DEFAULT 0, DataProperty SMALLINT NOT NULL DEFAULT 0, CreateDT DATETIME,
-  Description VARCHAR(500), PreparerID VARCHAR(36), PreparerName VARCHAR(100), IsValid TINYINT(1) NOT NULL DEFAULT 0,
-  KEY (BudgeTaskID), KEY (BudgeIndicatorID, DeptID, BudgeYear)
-);
-
-CREATE TABLE IF NOT EXISTS BudgeBook (
-  BudgeBookID VARCHAR(36) NOT NULL PRIMARY KEY,
-  WFBisTypeID VARCHAR(36), AccOrgID VARCHAR(36), WFInstanceID VARCHAR(36), BudgeIndicatorID VARCHAR(36),
-  OrgID VARCHAR(36), FormInstanceID VARCHAR(36), BudgeYear INT NOT NULL DEFAULT 0, BisDate DATETIME,
-  BudgeValue DECIMAL(18,2) NOT NULL DEFAULT 0,
-  DimMemberID1 VARCHAR(36), DimMemberID2 VARCHAR(36), DimMemberID3 VARCHAR(36), DimMemberID4 VARCHAR(36),
-  DimMemberID5 VARCHAR(36), DimMemberID6 VARCHAR(36), DimMemberID7 VARCHAR(36), DimMemberID8 VARCHAR(36),
-  DimMemberID9 VARCHAR(36), DimMemberID10 VARCHAR(36),
-  ChangeType INT NOT NULL DEFAULT 0, `Usage` INT NOT NULL DEFAULT 0, SourceFormInstanceID VARCHAR(36), RowID VARCHAR(36),
-  DataStaus INT NOT NULL DEFAULT 0,
-  KEY (BudgeIndicatorID, OrgID, BudgeYear)
-);
-
-CREATE TABLE IF NOT EXISTS CYDuty (
-  DutyID VARCHAR(36) NOT NULL PRIMARY KEY,
-  DutyName VARCHAR(100), OrgID VARCHAR(36)
-);
+-- The budget tables (BudgeIndicator, BudgeDuty, BudgeValue, BudgeBook) are those of db/350 and db/370,
+-- the organisations, duties, users and employees those of the authorization files.
 
 -- Budget dimensions (002 BudgeDim) and the ones of an indicator; BudgeValueCol names the column of the
 -- dimension values (BudgeDimMemberID1..10) that holds the dimension's member.
