@@ -20,7 +20,7 @@ namespace JalriMex.Tests
             TestDatabase.Execute("REPLACE INTO CYOrg (OrgID, OrgCode, OrgName, POrgID) VALUES ('t37-c', 'T37C', 'T37公司', NULL), ('t37-d', 'T37D', 'T37财务部', 't37-c'); " +
                 "REPLACE INTO CYUserDuty (UserDutyID, UserID, OrgID, DutyID) VALUES ('t37-ud', 't37-u', 't37-d', 't37-p'); " +
                 "REPLACE INTO BudgeIndicator (BudgeIndicatorID, BudgeIndicatorCode, BudgeIndicatorName, PBudgeIndicatorID, IsLowest) VALUES " +
-                "('t37-b0', 'T37B0', '费用', NULL, 0), ('t37-b1', 'T37B01', '差旅费', 't37-b0', 1), ('t37-b2', 'T37B02', '办公费', 't37-b0', 1); " +
+                "('t37-b0', 'T37B0', '费用', NULL, 0), ('t37-b1', 'T37B01', '差旅费', 't37-b0', 1), ('t37-b2', 'T37B02', '办公费', 't37-b0', 1), ('t37-b3', 'T37B03', '保险费', 't37-b0', 1); " +
                 "REPLACE INTO BudgeDim (BudgeDimID, BudgeDimCode, BudgeDimName, BudgeValueCol) VALUES ('t37-dm', 'T37PRJ', '项目', 'BudgeDimMemberID1'), ('t37-dm9', 'T37ZONE', '区域', 'BudgeDimMemberID1'); " +
                 "REPLACE INTO BudgeIndicatorDim (BudgeIndicatorID, BudgeDimID) VALUES ('t37-b1', 't37-dm'); " +
                 "DELETE FROM BudgeValue WHERE BudgeIndicatorID LIKE 't37-%'; DELETE FROM BudgeDimValue WHERE BudgeIndicatorID LIKE 't37-%'; " +
@@ -71,7 +71,7 @@ namespace JalriMex.Tests
         }
 
         [Fact]
-        public void QuotaOfADimensionTakesItsBudgetAndSpendingAndControlsMarkTheIndicator()
+        public void QuotaOfADimensionTakesItsBudgetAndSpending()
         {
             s.SaveBudgetValue(new[] { new BudgetValueEA2 { BudgeIndicatorID = "t37-b2", DeptID = "t37-d", BudgeYear = 2937, YearValue = "1200", IsValid = true } }, "Year");
             BudgetApply year = s.GetBudgeInfoByDimension(new DimParameter { BisDate = "2937-02-10", BudgeIndicatorID = "t37-b2", OrgID = "t37-d" });
@@ -81,20 +81,33 @@ namespace JalriMex.Tests
             s.SaveBudgetDimValue(new[] { new BudgetDimValue { BudgeYear = 2937, DeptID = "t37-d", BudgeDimMemberID1 = "t37-m9", Month2 = "80" } }, "t37-b1", "Month");
             var book = new BudgeBookEA2 { BudgeIndicatorID = "t37-b1", OrgID = "t37-d", BudgeYear = 2937, Month2 = "30", BudgeDimMemberID1 = "t37-m9" };
             Assert.True(s.SaveBudgeBookEA2(new[] { book }, "1").success);
+            DataRow spending = s.GetBudgeBookEA2("2937", "t37-d", "1", "t37-b0").Rows.Cast<DataRow>().Single(r => (string)r["BudgeIndicatorID"] == "t37-b1");
+            Assert.Equal((30m, "t37-m9"), ((decimal)spending["Month2"], (string)spending["DimMemberID1"]));
             var month = new DimParameter { BisDate = "2937-02-10", BudgeIndicatorID = "t37-b1", OrgID = "t37-d", BudgeUsedDetail = 1,
                 Dims = new System.Collections.Generic.List<Dim> { new Dim { FormTemplateItemID = "t37-item", Value = "t37-m9" } } };
             BudgetApply quota = s.GetBudgeInfoByDimension(month);
             Assert.Equal((80m, 30m, 50m, 2), (quota.BudgeValueBeginning, quota.SpendPayMoney, quota.BudgeValueRemain, quota.BeginMonth));
             Assert.True(s.DeleteBudgeBookEA2Dim(book).success);
             Assert.Equal(80m, s.GetBudgeInfoByDimension(month).BudgeValueRemain);
+        }
 
-            Assert.True(s.UpdateBudgeControl(new[] { new BudgeControl { BudgeControlID = "t37-bc", OrgID = "t37-d", BudgeIndicatorID = "t37-b2", IsControl = true, IsValid = true, CtrlIntensity = "刚性" } }).success);
-            BudgeControl control = s.GetBudgeControl("t37-b2", "t37-u", "t37-c").Single();
-            Assert.Equal(("T37财务部", "办公费", "t37-c", "刚性"), (control.OrgName, control.BudgeIndicatorName, control.POrgID, control.CtrlIntensity));
-            Assert.True(s.GetBudgeIndicatorEA2S("t37-b0", "t37-d", "2937", "Year").Single(b => b.BudgeIndicatorID == "t37-b2").IsCtrl);
+        [Fact]
+        public void ControlDecidesWhetherTheFormCheckHolds()
+        {
+            s.SaveBudgetValue(new[] { new BudgetValueEA2 { BudgeIndicatorID = "t37-b3", DeptID = "t37-d", BudgeYear = 2937, YearValue = "1000", IsValid = true } }, "Year");
+            TestDatabase.Execute("REPLACE INTO FormTemplateItem (FormTemplateItemID, FormTemplateID, ItemName, IsSum) VALUES ('t37-ind', 't37-ft', '预算项', 0), ('t37-amt', 't37-ft', '金额', 1); " +
+                "REPLACE INTO FormInstance (FormInstanceID, WFInstanceID, FormTemplateID, CreateDeptID, BisDate) VALUES ('t37-f', 't37-f', 't37-ft', 't37-d', '2937-03-01')");
+            var form = new[] { new JalriMex.FormObject_V2.FormData { FormInstanceID = "t37-f", RowNum = 1, FormTemplateItemID = "t37-ind", DataValue = "t37-b3" },
+                new JalriMex.FormObject_V2.FormData { FormInstanceID = "t37-f", RowNum = 1, FormTemplateItemID = "t37-amt", DataValue = "1500" } };
+            Assert.True(s.CheckFormBudget(form).Single().IsChecked);
+
+            Assert.True(s.UpdateBudgeControl(new[] { new BudgeControl { BudgeControlID = "t37-bc", OrgID = "t37-d", BudgeIndicatorID = "t37-b3", IsControl = true, IsValid = true, CtrlIntensity = "刚性" } }).success);
+            BudgeControl control = s.GetBudgeControl("t37-b3", "t37-u", "t37-c").Single();
+            Assert.Equal(("T37财务部", "保险费", "t37-c", "刚性"), (control.OrgName, control.BudgeIndicatorName, control.POrgID, control.CtrlIntensity));
+            Assert.Equal((false, -500m), s.CheckFormBudget(form).Select(c => (c.IsChecked, c.BeyondBudge)).Single());
             control.IsControl = false;
             s.UpdateBudgeControl(new[] { control });
-            Assert.False(s.GetBudgeIndicatorEA2S("t37-b0", "t37-d", "2937", "Year").Single(b => b.BudgeIndicatorID == "t37-b2").IsCtrl);
+            Assert.True(s.CheckFormBudget(form).Single().IsChecked);
         }
 
         [Fact]
