@@ -24,7 +24,8 @@ namespace JalriMex.Tests
                 "REPLACE INTO BudgeDim (BudgeDimID, BudgeDimCode, BudgeDimName, BudgeValueCol) VALUES ('t37-dm', 'T37PRJ', '项目', 'BudgeDimMemberID1'), ('t37-dm9', 'T37ZONE', '区域', 'BudgeDimMemberID1'); " +
                 "REPLACE INTO BudgeIndicatorDim (BudgeIndicatorID, BudgeDimID) VALUES ('t37-b1', 't37-dm'); " +
                 "DELETE FROM BudgeValue WHERE BudgeIndicatorID LIKE 't37-%'; DELETE FROM BudgeDimValue WHERE BudgeIndicatorID LIKE 't37-%'; " +
-                "DELETE FROM BudgeBook WHERE BudgeIndicatorID LIKE 't37-%'; DELETE FROM BudgeDimMember WHERE BudgeDimID LIKE 't37-%'");
+                "DELETE FROM BudgeBook WHERE BudgeIndicatorID LIKE 't37-%'; DELETE FROM BudgeDimMember WHERE BudgeDimID LIKE 't37-%'; " +
+                "DELETE FROM BudgeIndicator WHERE BudgeIndicatorID IN ('t37-b5', 't37-b6')");
         }
 
         [Fact]
@@ -119,6 +120,15 @@ namespace JalriMex.Tests
             Assert.Empty(s.GetBudgeMainDutyList("t37-b2", "t37-nobody-else"));
             Assert.True(s.DelBudgeMainDuty("t37-du"));
             Assert.Empty(s.GetBudgeMainDutyList("t37-b2", "t37-u"));
+
+            // The subjects themselves go through db/370's indicator procedures: a code used already is refused.
+            var subject = new JalriMex.FormObject.BudgeIndicator { BudgeIndicatorID = "t37-b5", BudgeIndicatorCode = "T37B05", BudgeIndicatorName = "会议费", PBudgeIndicatorID = "t37-b0", IsValid = true };
+            Assert.True(s.SaveBudgetInfo(JalriMex.BPM.DataAccess.Common.Utility.Serializer(subject)).success);
+            subject.BudgeIndicatorName = "会务费";
+            Assert.True(s.EditBudgetInfo(JalriMex.BPM.DataAccess.Common.Utility.Serializer(subject)).success);
+            Assert.Equal("会务费", s.GetBudgeIndicatorProc("t37-b0", "t37-u", "0").Single(b => b.BudgeIndicatorID == "t37-b5").BudgeIndicatorName);
+            subject.BudgeIndicatorID = "t37-b6";
+            Assert.False(s.SaveBudgetInfo(JalriMex.BPM.DataAccess.Common.Utility.Serializer(subject)).success);
         }
     }
 }
