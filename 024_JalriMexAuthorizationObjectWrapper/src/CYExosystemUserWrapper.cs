@@ -15,6 +15,14 @@ namespace JalriMex.AuthorizationObjectWrapper
         }
 
         /// <summary>
+        /// 返回原始的CYExosystemUser
+        /// </summary>
+        public CYExosystemUser OriginalExosystemUser
+        {
+            get { return this.exosystemUser; }
+        }
+
+        /// <summary>
         /// 对象类型
         /// </summary>
         public override CalnoRixType ObjectType

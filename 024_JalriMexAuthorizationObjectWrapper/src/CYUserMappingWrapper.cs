@@ -15,6 +15,14 @@ namespace JalriMex.AuthorizationObjectWrapper
         }
 
         /// <summary>
+        /// 返回原始的CYUserMapping
+        /// </summary>
+        public CYUserMapping OriginalUserMapping
+        {
+            get { return this.userMapping; }
+        }
+
+        /// <summary>
         /// 对象类型
         /// </summary>
         public override CalnoRixType ObjectType

@@ -15,6 +15,14 @@ namespace JalriMex.AuthorizationObjectWrapper
         }
 
         /// <summary>
+        /// 返回原始的Employee
+        /// </summary>
+        public Employee OriginalEmployee
+        {
+            get { return this.employee; }
+        }
+
+        /// <summary>
         /// 对象类型
         /// </summary>
         public override CalnoRixType ObjectType
