@@ -8,20 +8,9 @@
 -- Dept or User). A mapping (CYUserMapping) ties a local user to an outside user of a mapping type:
 -- an OA user's OAUserID, or the outside code itself.
 
--- Tables of the organisation, employee, duty, OA, user mapping and accounting files, made here only when
--- they have not made them.
-CREATE TABLE IF NOT EXISTS CYOrg (
-  OrgID VARCHAR(36) NOT NULL PRIMARY KEY,
-  OrgCode VARCHAR(50), OrgName VARCHAR(200), OrgSName VARCHAR(100), OrgSort INT NOT NULL DEFAULT 0,
-  POrgID VARCHAR(36), IsColl TINYINT(1) NOT NULL DEFAULT 0, IsLowest TINYINT(1) NOT NULL DEFAULT 1,
-  CollType INT NOT NULL DEFAULT 0, GlobalOrder INT NOT NULL DEFAULT 0, ListOrder INT, Remark VARCHAR(500),
-  ApprovalCyclesUnit INT NOT NULL DEFAULT 0, ApprovalCycles INT NOT NULL DEFAULT 0, ApplyData INT NOT NULL DEFAULT 0,
-  LowerPaymentRatio DECIMAL(18,2) NOT NULL DEFAULT 0, UpperPaymentRatio DECIMAL(18,2) NOT NULL DEFAULT 0,
-  EffDate DATETIME, ExpDate DATETIME, `Level` INT NOT NULL DEFAULT 0, LevelCode VARCHAR(200),
-  IsAcctDataGet TINYINT(1) NOT NULL DEFAULT 0, IsBureauProj TINYINT(1) NOT NULL DEFAULT 0,
-  PrjSortID VARCHAR(36), PrjSortName VARCHAR(100),
-  KEY (POrgID)
-);
+-- Tables of the organisation, employee, OA and user mapping files, made here only when they have not
+-- made them (db/370 makes the organisations' and duties' table when the organisation files have not):
+-- the columns read here.
 ALTER TABLE CYOrg ADD COLUMN IF NOT EXISTS OrgSName VARCHAR(100), ADD COLUMN IF NOT EXISTS OrgSort INT NOT NULL DEFAULT 0,
   ADD COLUMN IF NOT EXISTS IsLowest TINYINT(1) NOT NULL DEFAULT 1, ADD COLUMN IF NOT EXISTS ListOrder INT,
   ADD COLUMN IF NOT EXISTS `Level` INT NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS LevelCode VARCHAR(200);
@@ -39,12 +28,6 @@ ALTER TABLE CYEmployee ADD COLUMN IF NOT EXISTS PhoneCode VARCHAR(50), ADD COLUM
   ADD COLUMN IF NOT EXISTS EffDate DATETIME, ADD COLUMN IF NOT EXISTS ExpDate DATETIME,
   ADD COLUMN IF NOT EXISTS IsValid TINYINT(1) NOT NULL DEFAULT 1, ADD COLUMN IF NOT EXISTS Signature MEDIUMTEXT,
   ADD COLUMN IF NOT EXISTS Remark VARCHAR(500);
-
-CREATE TABLE IF NOT EXISTS CYDuty (
-  DutyID VARCHAR(36) NOT NULL PRIMARY KEY,
-  DutyCode VARCHAR(50), OrgID VARCHAR(36), DutyName VARCHAR(100), ListOrder INT, Remark VARCHAR(500),
-  KEY (OrgID)
-);
 
 CREATE TABLE IF NOT EXISTS OADept (
   OADeptID VARCHAR(36) NOT NULL PRIMARY KEY,
@@ -64,11 +47,6 @@ CREATE TABLE IF NOT EXISTS CYUserMapping (
   KEY (UserID), KEY (MappingUserID)
 );
 
-CREATE TABLE IF NOT EXISTS AccOrg (
-  AccOrgID VARCHAR(36) NOT NULL PRIMARY KEY,
-  AccOrgCode VARCHAR(50), AccOrgName VARCHAR(200), AccOrgSort INT NOT NULL DEFAULT 0, PAccOrgID VARCHAR(36),
-  FiscalYear VARCHAR(10), IsLowest TINYINT(1) NOT NULL DEFAULT 1, ListOrder INT
-);
 
 -- The mapping types (005 CYUserMappingType): one per ExosystemTypeCode, the code its member's name;
 -- TableName and PKeyField name the outside users' table and the column a mapping holds.

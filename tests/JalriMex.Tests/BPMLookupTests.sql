@@ -13,7 +13,7 @@ REPLACE INTO CYEmployee (EmployeeID, OrgID, EmployeeCode, EmployeeName, ListOrde
   ('t34-e1', 't34-sec', 'T34E1', 'T34张会计', 1), ('t34-e2', 't34-dept', 'T34E2', 'T34李经理', 2);
 REPLACE INTO CYUser (UserID, UserCode, UserName, EmployeeID) VALUES
   ('t34-u1', 't34-u1', 't34-u1', 't34-e1'), ('t34-u2', 't34-u2', 't34-u2', 't34-e2');
-REPLACE INTO CYDuty (DutyID, DutyCode, OrgID, DutyName) VALUES ('t34-duty1', 'T34PM', 't34-proj', 'T34项目经理');
+REPLACE INTO CYDuty (DutyID, OrgID, DutyName) VALUES ('t34-duty1', 't34-proj', 'T34项目经理');
 REPLACE INTO CYUserDuty (UserDutyID, UserID, OrgID, DutyID) VALUES ('t34-ud2', 't34-u2', 't34-proj', 't34-duty1');
 REPLACE INTO WFInstance (WFInstanceID, WFInstanceCode, WFInstanceName, StartUserID, StartDeptID, StartDutyID) VALUES
   ('t34-wf1', 'T34-JK-001', '借款单', 't34-u1', 't34-sec', 't34-duty1');
