@@ -19,6 +19,8 @@ namespace JalriMex.Tests
     public class AuthSetupTests : IClassFixture<ServerHostFixture>
     {
         static readonly AuthorizationWrapperManager m = AuthorizationWrapperManager.Manager;
+        // The mapping types that db/395 seeds.
+        const string OA = "30000000-0000-0000-0000-000000000000", Domain = "30000000-0000-0000-0000-000000000001";
 
         static AuthSetupTests()
         {
@@ -137,22 +139,22 @@ namespace JalriMex.Tests
             Assert.True(m.UpdateOAServer(new[] { new OAServerWrapper(new OAServer { OAServerID = "t25-srv1", OrgID = "t25-c", ServerName = "T25 OA", OAPlatID = "t25-plat1", OAUrl = "127.0.0.1" }) }));
             Assert.True(m.AddOAUser(new[] { new CYOAUser { OAUserID = "t25-oa1", OAPlatID = "t25-plat1", OAUserCode = "T25U1", OAUserName = "旧名", ListOrder = 1 } }));
             Assert.True(m.UpdateOAUser(new[] { new CYOAUser { OAUserID = "t25-oa1", OAPlatID = "t25-plat1", OAUserCode = "T25U1", OAUserName = "张t25", DeptFName = "总部", ListOrder = 2 } }));
-            Assert.True(m.UpdateUserMapping(new[] { new CYUserMappingEntity { UserID = "t25-u", UserMappingTypeID = "t25-mtoa", MappingUserID = "t25-oa1" },
-                new CYUserMappingEntity { UserID = "t25-u", UserMappingTypeID = "t25-mtad", MappingUserID = @"T25\zhang" } }));
+            Assert.True(m.UpdateUserMapping(new[] { new CYUserMappingEntity { UserID = "t25-u", UserMappingTypeID = OA, MappingUserID = "t25-oa1" },
+                new CYUserMappingEntity { UserID = "t25-u", UserMappingTypeID = Domain, MappingUserID = @"T25\zhang" } }));
 
             CYOAUser oaUser = m.GetOAUser("t25-u");
             Assert.Equal(("张t25", "总部", 2), (oaUser.OAUserName, oaUser.DeptFName, oaUser.ListOrder));
-            Assert.Equal(new[] { @"T25\zhang" }, m.GetUserMapping("t25-u", "t25AD").Select(x => x.MappingUserID));
-            Assert.Equal("t25-u,张t25", m.GetUserCodeBYExternalUserCodeLK6("T25U1", "t25OA", "t25-plat1"));
-            Assert.Equal("t25-u,张t25", m.GetUserCodeBYExternalUserCodeLK6(@"T25\zhang", "t25AD", null));
-            Assert.Equal(",", m.GetUserCodeBYExternalUserCodeLK6("T25U1", "t25OA", "t25-other"));
+            Assert.Equal(new[] { @"T25\zhang" }, m.GetUserMapping("t25-u", "Domain").Select(x => x.MappingUserID));
+            Assert.Equal("t25-u,张t25", m.GetUserCodeBYExternalUserCodeLK6("T25U1", "OA", "t25-plat1"));
+            Assert.Equal("t25-u,张t25", m.GetUserCodeBYExternalUserCodeLK6(@"T25\zhang", "Domain", null));
+            Assert.Equal(",", m.GetUserCodeBYExternalUserCodeLK6("T25U1", "OA", "t25-other"));
             // 009's save and lookup (through BPMService) take the same procedures: the user's mapping of the type changes.
-            Assert.True(BPMManager.Manager.SaveUserMapping(new[] { new CYUserORM { UserID = "t25-u", UserMappingTypeID = "t25-mtad", MappingUserID = @"T25\li" } }));
-            Assert.Equal("t25-u,张t25", BPMManager.Manager.GetUserCodeBYExternalUserCode(@"T25\li", "t25AD"));
-            Assert.Equal(new[] { @"T25\li" }, m.GetUserMapping("t25-u", "t25AD").Select(x => x.MappingUserID));
+            Assert.True(BPMManager.Manager.SaveUserMapping(new[] { new CYUserORM { UserID = "t25-u", UserMappingTypeID = Domain, MappingUserID = @"T25\li" } }));
+            Assert.Equal("t25-u,张t25", BPMManager.Manager.GetUserCodeBYExternalUserCode(@"T25\li", "Domain"));
+            Assert.Equal(new[] { @"T25\li" }, m.GetUserMapping("t25-u", "Domain").Select(x => x.MappingUserID));
 
             // A mapping without an outside user is removed; so is the OA user's with the OA user.
-            Assert.True(m.UpdateUserMapping(new[] { new CYUserMappingEntity { UserID = "t25-u", UserMappingTypeID = "t25-mtad" } }));
+            Assert.True(m.UpdateUserMapping(new[] { new CYUserMappingEntity { UserID = "t25-u", UserMappingTypeID = Domain } }));
             Assert.True(m.DeleteOAUser("t25-oa1"));
             Assert.Empty(m.GetUserMapping("t25-u", null));
             Assert.Null(m.GetOAUser("t25-u"));
@@ -169,8 +171,8 @@ namespace JalriMex.Tests
             // Two users of this server: one the directory has (U001), one it has not.
             m.AddOAUser(new[] { new CYOAUser { OAUserID = "t25-oa2", OAPlatID = "t25-plat2", OAUserCode = "U001", OAUserName = "旧名" },
                 new CYOAUser { OAUserID = "t25-oa3", OAPlatID = "t25-plat2", OAUserCode = "T25GONE" } });
-            m.UpdateUserMapping(new[] { new CYUserMappingEntity { UserID = "t25-u2", UserMappingTypeID = "t25-mtoa", MappingUserID = "t25-oa2" },
-                new CYUserMappingEntity { UserID = "t25-u3", UserMappingTypeID = "t25-mtoa", MappingUserID = "t25-oa3" } });
+            m.UpdateUserMapping(new[] { new CYUserMappingEntity { UserID = "t25-u2", UserMappingTypeID = OA, MappingUserID = "t25-oa2" },
+                new CYUserMappingEntity { UserID = "t25-u3", UserMappingTypeID = OA, MappingUserID = "t25-oa3" } });
 
             Assert.True(m.ImPortOADepartmensAndUsers("t25-srv2", m.GetAllData("d", host), m.GetAllData("u", host)));
             CYOAUser kept = m.GetOAUser("t25-u2");

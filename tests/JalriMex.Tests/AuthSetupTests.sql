@@ -1,6 +1,7 @@
 -- AuthSetupTests' rows (ids t25-…, fiscal years 2925/2926): user t25-u with a duty in department t25-d of
 -- company t25-c of group t25-g (t25-x is another company), budget indicators and financial accounts,
--- auxiliary sorts and items, expense items and conditions, two travel standards, mapping types.
+-- auxiliary sorts and items, expense items and conditions, two travel standards. The mapping types are
+-- db/395's seeded OA and Domain.
 DELETE FROM BudgeAccountSet WHERE BudgeAccountSetID LIKE 't25-%';
 DELETE FROM SubsidiarySet WHERE BudgeAccountSetID LIKE 't25-%';
 DELETE FROM ExpenseItemCase WHERE ExpenseItemCaseID LIKE 't25-%';
@@ -40,4 +41,3 @@ INSERT INTO ExpenseStand (ExpenseStandID, ExpenseItemID, ExpenseStandName, Stand
   ('t25-st8', 't25-e2', '一类城市住宿', 500, '元/天', 't25-c', 't25-c1'), ('t25-st9', 't25-e2', '二类城市住宿', 300, '元/天', 't25-c', 't25-c2');
 INSERT INTO ExpenseStandCase (ExpenseStandCaseID, ExpenseStandID, DictSortID, DictItemID) VALUES
   ('t25-sc8', 't25-st8', 't25-city', 't25-c1'), ('t25-sc9', 't25-st9', 't25-city', 't25-c2');
-REPLACE INTO CYUserMappingType (UserMappingTypeID, UserMappingTypeCode, UserMappingTypeName) VALUES ('t25-mtoa', 't25OA', 'OA'), ('t25-mtad', 't25AD', '域');
