@@ -115,9 +115,19 @@ CREATE PROCEDURE P1GetWFByWFInstanceID(IN p_WFInstanceID VARCHAR(36))
   LEFT JOIN WFTaskInstance k ON k.WFInstanceID = i.WFInstanceID AND k.WFTaskInstanceStatus = 0
   WHERE i.WFInstanceID = p_WFInstanceID ORDER BY k.StartDT DESC$$
 
-CREATE PROCEDURE P1UpdateWFInstanceStatus(IN p_WFInstanceID VARCHAR(36), IN p_OStatus INT, IN p_NStatus INT)
-  UPDATE WFInstance SET WFInstanceStatus = p_NStatus
-  WHERE WFInstanceID = p_WFInstanceID AND WFInstanceStatus = p_OStatus$$
+-- p_OStatus is text: the old status comes as the name of its EnumWFStatus member (the client sends
+-- an enum to a text parameter by name) or its number. Without a new status (IsCreateChildWF:
+-- p_OStatus is then a task template) it touches, unchanged, the step's tasks waiting for or done
+-- with a child flow: none found means the child is to start.
+CREATE PROCEDURE P1UpdateWFInstanceStatus(IN p_WFInstanceID VARCHAR(36), IN p_OStatus VARCHAR(36), IN p_NStatus INT)
+  IF p_NStatus IS NULL THEN
+    UPDATE WFTaskInstance SET WFTaskInstanceType = 8
+    WHERE WFInstanceID = p_WFInstanceID AND WFTaskTemplateID = p_OStatus AND WFTaskInstanceType = 8;
+  ELSE
+    UPDATE WFInstance SET WFInstanceStatus = p_NStatus
+    WHERE WFInstanceID = p_WFInstanceID AND WFInstanceStatus = IF(p_OStatus REGEXP '^[0-9]+$', p_OStatus,
+      FIELD(p_OStatus, '等待', '完成', '取消', '异常', '暂停', '冻结', '超时', '办理中', '关闭') - 1);
+  END IF$$
 
 -- A restarted instance takes over the old one's row, tasks and forms under its new id.
 CREATE PROCEDURE P1WFInstanceReplace(IN OldWFInstanceID VARCHAR(36), IN NewWFInstanceID VARCHAR(36))

@@ -679,6 +679,8 @@ namespace JalriMex.BPM.Base.TaskLib
 
 
                     TaskInstance1.ApprovalOpinion = "";
+                    // The waiting task is kept in TaskID, which TaskCancel reads.
+                    TaskID.Set(context, TaskInstance1.WFTaskInstanceID);
                     TaskList1.Add(TaskInstance1);
                     // Circulate, countersign-end, countersign-jump and automatic tasks are added
                     // with true; all other types are added with false.
