@@ -131,6 +131,9 @@ namespace JalriMex.Tests
             Assert.Contains(Bpm.GetWFTasksExt("t27-u1"), t => t.OriginalWFTaskInstanceExt.WFTaskInstanceID == task.WFTaskInstanceID);
             Assert.Equal(task.WFTaskInstanceID, Bpm.GetWFTasksExtByPage("t27-u1", 1, 10, "StartDT", true, "t27 差旅", out total).Single().OriginalWFTaskInstanceExt.WFTaskInstanceID);
             Assert.Equal(1, total);
+            Assert.Empty(Bpm.GetWFTasksExtByPage("t27-u1", 1, 10, "StartDT", true, "t27 差旅", "领导审批", out total));
+            Assert.Equal(task.WFTaskInstanceID, Bpm.GetWFTasksExtByPage("t27-u1", 1, 10, "StartDT", true, "t27", "部门审批", out total).Single(t => t.WFInstanceName == "t27 差旅").WFTaskInstanceID);
+            Assert.Equal(task.WFTaskInstanceID, Bpm.GetWFInstanceAndWFtemplateData(id).Single().OrginalWFInstance.WFTaskInstanceID);
             Assert.Equal("t27 差旅", Bpm.GetDoTaskInfo(task.WFTaskInstanceID).Rows[0]["WFInstanceName"]);
 
             // Approved: off the to-do list, on the done list, in the history.
