@@ -25,7 +25,9 @@ CREATE TABLE DutyBisType (
 -- Names shown beside the ids (organisation, duty, employee). The authorization side owns these
 -- tables; they are made here only when it has not made them.
 CREATE TABLE IF NOT EXISTS CYOrg (
-  OrgID VARCHAR(36) NOT NULL PRIMARY KEY, OrgCode VARCHAR(50), OrgName VARCHAR(200)
+  OrgID VARCHAR(36) NOT NULL PRIMARY KEY,
+  OrgCode VARCHAR(50), OrgName VARCHAR(200), OrgSort INT NOT NULL DEFAULT 0, POrgID VARCHAR(36),
+  IsLowest TINYINT(1) NOT NULL DEFAULT 1, ListOrder INT, LevelCode VARCHAR(200)
 );
 
 CREATE TABLE IF NOT EXISTS CYDuty (
