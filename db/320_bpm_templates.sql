@@ -323,11 +323,14 @@ CREATE PROCEDURE P1GetApprovalInfoByWFTaskTemplateID(IN p_WFTaskTemplateID VARCH
   WHERE k.WFTaskTemplateID = p_WFTaskTemplateID AND k.WFInstanceID = p_WFInstanceID AND k.WFTaskInstanceStatus = 1
   ORDER BY k.EndDT$$
 
--- The items of the workflow template's form that a step may read (p_IsInWF true: those taking
--- part in the flow; false: all).
+-- The items of the workflow template's forms that a step may read (p_IsInWF true: those taking
+-- part in the flow; false: all): the forms the template names, and those granted to it (010 saves
+-- the link as a claim of the template, IdentityType 8, on a FormTemplate resource, number 13).
 CREATE PROCEDURE P1GetFormTemplateItemByWFTaskTemplateID(IN WFTaskTemplateID VARCHAR(36), IN IsInWF TINYINT(1))
   SELECT fti.* FROM WFTaskTemplate k JOIN WFTemplate t ON t.WFTemplateID = k.WFTemplateID
-  JOIN FormTemplateItem fti ON fti.FormTemplateID = t.FormTemplateID
+  JOIN FormTemplateItem fti ON FIND_IN_SET(fti.FormTemplateID, t.FormTemplateID)
+    OR EXISTS (SELECT 1 FROM CYClaim c WHERE c.IdentityID = t.WFTemplateID AND c.IdentityType = 8 AND c.EnumValue = 13
+               AND c.Resources = fti.FormTemplateID)
   WHERE k.WFTaskTemplateID = WFTaskTemplateID AND (NOT IFNULL(IsInWF, 0) OR fti.IsInWF = 1)
   ORDER BY fti.ListOrder$$
 

@@ -152,6 +152,10 @@ namespace JalriMex.Tests
             // The items of the template's form, all or those in the flow.
             Assert.Equal(new[] { "Amount", "Memo" }, Bpm.GetFormTemplateItemsByWFTaskTemplateID("t26-k3", false).Select(i => i.ItemName));
             Assert.Equal("Amount", Bpm.GetFormTemplateItemsByWFTaskTemplateID("t26-k4", true).Single().ItemName);
+            // A form granted to the template as the designer links it.
+            TestDatabase.Execute("REPLACE INTO CYClaim (ClaimID, IdentityType, IdentityID, EnumValue, Resources) VALUES ('t26-c1', 8, 't26-w2', 13, 't26-f2');" +
+                "REPLACE INTO FormTemplateItem (FormTemplateItemID, FormTemplateID, ItemName, ListOrder, IsInWF) VALUES ('t26-fi3', 't26-f2', 'Days', 3, 1)");
+            Assert.Equal(new[] { "Amount", "Days" }, Bpm.GetFormTemplateItemsByWFTaskTemplateID("t26-k3", true).Select(i => i.ItemName));
         }
 
         [Fact]
