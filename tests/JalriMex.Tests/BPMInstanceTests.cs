@@ -217,6 +217,35 @@ namespace JalriMex.Tests
         }
 
         [Fact]
+        public void ChildFlowCallsItsParentBackWhenItEnds()
+        {
+            // Data/ChildFlowParent.xaml calls the child template (Data/ChildFlowChild.xaml) and waits for it.
+            string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
+            string parentXaml = File.ReadAllText(Path.Combine(dir, "ChildFlowParent.xaml")), childXaml = File.ReadAllText(Path.Combine(dir, "ChildFlowChild.xaml"));
+            TestDatabase.Execute("REPLACE INTO WFTemplate (WFTemplateID, WFTemplateName, WFLoadXaml) VALUES ('7c1e9d4f-6b62-4a8b-8b54-3e5e4d2f8b11', '主流程', @p0), ('7c1e9d4f-6b62-4a8b-8b54-3e5e4d2f8b10', '子流程', @p1);" +
+                "REPLACE INTO WFTaskTemplate (WFTaskTemplateID, WFTemplateID, WFTaskTemplateName, OrgID, DutyID, UserID, WFTaskTemplateType) VALUES" +
+                " ('7c1e9d4f-6b62-4a8b-8b54-3e5e4d2f8b01', '7c1e9d4f-6b62-4a8b-8b54-3e5e4d2f8b11', '调用子流程', 't27-d2', 't27-p2', 't27-u2', 8)," +
+                " ('7c1e9d4f-6b62-4a8b-8b54-3e5e4d2f8b02', '7c1e9d4f-6b62-4a8b-8b54-3e5e4d2f8b10', '子流程审批', NULL, NULL, NULL, 0)", parentXaml, childXaml);
+            var instance = new WFInstance { WFTemplateID = "7c1e9d4f-6b62-4a8b-8b54-3e5e4d2f8b11", WFInstanceName = "t27 采购", StartDeptID = "t27-d0", StartDutyID = "t27-p0", StartUserID = "t27-u0" };
+            string parent = WorkflowEngineManager.StartWorkflowServer(parentXaml, instance, new WFStatus { OrgID = "t27-d0", DutyID = "t27-p0", UserID = "t27-u0" },
+                new WFStatus(), new List<WFStatus>(), new List<FormTemplateItem>()).ToString();
+
+            // The child is started by the step's approver; the parent waits on its 等待子流程 task.
+            WFInstance child = Wait(() => Bpm.GetWFInstances("t27-u2").Select(w => w.OrginalWFInstance).FirstOrDefault(i => i.PWFInstanceID == parent));
+            Assert.True(child.IsSubWFInstance && child.IsCallBack);
+            Assert.Equal(new[] { "子流程", "t27-d2" }, new[] { child.WFInstanceName, child.StartDeptID });
+            WFTaskInstance wait = Wait(() => Tasks(parent).FirstOrDefault(t => t.WFTaskInstanceName == "等待子流程" && t.WFTaskInstanceStatus == EnumWFStatus.等待));
+            Assert.False(((IBPMObjectManager)BPMObjectManager.ManagerInstance()).IsCreateChildWF(parent, "7c1e9d4f-6b62-4a8b-8b54-3e5e4d2f8b01"));
+
+            // The child's approval ends it, and its end calls the parent back, which ends too.
+            WFTaskInstance task = Wait(() => Tasks(child.WFInstanceID).FirstOrDefault(t => t.WFTaskInstanceName == "子流程审批" && t.WFTaskInstanceStatus == EnumWFStatus.等待));
+            Assert.True(WorkflowEngineManager.submitWorkflow(childXaml, Guid.Parse(child.WFInstanceID), task.BookMark, Data(task, "同意")));
+            Wait(() => Instance(child.WFInstanceID).WFInstanceStatus == EnumWFStatus.完成 ? "" : null);
+            Wait(() => Instance(parent).WFInstanceStatus == EnumWFStatus.完成 ? "" : null);
+            Assert.Equal(EnumWFStatus.完成, Tasks(parent).Single(t => t.WFTaskInstanceID == wait.WFTaskInstanceID).WFTaskInstanceStatus);
+        }
+
+        [Fact]
         public void CountersignOutcomeFollowsTheRuleOfTheStep()
         {
             TestDatabase.Execute("DELETE FROM WFTaskInstance WHERE PWFTaskInstanceID = 't27-cs';" +
