@@ -3,7 +3,8 @@
 -- GetLegalOrgByUserId, GetUserDutyOrg, CheckOrgCodeIsRight; 009's GetOrgByUserDutyV2 and 001's
 -- GetDepartByLegalOrgIdAndUserId/GetDeptByOrgIdAndUseId share P1GetOrgByUserDuty).
 -- A tree: POrgID is the parent, Level 0 at the root and one more per step down, LevelCode the parent's
--- LevelCode and four digits of its own (so a subtree is the LevelCode prefix), IsLowest when no child.
+-- LevelCode and the next four digits among its siblings' (so a subtree is the LevelCode prefix), IsLowest
+-- when no child. A row written without a LevelCode is left out of the subtree reads.
 -- OrgSort is OrgNature's number (0 法人单位, the legal organisation; 1 职能部门; …).
 CREATE TABLE CYOrg (
   OrgID VARCHAR(36) NOT NULL PRIMARY KEY,
@@ -12,7 +13,7 @@ CREATE TABLE CYOrg (
   CollType INT NOT NULL DEFAULT 0, GlobalOrder INT NOT NULL DEFAULT 0, ListOrder INT, Remark VARCHAR(500),
   ApprovalCyclesUnit INT NOT NULL DEFAULT 0, ApprovalCycles INT NOT NULL DEFAULT 0, ApplyData INT NOT NULL DEFAULT 0,
   LowerPaymentRatio DECIMAL(18,2) NOT NULL DEFAULT 0, UpperPaymentRatio DECIMAL(18,2) NOT NULL DEFAULT 0,
-  EffDate DATETIME, ExpDate DATETIME, `Level` INT NOT NULL DEFAULT 0, LevelCode VARCHAR(200) NOT NULL,
+  EffDate DATETIME, ExpDate DATETIME, `Level` INT NOT NULL DEFAULT 0, LevelCode VARCHAR(200),
   IsAcctDataGet TINYINT(1) NOT NULL DEFAULT 0, IsBureauProj TINYINT(1) NOT NULL DEFAULT 0,
   PrjSortID VARCHAR(36), PrjSortName VARCHAR(100),
   KEY (POrgID), KEY (LevelCode)
@@ -23,6 +24,11 @@ INSERT INTO CYOrg (OrgID, OrgCode, OrgName, OrgSName, OrgSort, POrgID, IsLowest,
 VALUES ('00000000-0000-0000-0000-000000000000', '00', '总部', '总部', 0, NULL, TRUE, 0, '0001', '2000-01-01');
 
 DELIMITER $$
+
+-- The legal organisation (sort 0) at or above an org: the nearest one.
+CREATE FUNCTION CYLegalOrgID(p_OrgID VARCHAR(36)) RETURNS VARCHAR(36) READS SQL DATA
+  RETURN (SELECT b.OrgID FROM CYOrg o JOIN CYOrg b ON b.OrgSort = 0 AND o.LevelCode LIKE CONCAT(b.LevelCode, '%')
+          WHERE o.OrgID = p_OrgID ORDER BY LENGTH(b.LevelCode) DESC LIMIT 1)$$
 
 -- Reads
 
@@ -89,26 +95,22 @@ CREATE PROCEDURE P1GetOrgByUserDuty(IN p_POrgID VARCHAR(36), IN p_UserID VARCHAR
          WHERE d.UserID = p_UserID AND h.LevelCode LIKE CONCAT(o.LevelCode, '%')))
   ORDER BY o.LevelCode$$
 
--- The legal organisations (sort 0) of the user: the nearest at or above each org where the user holds
--- a duty or works.
+-- The legal organisations of the user: those of the orgs where the user holds a duty or works.
 CREATE PROCEDURE P1GetLegalOrg(IN p_UserID VARCHAR(36))
   SELECT o.*, p.OrgName AS POrgName FROM CYOrg o LEFT JOIN CYOrg p ON p.OrgID = o.POrgID
-  WHERE o.OrgID IN (SELECT (SELECT b.OrgID FROM CYOrg b WHERE b.OrgSort = 0 AND h.LevelCode LIKE CONCAT(b.LevelCode, '%')
-                            ORDER BY LENGTH(b.LevelCode) DESC LIMIT 1)
-    FROM CYOrg h WHERE h.OrgID IN (SELECT d.OrgID FROM CYUserDuty d WHERE d.UserID = p_UserID)
-      OR h.OrgID IN (SELECT e.OrgID FROM CYUser u JOIN CYEmployee e ON e.EmployeeID = u.EmployeeID WHERE u.UserID = p_UserID))
+  WHERE o.OrgID IN (SELECT CYLegalOrgID(d.OrgID) FROM CYUserDuty d WHERE d.UserID = p_UserID
+    UNION SELECT CYLegalOrgID(e.OrgID) FROM CYUser u JOIN CYEmployee e ON e.EmployeeID = u.EmployeeID WHERE u.UserID = p_UserID)
   ORDER BY o.LevelCode$$
 
 -- The orgs where the user holds duties (one row per org and duty when IsReturnDuty, else one per org),
--- IsCurrent on the org (and duty) that P1UserLoginOrgDutySet remembered; BizOrgID: the legal
--- organisation at or above the org.
+-- IsCurrent on the org (and duty) that P1UserLoginOrgDutySet remembered; BizOrgID: the org's legal
+-- organisation.
 CREATE PROCEDURE P1UserDutyOrgGet(IN UserID VARCHAR(36), IN IsReturnDuty TINYINT(1))
   SELECT DISTINCT o.OrgID, o.OrgCode, o.OrgName, o.OrgSName, o.LevelCode,
     IF(IsReturnDuty, d.DutyID, NULL) AS DutyID, IF(IsReturnDuty, d.DutyCode, NULL) AS DutyCode,
     IF(IsReturnDuty, d.DutyName, NULL) AS DutyName,
     (o.OrgID <=> u.LastLoginOrgID AND (NOT IsReturnDuty OR d.DutyID <=> u.LastLoginDutyID)) AS IsCurrent,
-    (SELECT b.OrgID FROM CYOrg b WHERE b.OrgSort = 0 AND o.LevelCode LIKE CONCAT(b.LevelCode, '%')
-     ORDER BY LENGTH(b.LevelCode) DESC LIMIT 1) AS BizOrgID
+    CYLegalOrgID(o.OrgID) AS BizOrgID
   FROM CYUserDuty ud JOIN CYUser u ON u.UserID = ud.UserID JOIN CYOrg o ON o.OrgID = ud.OrgID
   JOIN CYDuty d ON d.DutyID = ud.DutyID
   WHERE ud.UserID = UserID ORDER BY o.LevelCode, IF(IsReturnDuty, d.DutyCode, NULL)$$
@@ -161,7 +163,7 @@ BEGIN
       IFNULL(WFXmlValue(x, CONCAT(e, '/ApprovalCyclesUnit')), 0), IFNULL(WFXmlValue(x, CONCAT(e, '/ApprovalCycles')), 0),
       IFNULL(WFXmlValue(x, CONCAT(e, '/ApplyData')), 0), IFNULL(WFXmlValue(x, CONCAT(e, '/LowerPaymentRatio')), 0),
       IFNULL(WFXmlValue(x, CONCAT(e, '/UpperPaymentRatio')), 0), WFXmlValue(x, CONCAT(e, '/EffDate')), WFXmlValue(x, CONCAT(e, '/ExpDate')),
-      plevel + 1, CONCAT(pcode, LPAD(IFNULL(MAX(CAST(RIGHT(s.LevelCode, 4) AS UNSIGNED)), 0) + 1, 4, '0')),
+      plevel + 1, CONCAT(pcode, LPAD(IFNULL(MAX(IF(s.LevelCode REGEXP '[0-9]{4}$', CAST(RIGHT(s.LevelCode, 4) AS UNSIGNED), 0)), 0) + 1, 4, '0')),
       (WFXmlValue(x, CONCAT(e, '/IsAcctDataGet')) = 'true'), (WFXmlValue(x, CONCAT(e, '/IsBureauProj')) = 'true'),
       WFXmlValue(x, CONCAT(e, '/PrjSortID')), WFXmlValue(x, CONCAT(e, '/PrjSortName'))
     FROM (SELECT 1) one LEFT JOIN CYOrg s ON s.POrgID <=> pid;
@@ -198,7 +200,7 @@ BEGIN
           SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'P1UpdateOrg: the new parent does not exist or lies in the moved subtree';
         END IF;
       END IF;
-      SELECT CONCAT(pcode, LPAD(IFNULL(MAX(CAST(RIGHT(s.LevelCode, 4) AS UNSIGNED)), 0) + 1, 4, '0')) INTO code
+      SELECT CONCAT(pcode, LPAD(IFNULL(MAX(IF(s.LevelCode REGEXP '[0-9]{4}$', CAST(RIGHT(s.LevelCode, 4) AS UNSIGNED), 0)), 0) + 1, 4, '0')) INTO code
       FROM (SELECT 1) one LEFT JOIN CYOrg s ON s.POrgID <=> pid;
       UPDATE CYOrg SET LevelCode = CONCAT(code, SUBSTRING(LevelCode, LENGTH(oldcode) + 1)), `Level` = `Level` + plevel + 1 - oldlevel
       WHERE LevelCode LIKE CONCAT(oldcode, '%');
