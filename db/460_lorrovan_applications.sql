@@ -154,13 +154,13 @@ CREATE PROCEDURE P1GetEmployeeByDutyID(IN dutyName VARCHAR(100), IN UserID VARCH
       UNION SELECT CYLegalOrgID(xe.OrgID) FROM CYUser xu JOIN CYEmployee xe ON xe.EmployeeID = xu.EmployeeID WHERE xu.UserID = UserID))
   ORDER BY o.LevelCode, e.ListOrder, e.EmployeeName$$
 
--- An org's full name: the names from its legal organisation down to it (its own name when it has none).
+-- An org's full name: the names from its legal organisation down to it (its own name when it has none;
+-- NULL for an unknown org).
 CREATE PROCEDURE P1OrgFullNameGet(IN OrgID VARCHAR(36))
   SELECT GROUP_CONCAT(a.OrgName ORDER BY a.LevelCode SEPARATOR '') AS OrgFullName
-  FROM CYOrg o JOIN CYOrg a ON o.LevelCode LIKE CONCAT(a.LevelCode, '%')
+  FROM CYOrg o JOIN CYOrg a ON a.OrgID = o.OrgID OR o.LevelCode LIKE CONCAT(a.LevelCode, '%')
   LEFT JOIN CYOrg b ON b.OrgID = CYLegalOrgID(o.OrgID)
-  WHERE o.OrgID = OrgID AND (b.OrgID IS NULL AND a.OrgID = o.OrgID OR a.LevelCode LIKE CONCAT(b.LevelCode, '%'))
-  HAVING COUNT(*) > 0$$
+  WHERE o.OrgID = OrgID AND (b.OrgID IS NULL AND a.OrgID = o.OrgID OR a.LevelCode LIKE CONCAT(b.LevelCode, '%'))$$
 
 -- Accounts, assistant items, their settings and a form's temporary voucher
 

@@ -109,6 +109,7 @@ namespace JalriMex.Tests
             Assert.Equal(2, Service.GetDutyUserRelation("lo出纳", "").Count());
 
             Assert.Equal("甲公司财务部", Service.GetOrgFileName_Att("lo-ad"));
+            Assert.Equal("", Service.GetOrgFileName_Att("lo-nothing"));
             Assert.Equal(new[] { "lo-ad" }, Service.GetDepartByLegalOrgIdAndUserId("lo-a", "lo-u1", (int)OrgNature.职能部门).Select(o => o.OrgID));
             Assert.Equal(new[] { "lo出纳" }, Service.GetEmployeeDuties("lo-e1").Select(d => d.DutyName));
         }
