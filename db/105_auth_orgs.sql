@@ -176,8 +176,8 @@ BEGIN
 END$$
 
 -- Changes the <Org> items of the XML by OrgID. A new POrgID moves the org with its subtree (Level and
--- LevelCode follow; the old parent is lowest again when it has no child left). Level, LevelCode and
--- IsLowest are the tree's own and are not taken from the XML.
+-- LevelCode follow; the old parent is lowest again when it has no child left; an org without a LevelCode
+-- just takes the new POrgID). Level, LevelCode and IsLowest are the tree's own and are not taken from the XML.
 CREATE PROCEDURE P1UpdateOrg(IN p_xmlOrg LONGTEXT)
 BEGIN
   DECLARE x LONGTEXT DEFAULT p_xmlOrg;
@@ -209,6 +209,7 @@ BEGIN
       UPDATE CYOrg p SET p.IsLowest = NOT EXISTS (SELECT 1 FROM CYOrg c WHERE c.POrgID = p.OrgID) WHERE p.OrgID = oldpid;
     END IF;
     UPDATE CYOrg SET
+      POrgID = IF(oldcode IS NULL AND WFXmlHas(x, CONCAT(e, '/POrgID')), WFXmlValue(x, CONCAT(e, '/POrgID')), POrgID),
       OrgCode = IF(WFXmlHas(x, CONCAT(e, '/OrgCode')), WFXmlValue(x, CONCAT(e, '/OrgCode')), OrgCode),
       OrgName = IF(WFXmlHas(x, CONCAT(e, '/OrgName')), WFXmlValue(x, CONCAT(e, '/OrgName')), OrgName),
       OrgSName = IF(WFXmlHas(x, CONCAT(e, '/OrgSName')), WFXmlValue(x, CONCAT(e, '/OrgSName')), OrgSName),
