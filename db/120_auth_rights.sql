@@ -42,12 +42,6 @@ CREATE TABLE CYFunc (
   KEY (PFuncID)
 );
 
--- The users' duties (CYUserDuty) are the duties issue's; the menu reads UserDutyID, UserID, OrgID, DutyID.
-CREATE TABLE CYUserDuty (
-  UserDutyID VARCHAR(36) NOT NULL PRIMARY KEY,
-  UserID VARCHAR(36) NOT NULL, OrgID VARCHAR(36) NOT NULL, DutyID VARCHAR(36) NOT NULL
-);
-
 DELIMITER $$
 
 -- Lists: "a,b,c," (or another separator); the n-th item, trimmed, '' past the end.
