@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using JalriMex.AuthorizationObject;
+using JalriMex.BPM.ObjectManager;
 using LORROVAN.Manager;
 using LORROVAN.Model;
 using Xunit;
@@ -152,6 +153,38 @@ namespace JalriMex.Tests
             set.AsstItemID = null;
             Assert.True(Service.AssistSetUpdate(new[] { set }));
             Assert.Empty(Service.AssistSetGet("lb-travel", "lv-org", 2026));
+        }
+
+        [Fact]
+        public void FormTemporaryVoucherIsMadeForTheUserAndDateMergedOrNot()
+        {
+            // A form with two amount rows; its voucher template: Money from the form, fixed debit and credit accounts.
+            TestDatabase.Execute("REPLACE INTO FormTemplateItem (FormTemplateItemID, FormTemplateID, ItemName) VALUES ('lvch-m', 'lvch-t', 'Money'), ('lvch-s', 'lvch-t', 'Summary')");
+            TestDatabase.Execute("REPLACE INTO FormInstance (FormInstanceID, FormTemplateID, CreateDeptID, CreateUserID) VALUES ('lvch-f', 'lvch-t', @p0, @p0)", Root);
+            TestDatabase.Execute("REPLACE INTO FormData (FormDataID, FormInstanceID, FormTemplateItemID, RowNum, DataValue) VALUES " +
+                "('lvch-d1', 'lvch-f', 'lvch-m', 1, '10'), ('lvch-d2', 'lvch-f', 'lvch-m', 2, '15'), ('lvch-d3', 'lvch-f', 'lvch-s', 0, '差旅')");
+            TestDatabase.Execute("REPLACE INTO FormTemplateVch (FormTemplateVchID, FormTemplateID, FormTemplateItemID, VchDataItemCode, DataValue) VALUES " +
+                "('lvch-v1', 'lvch-t', 'lvch-m', 'Money', NULL), ('lvch-v2', 'lvch-t', NULL, 'DebitAcct', '6602'), ('lvch-v3', 'lvch-t', NULL, 'CreditAcct', '1001')");
+
+            Assert.True(Service.CreateFormTmpVch("lvch-f", false, Root, new DateTime(2026, 5, 6)));
+            Certificates vch = Service.GetVchListByFormInstanceID("lvch-f").Single();
+            Assert.Equal(new DateTime(2026, 5, 6), vch.VchDate);
+            Assert.Equal("系统管理员", vch.Preparer);
+            Assert.Equal(Root, vch.PreparerID);
+            Assert.Equal(new[] { 10m, 15m }, Entries(vch.VchID).Where(j => j.Direction == "D").Select(j => j.ODMoney));
+
+            // Merged, the entries of one account and direction become one; the earlier temporary voucher is replaced.
+            Assert.True(Service.CreateFormTmpVch("lvch-f", true, Root, new DateTime(2026, 5, 7)));
+            vch = Service.GetVchListByFormInstanceID("lvch-f").Single();
+            Assert.Equal(new[] { "D 6602 25.00", "C 1001 25.00" }, Entries(vch.VchID).Select(j => j.Direction + " " + j.FinancialAccountNO + " " + (j.ODMoney + j.OCMoney)));
+
+            // A form instance that does not exist is refused (the service throws with the procedure's message).
+            Assert.Throws<Exception>(() => Service.CreateFormTmpVch("lvch-nothing", false, Root, DateTime.Today));
+        }
+
+        static List<BPMObject.Journalizing> Entries(string vchId)
+        {
+            return BPMObjectManager.ManagerInstance().GetCertificateJournalizingList(vchId).ToList();
         }
     }
 }
