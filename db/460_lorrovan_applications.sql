@@ -30,10 +30,9 @@ CREATE TABLE GroupAndUserAssistSet (
   KEY (BudgeItemID, OrgID, FiscalYear)
 );
 
--- Tables of other areas that these procedures read (their own files create them whole): the finance
--- system's assistant sorts and items and an organisation's financial accounts (db/140_auth_setup.sql),
--- account titles of an accounting organisation and the organisations' accounting organisations
--- (db/380_bpm_accounting.sql).
+-- Tables of another area that these procedures read (its own file creates them whole): the finance
+-- system's assistant sorts and items (db/140_auth_setup.sql). The financial accounts, account titles and
+-- the organisations' accounting organisations come from db/380_bpm_accounting.sql.
 CREATE TABLE IF NOT EXISTS AsstSort (
   AsstSortID VARCHAR(36) NOT NULL PRIMARY KEY,
   AsstSortNO VARCHAR(50), AsstSortName VARCHAR(200), AsstSortListOrder INT NOT NULL DEFAULT 0,
@@ -45,24 +44,6 @@ CREATE TABLE IF NOT EXISTS AsstItem (
   AsstSortID VARCHAR(36) NOT NULL, AsstItemNO VARCHAR(50), AsstItemName VARCHAR(200), PID VARCHAR(36),
   IsLowest TINYINT(1) NOT NULL DEFAULT 1, LevelCode VARCHAR(100), ListOrder INT NOT NULL DEFAULT 0,
   FiscalYear INT, OrgID VARCHAR(36), KEY (AsstSortID)
-);
-
-CREATE TABLE IF NOT EXISTS FinancialAccount (
-  FinancialAccountID VARCHAR(36) NOT NULL PRIMARY KEY,
-  FinancialAccountNO VARCHAR(50), FinancialAccountName VARCHAR(200), PID VARCHAR(36),
-  IsLowest TINYINT(1) NOT NULL DEFAULT 1, FiscalYear INT, OrgID VARCHAR(36)
-);
-
-CREATE TABLE IF NOT EXISTS AccountTitle (
-  AcctID VARCHAR(36) NOT NULL PRIMARY KEY,
-  OrgnID VARCHAR(36), FiscalYear INT NOT NULL DEFAULT 0, AcctNO VARCHAR(50), AcctName VARCHAR(200),
-  AcctFullName VARCHAR(500), PID VARCHAR(36), IsLowest TINYINT(1) NOT NULL DEFAULT 1,
-  KEY (OrgnID, FiscalYear)
-);
-
-CREATE TABLE IF NOT EXISTS OrgAccOrgMap (
-  OrgID VARCHAR(36) NOT NULL PRIMARY KEY,
-  AccOrgID VARCHAR(36) NOT NULL, FiscalYear VARCHAR(10)
 );
 
 DELIMITER $$
