@@ -7,30 +7,9 @@
 -- DataSvc.GetAllData returns (<root><Dept><DeptID/><DeptName/><ParentID/></Dept>..</root> and
 -- <root><User><UserCode/><UserName/><DeptID/><SIP/></User>..</root>).
 
--- Organisations and employees (005 CYOrg, CYEmployee) of the organisation and duty files, made here only
--- when they have not made them, with their columns. The users' duties (CYUserDuty) come from db/120, the
--- dictionaries (CYDictSort, CYDictItem) from db/130, the budget indicators (BudgeIndicator) from db/350;
--- the procedures below read them when they run.
-CREATE TABLE IF NOT EXISTS CYOrg (
-  OrgID VARCHAR(36) NOT NULL PRIMARY KEY,
-  OrgCode VARCHAR(50), OrgName VARCHAR(200), OrgSName VARCHAR(100), OrgSort INT NOT NULL DEFAULT 0,
-  POrgID VARCHAR(36), IsColl TINYINT(1) NOT NULL DEFAULT 0, IsLowest TINYINT(1) NOT NULL DEFAULT 1,
-  CollType INT NOT NULL DEFAULT 0, GlobalOrder INT NOT NULL DEFAULT 0, ListOrder INT, Remark VARCHAR(500),
-  ApprovalCyclesUnit INT NOT NULL DEFAULT 0, ApprovalCycles INT NOT NULL DEFAULT 0, ApplyData INT NOT NULL DEFAULT 0,
-  LowerPaymentRatio DECIMAL(18,2) NOT NULL DEFAULT 0, UpperPaymentRatio DECIMAL(18,2) NOT NULL DEFAULT 0,
-  EffDate DATETIME, ExpDate DATETIME, `Level` INT NOT NULL DEFAULT 0, LevelCode VARCHAR(200),
-  IsAcctDataGet TINYINT(1) NOT NULL DEFAULT 0, IsBureauProj TINYINT(1) NOT NULL DEFAULT 0,
-  PrjSortID VARCHAR(36), PrjSortName VARCHAR(100),
-  KEY (POrgID), KEY (LevelCode)
-);
-
-CREATE TABLE IF NOT EXISTS CYEmployee (
-  EmployeeID VARCHAR(36) NOT NULL PRIMARY KEY,
-  OrgID VARCHAR(36), EmployeeCode VARCHAR(50), EmployeeName VARCHAR(100), PhoneCode VARCHAR(50), EMail VARCHAR(100),
-  Sex SMALLINT NOT NULL DEFAULT 0, Address VARCHAR(200), BirthDay DATETIME, ListOrder INT NOT NULL DEFAULT 0,
-  EffDate DATETIME, ExpDate DATETIME, IsValid TINYINT(1) NOT NULL DEFAULT 1, Signature MEDIUMTEXT, Remark VARCHAR(500),
-  KEY (OrgID)
-);
+-- The organisations (CYOrg), employees (CYEmployee) and users' duties (CYUserDuty) come from db/105 and
+-- db/110, the dictionaries (CYDictSort, CYDictItem) from db/130, the budget indicators (BudgeIndicator)
+-- from db/350; the procedures below read them when they run.
 
 -- User mapping types (005 CYUserMappingType), read here first; the BPM user mapping procedures keep them.
 CREATE TABLE CYUserMappingType (
