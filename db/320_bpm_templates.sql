@@ -22,21 +22,6 @@ CREATE TABLE DutyBisType (
   DutyID VARCHAR(36) NOT NULL, OrgID VARCHAR(36) NOT NULL, WFBisTypeID VARCHAR(36) NOT NULL
 );
 
--- Names shown beside the ids (organisation, duty, employee). The authorization side owns these
--- tables; they are made here only when it has not made them.
-CREATE TABLE IF NOT EXISTS CYOrg (
-  OrgID VARCHAR(36) NOT NULL PRIMARY KEY,
-  OrgCode VARCHAR(50), OrgName VARCHAR(200), OrgSort INT NOT NULL DEFAULT 0, POrgID VARCHAR(36),
-  IsLowest TINYINT(1) NOT NULL DEFAULT 1, ListOrder INT, LevelCode VARCHAR(200)
-);
-
-CREATE TABLE IF NOT EXISTS CYDuty (
-  DutyID VARCHAR(36) NOT NULL PRIMARY KEY, DutyCode VARCHAR(50), OrgID VARCHAR(36), DutyName VARCHAR(100)
-);
-
-CREATE TABLE IF NOT EXISTS CYEmployee (
-  EmployeeID VARCHAR(36) NOT NULL PRIMARY KEY, EmployeeCode VARCHAR(50), EmployeeName VARCHAR(100), OrgID VARCHAR(36)
-);
 
 DELIMITER $$
 

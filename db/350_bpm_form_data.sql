@@ -1,9 +1,8 @@
 -- Form instances, their data and attachments; resource types, the resources they name and the item
 -- sorts of indicators and budget indicators (009 FormObjectManager and BPMObjectManager.7, 001's
 -- GetResourceByResourceTypeIDEx, AddToCommonDictItem and GetBudgeIndicatorProc).
--- FormInstance and FormData stand in db/200_workflow_tables.sql. Tables of other areas that these
--- procedures read are made here only when their own file has not made them (IF NOT EXISTS), and the
--- columns read here are added to them when they lack them.
+-- FormInstance and FormData stand in db/200_workflow_tables.sql; the other areas' tables that these
+-- procedures read (resource types, dictionaries, claims, form templates, indicators) in their own files.
 
 CREATE TABLE FormInstanceAttachment (
   FormInstanceAttachmentID VARCHAR(36) NOT NULL PRIMARY KEY,
@@ -13,99 +12,36 @@ CREATE TABLE FormInstanceAttachment (
   KEY (FormInstanceID)
 );
 
--- A resource type names the table of its resources and the columns that hold their id, code, name,
--- parent (a tree when IsSelfJoin), full name and order. IsDataRight: only the resources on which
--- an identity holds a claim are shown to it.
-ALTER TABLE ResourceType
-  ADD COLUMN IF NOT EXISTS ResourceTypeCode VARCHAR(100),
-  ADD COLUMN IF NOT EXISTS ResourceTypeName VARCHAR(200),
-  ADD COLUMN IF NOT EXISTS EnumValue BIGINT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS TableName VARCHAR(100),
-  ADD COLUMN IF NOT EXISTS PKeyField VARCHAR(100),
-  ADD COLUMN IF NOT EXISTS CodeField VARCHAR(100),
-  ADD COLUMN IF NOT EXISTS NameField VARCHAR(100),
-  ADD COLUMN IF NOT EXISTS IsSelfJoin TINYINT(1) NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS Remark VARCHAR(500),
-  ADD COLUMN IF NOT EXISTS ListOrder INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS ClaimRight INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS IsFirstHand TINYINT(1) NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS IsDict TINYINT(1) NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS OrderField VARCHAR(100),
-  ADD COLUMN IF NOT EXISTS IsDataRight TINYINT(1) NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS ProcName VARCHAR(100),
-  ADD COLUMN IF NOT EXISTS ParentIDField VARCHAR(100),
-  ADD COLUMN IF NOT EXISTS FullNameField VARCHAR(100);
-
 -- Units of measure (017 CalcUnit).
 CREATE TABLE CalcUnit (
   CalcUnitID VARCHAR(36) NOT NULL PRIMARY KEY,
   CalcUnitCode VARCHAR(50),
-  CalcUnitName VARCHAR(100)
+  CalcUnitName VARCHAR(100),
+  CalcUnitSign VARCHAR(20),
+  IsBase TINYINT(1) NOT NULL DEFAULT 0,
+  BaseCalcUnitID VARCHAR(36),
+  Coefficient DOUBLE NOT NULL DEFAULT 1,
+  Remark VARCHAR(500),
+  ListOrder INT NOT NULL DEFAULT 0,
+  IsValid TINYINT(1) NOT NULL DEFAULT 1
 );
-ALTER TABLE CalcUnit
-  ADD COLUMN IF NOT EXISTS CalcUnitCode VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS CalcUnitName VARCHAR(100),
-  ADD COLUMN IF NOT EXISTS CalcUnitSign VARCHAR(20),
-  ADD COLUMN IF NOT EXISTS IsBase TINYINT(1) NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS BaseCalcUnitID VARCHAR(36),
-  ADD COLUMN IF NOT EXISTS Coefficient DOUBLE NOT NULL DEFAULT 1,
-  ADD COLUMN IF NOT EXISTS Remark VARCHAR(500),
-  ADD COLUMN IF NOT EXISTS ListOrder INT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS IsValid TINYINT(1) NOT NULL DEFAULT 1;
 
--- Of other areas: the authorization side's dictionary items, the common dictionary items of an
--- organisation and the claims (the right an identity holds on one resource of a type, named by
--- its id or its EnumValue); the
--- form templates, groups and item groups of the form designer; indicator types and indicators;
--- budget sorts and budget indicators.
-
-ALTER TABLE CYDictItem
-  ADD COLUMN IF NOT EXISTS DictItemCode VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS DictSortID VARCHAR(36),
-  ADD COLUMN IF NOT EXISTS DictItemName VARCHAR(200),
-  ADD COLUMN IF NOT EXISTS PID VARCHAR(36),
-  ADD COLUMN IF NOT EXISTS ListOrder INT,
-  ADD COLUMN IF NOT EXISTS IsLowest TINYINT(1) NOT NULL DEFAULT 1,
-  ADD COLUMN IF NOT EXISTS IsEnable TINYINT(1) NOT NULL DEFAULT 1;
-
-ALTER TABLE CommDictItemSet ADD COLUMN IF NOT EXISTS ResourceTypeID VARCHAR(36);
-
-ALTER TABLE CYClaim ADD COLUMN IF NOT EXISTS EnumValue INT;
-
-ALTER TABLE FormItemGroup
-  ADD COLUMN IF NOT EXISTS GroupName VARCHAR(200),
-  ADD COLUMN IF NOT EXISTS GroupOrder INT NOT NULL DEFAULT 0;
-ALTER TABLE FormTemplateItem ADD COLUMN IF NOT EXISTS FormItemGroupID VARCHAR(36);
-
-ALTER TABLE IndicatorType
-  ADD COLUMN IF NOT EXISTS IndicatorTypeCode VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS IndicatorTypeName VARCHAR(200),
-  ADD COLUMN IF NOT EXISTS PIndicatorTypeID VARCHAR(36);
-
-ALTER TABLE Indicator
-  ADD COLUMN IF NOT EXISTS IndicatorTypeID VARCHAR(36),
-  ADD COLUMN IF NOT EXISTS IndicatorCode VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS IndicatorName VARCHAR(200),
-  ADD COLUMN IF NOT EXISTS PIndicatorID VARCHAR(36),
-  ADD COLUMN IF NOT EXISTS ListOrder INT NOT NULL DEFAULT 0;
-
-CREATE TABLE IF NOT EXISTS BudgeSort (
-  BudgeSortID VARCHAR(36) NOT NULL PRIMARY KEY
+-- Budget sorts and budget indicators (017), read here first; db/370 adds the budget's own columns.
+CREATE TABLE BudgeSort (
+  BudgeSortID VARCHAR(36) NOT NULL PRIMARY KEY,
+  BudgeSortCode VARCHAR(50),
+  BudgeSortName VARCHAR(200),
+  PBudgeSortID VARCHAR(36)
 );
-ALTER TABLE BudgeSort
-  ADD COLUMN IF NOT EXISTS BudgeSortCode VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS BudgeSortName VARCHAR(200),
-  ADD COLUMN IF NOT EXISTS PBudgeSortID VARCHAR(36);
 
 CREATE TABLE BudgeIndicator (
-  BudgeIndicatorID VARCHAR(36) NOT NULL PRIMARY KEY
+  BudgeIndicatorID VARCHAR(36) NOT NULL PRIMARY KEY,
+  BudgeSortID VARCHAR(36),
+  BudgeIndicatorCode VARCHAR(50),
+  BudgeIndicatorName VARCHAR(200),
+  PBudgeIndicatorID VARCHAR(36),
+  CalcUnitID VARCHAR(36)
 );
-ALTER TABLE BudgeIndicator
-  ADD COLUMN IF NOT EXISTS BudgeSortID VARCHAR(36),
-  ADD COLUMN IF NOT EXISTS BudgeIndicatorCode VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS BudgeIndicatorName VARCHAR(200),
-  ADD COLUMN IF NOT EXISTS PBudgeIndicatorID VARCHAR(36),
-  ADD COLUMN IF NOT EXISTS CalcUnitID VARCHAR(36);
 
 DELIMITER $$
 

@@ -10,15 +10,10 @@
 -- is completed (approved), occupied while its flow runs, nothing once cancelled; and the budget books
 -- (Usage 0 initial spending, 1 occupied, 2 spent; ChangeType 0 pay, 1 income).
 
--- Earlier files (authorization setup, form data) make BudgeIndicator with the columns they read.
+-- db/350_bpm_form_data.sql makes BudgeIndicator with the columns it reads; the budget's own columns.
 ALTER TABLE BudgeIndicator
-  ADD COLUMN IF NOT EXISTS CalcUnitID VARCHAR(36),
   ADD COLUMN IF NOT EXISTS OrgID VARCHAR(36),
-  ADD COLUMN IF NOT EXISTS BudgeSortID VARCHAR(36),
-  ADD COLUMN IF NOT EXISTS BudgeIndicatorCode VARCHAR(50),
-  ADD COLUMN IF NOT EXISTS BudgeIndicatorName VARCHAR(200),
   ADD COLUMN IF NOT EXISTS BudgeIndicatorFullName VARCHAR(500),
-  ADD COLUMN IF NOT EXISTS PBudgeIndicatorID VARCHAR(36),
   ADD COLUMN IF NOT EXISTS `Level` SMALLINT NOT NULL DEFAULT 1,
   ADD COLUMN IF NOT EXISTS DataFormat VARCHAR(50),
   ADD COLUMN IF NOT EXISTS RangeType INT NOT NULL DEFAULT 0,
@@ -86,18 +81,7 @@ CREATE TABLE BudgeBook (
   KEY (BudgeIndicatorID, OrgID, BudgeYear)
 );
 
--- Tables of other areas that the reads join (their own files create them whole).
-CREATE TABLE IF NOT EXISTS CYOrg (
-  OrgID VARCHAR(36) NOT NULL PRIMARY KEY,
-  OrgCode VARCHAR(50), OrgName VARCHAR(200), OrgSort INT NOT NULL DEFAULT 0, POrgID VARCHAR(36),
-  IsLowest TINYINT(1) NOT NULL DEFAULT 1, ListOrder INT, LevelCode VARCHAR(200)
-);
-CREATE TABLE IF NOT EXISTS CYDuty (
-  DutyID VARCHAR(36) NOT NULL PRIMARY KEY,
-  DutyName VARCHAR(100), OrgID VARCHAR(36)
-);
 -- IsSum marks the amount item of a form row (017 FormTemplateItem.IsSum).
-ALTER TABLE FormTemplateItem ADD COLUMN IF NOT EXISTS IsSum TINYINT(1) NOT NULL DEFAULT 0;
 
 -- An indicator as 017's BudgeIndicator reads it: the tree columns of IndicatorBase, the unit's name and
 -- the responsible department (its first duty row).

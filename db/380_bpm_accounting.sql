@@ -87,13 +87,7 @@ CREATE TABLE AccountTitle (
   KEY (OrgnID, FiscalYear)
 );
 
--- Tables of other areas that the reads join (their own files create them whole): a settlement mode
--- posts to a financial account (005 FinancialAccount), or else to an account title.
-CREATE TABLE IF NOT EXISTS FinancialAccount (
-  FinancialAccountID VARCHAR(36) NOT NULL PRIMARY KEY,
-  FinancialAccountNO VARCHAR(50), FinancialAccountName VARCHAR(200), PID VARCHAR(36),
-  IsLowest TINYINT(1) NOT NULL DEFAULT 1, FiscalYear INT, OrgID VARCHAR(36)
-);
+-- A settlement mode posts to a financial account (005 FinancialAccount, db/140), or else to an account title.
 
 DELIMITER $$
 

@@ -7,8 +7,6 @@
 -- form's items (FormData of RowNum 0, the item named by FormTemplateItem.ItemName). An application closed
 -- by a closing form or CloseWorkFlow has WFInstance.IsClosed.
 
-ALTER TABLE WFInstance ADD COLUMN IF NOT EXISTS IsClosed TINYINT(1) NOT NULL DEFAULT 0;
-
 -- Cost standards of trips abroad (002 CostStandardEntity): the amount per country and cost type, in the
 -- country's currency.
 CREATE TABLE CostStandard (
@@ -30,21 +28,8 @@ CREATE TABLE GroupAndUserAssistSet (
   KEY (BudgeItemID, OrgID, FiscalYear)
 );
 
--- Tables of another area that these procedures read (its own file creates them whole): the finance
--- system's assistant sorts and items (db/140_auth_setup.sql). The financial accounts, account titles and
--- the organisations' accounting organisations come from db/380_bpm_accounting.sql.
-CREATE TABLE IF NOT EXISTS AsstSort (
-  AsstSortID VARCHAR(36) NOT NULL PRIMARY KEY,
-  AsstSortNO VARCHAR(50), AsstSortName VARCHAR(200), AsstSortListOrder INT NOT NULL DEFAULT 0,
-  FiscalYearID VARCHAR(36), FiscalYear INT, OrgID VARCHAR(36)
-);
-
-CREATE TABLE IF NOT EXISTS AsstItem (
-  AsstItemID VARCHAR(36) NOT NULL PRIMARY KEY,
-  AsstSortID VARCHAR(36) NOT NULL, AsstItemNO VARCHAR(50), AsstItemName VARCHAR(200), PID VARCHAR(36),
-  IsLowest TINYINT(1) NOT NULL DEFAULT 1, LevelCode VARCHAR(100), ListOrder INT NOT NULL DEFAULT 0,
-  FiscalYear INT, OrgID VARCHAR(36), KEY (AsstSortID)
-);
+-- The finance system's assistant sorts and items and the financial accounts come from db/140_auth_setup.sql;
+-- the account titles and the organisations' accounting organisations from db/380_bpm_accounting.sql.
 
 DELIMITER $$
 
