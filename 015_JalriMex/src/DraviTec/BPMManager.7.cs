@@ -236,7 +236,7 @@ string identityType
                  "BPMService",
                  client =>
                  {
-                     // The requested type picks the data source: asking for BudgeIndicator reads
+                     // The requested type picks the data source: asking for BudgeSort reads
                      // uploaded indicators, and any other IndicatorBase subtype reads workflow
                      // indicators, so adding a new subtype means it falls into the WorkFlow
                      // branch.
