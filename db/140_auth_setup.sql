@@ -160,11 +160,14 @@ CREATE PROCEDURE P1GetOrgAcct(IN Year INT, IN UserID VARCHAR(36), IN PID VARCHAR
     AND IFNULL(f.PID, '') = IFNULL(PID, '')
   ORDER BY f.FinancialAccountNO$$
 
--- "0" when no other indicator valid at p_BizDate has the code, "1" when one has.
+-- True when no other indicator valid at p_BizDate has the code, False when one has (as the other code checks).
 CREATE PROCEDURE P1BudgeIndicatorCodeChk(IN p_BudgeIndicatorID VARCHAR(36), IN p_BudgeIndicatorCode VARCHAR(50), IN p_BizDate DATETIME)
-  SELECT IF(EXISTS (SELECT 1 FROM BudgeIndicator b
+BEGIN
+  DECLARE ok TINYINT(1) DEFAULT NOT EXISTS (SELECT 1 FROM BudgeIndicator b
     WHERE b.BudgeIndicatorCode = p_BudgeIndicatorCode AND b.BudgeIndicatorID <> IFNULL(p_BudgeIndicatorID, '')
-      AND NOT b.IsDeleted AND (b.ExpDate IS NULL OR p_BizDate IS NULL OR b.ExpDate >= p_BizDate)), '1', '0') AS Result$$
+      AND NOT b.IsDeleted AND (b.ExpDate IS NULL OR p_BizDate IS NULL OR b.ExpDate >= p_BizDate));
+  SELECT ok;
+END$$
 
 -- Paged (p_PageSize given): the user's account sets of the year, ordered by p_OrderField (a column of
 -- BudgeAccountSet; descending when p_OrderType), page p_StartRow (from 0), the count in p_RecTotal.

@@ -42,9 +42,9 @@ namespace JalriMex.Tests
             BudgeAccountSet set = m.GetBudgetAccountSetsByPId(2925, "t25-u", "t25-b1").Select(s => s.OriginalBudgeAccountSet).First();
             Assert.Equal(("t25-s2", "T25B102", "T25-660201", "差旅费", "住宿"), (set.BudgeAccountSetID, set.BudgeIndicatorCode, set.FinancialAccountNO, set.FinancialAccountName, set.Description));
 
-            Assert.Equal("1", m.CheckBudgetIndicatorCodeIsRight("t25-new", "T25B1", DateTime.Today));
-            Assert.Equal("0", m.CheckBudgetIndicatorCodeIsRight("t25-b1", "T25B1", DateTime.Today));
-            Assert.Equal("0", m.CheckBudgetIndicatorCodeIsRight("t25-new", "T25OLD", DateTime.Today)); // t25-b9 expired in 2000
+            Assert.Equal("False", m.CheckBudgetIndicatorCodeIsRight("t25-new", "T25B1", DateTime.Today));
+            Assert.Equal("True", m.CheckBudgetIndicatorCodeIsRight("t25-b1", "T25B1", DateTime.Today));
+            Assert.Equal("True", m.CheckBudgetIndicatorCodeIsRight("t25-new", "T25OLD", DateTime.Today)); // t25-b9 expired in 2000
 
             Assert.True(m.DeleteBudgetAccountSet("t25-s2,t25-s3"));
             Assert.Equal(new[] { null, null, "t25-s4" }, m.GetBudgetAccountSetsByPId(2925, "t25-u", "t25-b1").Select(s => s.OriginalBudgeAccountSet.BudgeAccountSetID));
