@@ -15,6 +15,14 @@ namespace JalriMex.AuthorizationObjectWrapper
         }
 
         /// <summary>
+        /// 返回原始的AccOrg
+        /// </summary>
+        public AccOrg OriginalAccOrg
+        {
+            get { return this.accOrg; }
+        }
+
+        /// <summary>
         /// 对象类型
         /// </summary>
         public override CalnoRixType ObjectType

@@ -15,6 +15,14 @@ namespace JalriMex.AuthorizationObjectWrapper
         }
 
         /// <summary>
+        /// 返回原始的DictItemEx
+        /// </summary>
+        public DictItemEx OriginalDictItemEx
+        {
+            get { return this.dictItem; }
+        }
+
+        /// <summary>
         /// 对象类型
         /// </summary>
         public override CalnoRixType ObjectType

@@ -15,6 +15,14 @@ namespace JalriMex.AuthorizationObjectWrapper
         }
 
         /// <summary>
+        /// 返回原始的UserDutyOrg
+        /// </summary>
+        public UserDutyOrg OriginalUserDutyOrg
+        {
+            get { return this.userDutyOrg; }
+        }
+
+        /// <summary>
         /// 对象类型
         /// </summary>
         public override CalnoRixType ObjectType

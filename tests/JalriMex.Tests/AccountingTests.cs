@@ -95,16 +95,14 @@ namespace JalriMex.Tests
             TestDatabase.Execute("REPLACE INTO CYOrg (OrgID, OrgCode, OrgName, POrgID, LevelCode) VALUES ('t32-org1', 'T32O', '三二部', 't32-porg', 't32-0001')");
             TestDatabase.Execute("REPLACE INTO SettlementModeItem (DictItemID, DictItemCode, DictItemName) VALUES ('t32-sm1', 'T32S', '现金')");
             TestDatabase.Execute("REPLACE INTO AccountTitle (AcctID, OrgnID, FiscalYear, AcctNO, AcctFullName, PID) VALUES ('t32-a1001', 't32-acc1', 2031, '1001', '库存现金', 't32-a1'), ('t32-a1', 't32-acc1', 2031, '1', '资产', NULL)");
-            var manager = BPMObjectManager.ManagerInstance();
 
-            Assert.Equal("T32A 核算一部", manager.GetAccOrg(null, "核算一").Single(a => a.AccOrgID == "t32-acc1").AccOrgCodeName);
+            Assert.Equal("T32A 核算一部", BPMManager.Manager.GetAccOrg(null, "核算一").Select(w => w.OriginalAccOrg).Single(a => a.AccOrgID == "t32-acc1").AccOrgCodeName);
             Assert.True(BPMManager.Manager.SaveOrgAndAccOrgMap(new AccOrg { OrgID = "t32-org1", AccOrgID = "t32-acc1", FiscalYear = "2031" }));
             Assert.Throws<FaultException<CYSqlFault>>(() => BPMManager.Manager.SaveOrgAndAccOrgMap(new AccOrg { OrgID = "t32-org1", AccOrgID = "t32-none" }));
-            Assert.Single(BPMManager.Manager.GetAccOrgByOrgId("t32-porg"));
-            Assert.Equal("核算一部", manager.GetAccOrgByOrgId("t32-porg").Single().AccOrgName);
+            Assert.Equal("核算一部", BPMManager.Manager.GetAccOrgByOrgId("t32-porg").Single().OriginalAccOrg.AccOrgName);
             Assert.Equal("t32-org1", BPMManager.Manager.GetMappedAccOrg().Single(a => a.AccOrgID == "t32-acc1").OrgID);
             Assert.True(BPMManager.Manager.DeleteAccOrgMap("t32-org1"));
-            Assert.Null(manager.GetAccOrgByOrgId("t32-porg").Single().AccOrgID);
+            Assert.Null(BPMManager.Manager.GetAccOrgByOrgId("t32-porg").Single().OriginalAccOrg.AccOrgID);
 
             Assert.Equal("现金", BPMManager.Manager.GetSettlementItem().Single(s => s.DictItemID == "t32-sm1").DictItemName);
             var set = new SettlementModeSet { SettlementModeID = "t32-sm1", OrgID = "t32-org1", FiscalYear = 2031, FinancialAccountID = "t32-a1001" };

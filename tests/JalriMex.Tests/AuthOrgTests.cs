@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using JalriMex.ApplicationServices;
 using JalriMex.AuthorizationObject;
 using JalriMex.AuthorizationObjectWrapper;
 using JalriMex.DraviTec;
-using JalriMex.Service.Utility;
 using JalriMex.Shared;
 using Xunit;
 
@@ -167,11 +165,11 @@ namespace JalriMex.Tests
 
             Assert.True(Manager.SetUserLoginOrgDuty("al-u", "al-k", "al-p1"));
             Assert.Equal("al-k", Manager.GetOrg("al-u").OriginalOrg.OrgID);
-            UserDutyOrg[] rows = ChannelPoolWrapper<IAuthorizationService>.Using("AuthorizationService", c => c.GetUserDutyOrg("al-u", true));
+            UserDutyOrg[] rows = Manager.GetUserDutyOrg("al-u", true).Select(w => w.OriginalUserDutyOrg).ToArray();
             Assert.Equal(new[] { "al-p2", "al-p1" }, rows.Select(r => r.DutyID));
             Assert.Equal(new[] { false, true }, rows.Select(r => r.IsCurrent));
             Assert.Equal(new[] { "al-l", "al-l" }, rows.Select(r => r.BizOrgID));
-            rows = ChannelPoolWrapper<IAuthorizationService>.Using("AuthorizationService", c => c.GetUserDutyOrg("al-u", false));
+            rows = Manager.GetUserDutyOrg("al-u", false).Select(w => w.OriginalUserDutyOrg).ToArray();
             Assert.Equal(new[] { "子公司", "一科" }, rows.Select(r => r.OrgName));
             Assert.Null(rows[1].DutyID);
             Assert.True(rows[1].IsCurrent);
