@@ -9,6 +9,10 @@ CREATE TABLE IndicatorValue (
   KEY (FormInstanceID), KEY (IndicatorID)
 );
 
+-- The budget indicators' resource type, whose id 009's GetLeafIndicators names (its tree: db/350).
+INSERT INTO ResourceType (ResourceTypeID, ResourceTypeCode, ResourceTypeName, EnumValue, TableName, PKeyField, CodeField, NameField, IsSelfJoin, ParentIDField)
+VALUES ('C4227FD5-6BEF-44F4-876C-345E7ACBCB9E', 'BudgeIndicator', '预算核算项', 21, 'BudgeIndicator', 'BudgeIndicatorID', 'BudgeIndicatorCode', 'BudgeIndicatorName', 1, 'PBudgeIndicatorID');
+
 DELIMITER $$
 
 -- An id list joined with ';' or ','.
@@ -35,8 +39,8 @@ BEGIN
   SET @ftRound = 0;
   fix: LOOP
     EXECUTE s;
-    SET @ftRound = @ftRound + 1;
     IF ROW_COUNT() = 0 OR @ftRound > 100 THEN LEAVE fix; END IF;
+    SET @ftRound = @ftRound + 1;
   END LOOP;
   DEALLOCATE PREPARE s;
 END$$

@@ -212,6 +212,8 @@ BEGIN
   DECLARE dept VARCHAR(36);
   DECLARE yr INT;
   DECLARE amount DECIMAL(18,2);
+  DECLARE EXIT HANDLER FOR SQLEXCEPTION BEGIN ROLLBACK; RESIGNAL; END;
+  START TRANSACTION;
   WHILE i <= ExtractValue(x, 'count(/root/BudgeValue)') DO
     SET e = CONCAT('/root/BudgeValue[', i, ']');
     SET ind = WFXmlValue(x, CONCAT(e, '/BudgeIndicatorID')), dept = WFXmlValue(x, CONCAT(e, '/DeptID')), yr = WFXmlValue(x, CONCAT(e, '/BudgeYear'));
@@ -234,6 +236,7 @@ BEGIN
     END WHILE;
     SET i = i + 1;
   END WHILE;
+  COMMIT;
 END$$
 
 -- The department's beginning budget of the year in QueryDim's periods that is not valid (approved) yet.
@@ -290,6 +293,8 @@ BEGIN
   DECLARE period VARCHAR(10) DEFAULT BudgeSheetPeriod(QueryDim);
   DECLARE ind VARCHAR(36);
   DECLARE id VARCHAR(36);
+  DECLARE EXIT HANDLER FOR SQLEXCEPTION BEGIN ROLLBACK; RESIGNAL; END;
+  START TRANSACTION;
   WHILE i <= ExtractValue(x, 'count(/root/BudgeDimValue)') DO
     SET e = CONCAT('/root/BudgeDimValue[', i, ']');
     SET ind = IFNULL(WFXmlValue(x, CONCAT(e, '/BudgeIndicatorID')), BudgeIndicatorID);
@@ -340,6 +345,7 @@ BEGIN
     END IF;
     SET i = i + 1;
   END WHILE;
+  COMMIT;
 END$$
 
 -- The <BudgeDimValue> row of its indicator, department, year and members.
@@ -369,6 +375,8 @@ BEGIN
   DECLARE yr INT;
   DECLARE dims TINYINT(1) DEFAULT IFNULL(IsDim, '') IN ('1', 'true');
   DECLARE amount DECIMAL(18,2);
+  DECLARE EXIT HANDLER FOR SQLEXCEPTION BEGIN ROLLBACK; RESIGNAL; END;
+  START TRANSACTION;
   WHILE i <= ExtractValue(x, 'count(/root/BudgeBook)') DO
     SET e = CONCAT('/root/BudgeBook[', i, ']');
     SET ind = IFNULL(WFXmlValue(x, CONCAT(e, '/BudgeIndicatorID')), WFXmlValue(x, CONCAT(e, '/BaseID')));
@@ -399,6 +407,7 @@ BEGIN
     END WHILE;
     SET i = i + 1;
   END WHILE;
+  COMMIT;
 END$$
 
 -- Removes the initial spending of the element e of x (with its dimension members when dims).

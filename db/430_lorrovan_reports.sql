@@ -79,15 +79,16 @@ BEGIN
     AND MONTH(s.BisDate) BETWEEN IFNULL(p_BeginMonth, 1) AND IFNULL(p_EndMonth, 12);
 END$$
 
--- The valid budget of an indicator (and those below it), department (every one when empty) and year,
--- over the budget values whose months lie within p_BeginMonth..p_EndMonth.
+-- The valid budget of an indicator (and those below it), department (every one when empty) and year
+-- in the months p_BeginMonth..p_EndMonth: a value spread evenly over its months, as db/370's
+-- BudgeReportRows spreads it.
 CREATE FUNCTION RepBudget(p_BudgeIndicatorID VARCHAR(36), p_DeptID VARCHAR(36), p_BudgeYear VARCHAR(10),
   p_BeginMonth INT, p_EndMonth INT) RETURNS DECIMAL(18,2) NOT DETERMINISTIC READS SQL DATA
-  RETURN (SELECT IFNULL(SUM(v.BudgeValue), 0) FROM BudgeValue v
+  RETURN (SELECT IFNULL(SUM(v.BudgeValue * GREATEST(0, LEAST(v.EndMonth, IFNULL(p_EndMonth, 12)) - GREATEST(v.BeginMonth, IFNULL(p_BeginMonth, 1)) + 1)
+      / (v.EndMonth - v.BeginMonth + 1)), 0) FROM BudgeValue v
     WHERE v.IsValid AND RepIndicatorUnder(v.BudgeIndicatorID, p_BudgeIndicatorID)
       AND (NULLIF(p_DeptID, '') IS NULL OR v.DeptID = p_DeptID)
-      AND (NULLIF(p_BudgeYear, '') IS NULL OR v.BudgeYear = p_BudgeYear)
-      AND v.BeginMonth >= IFNULL(p_BeginMonth, 1) AND v.EndMonth <= IFNULL(p_EndMonth, 12))$$
+      AND (NULLIF(p_BudgeYear, '') IS NULL OR v.BudgeYear = p_BudgeYear))$$
 
 -- Budget spending reports
 

@@ -248,7 +248,7 @@ namespace JalriMex.BPM.Base.TaskLib
             instance.StartDeptID = taskTemplate.OrgID;
             instance.StartUserID = taskTemplate.UserID;
 
-            WFStatus status = new WFStatus();
+            WFStatus status = new WFStatus() { OrgID = instance.StartDeptID, DutyID = instance.StartDutyID, UserID = instance.StartUserID };
             WFStatus submitstatus = new WFStatus();
 
             List<WFStatus> wfstatus = new List<WFStatus>();

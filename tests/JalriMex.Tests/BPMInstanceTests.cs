@@ -225,7 +225,8 @@ namespace JalriMex.Tests
             TestDatabase.Execute("REPLACE INTO WFTemplate (WFTemplateID, WFTemplateName, WFLoadXaml) VALUES ('7c1e9d4f-6b62-4a8b-8b54-3e5e4d2f8b11', '主流程', @p0), ('7c1e9d4f-6b62-4a8b-8b54-3e5e4d2f8b10', '子流程', @p1);" +
                 "REPLACE INTO WFTaskTemplate (WFTaskTemplateID, WFTemplateID, WFTaskTemplateName, OrgID, DutyID, UserID, WFTaskTemplateType) VALUES" +
                 " ('7c1e9d4f-6b62-4a8b-8b54-3e5e4d2f8b01', '7c1e9d4f-6b62-4a8b-8b54-3e5e4d2f8b11', '调用子流程', 't27-d2', 't27-p2', 't27-u2', 8)," +
-                " ('7c1e9d4f-6b62-4a8b-8b54-3e5e4d2f8b02', '7c1e9d4f-6b62-4a8b-8b54-3e5e4d2f8b10', '子流程审批', NULL, NULL, NULL, 0)", parentXaml, childXaml);
+                " ('7c1e9d4f-6b62-4a8b-8b54-3e5e4d2f8b02', '7c1e9d4f-6b62-4a8b-8b54-3e5e4d2f8b10', '子流程审批', NULL, NULL, NULL, 0);" +
+                "REPLACE INTO CYUserDuty (UserDutyID, UserID, OrgID, DutyID) VALUES ('t27-ud2', 't27-u2', 't27-d2', 't27-p2')", parentXaml, childXaml);
             var instance = new WFInstance { WFTemplateID = "7c1e9d4f-6b62-4a8b-8b54-3e5e4d2f8b11", WFInstanceName = "t27 采购", StartDeptID = "t27-d0", StartDutyID = "t27-p0", StartUserID = "t27-u0" };
             string parent = WorkflowEngineManager.StartWorkflowServer(parentXaml, instance, new WFStatus { OrgID = "t27-d0", DutyID = "t27-p0", UserID = "t27-u0" },
                 new WFStatus(), new List<WFStatus>(), new List<FormTemplateItem>()).ToString();
@@ -239,6 +240,10 @@ namespace JalriMex.Tests
 
             // The child's approval ends it, and its end calls the parent back, which ends too.
             WFTaskInstance task = Wait(() => Tasks(child.WFInstanceID).FirstOrDefault(t => t.WFTaskInstanceName == "子流程审批" && t.WFTaskInstanceStatus == EnumWFStatus.等待));
+            // Its first step is addressed to the start identity, the calling step's task template.
+            Assert.Equal(new[] { "t27-d2", "t27-p2" }, new[] { task.OrgID, task.DutyID });
+            int total;
+            Assert.Contains(Bpm.WFTaskInstanceTodoGet("t27-u2", "t27-d2", null, out total), t => t.WFTaskInstanceID == task.WFTaskInstanceID);
             Assert.True(WorkflowEngineManager.submitWorkflow(childXaml, Guid.Parse(child.WFInstanceID), task.BookMark, Data(task, "同意")));
             Wait(() => Instance(child.WFInstanceID).WFInstanceStatus == EnumWFStatus.完成 ? "" : null);
             Wait(() => Instance(parent).WFInstanceStatus == EnumWFStatus.完成 ? "" : null);

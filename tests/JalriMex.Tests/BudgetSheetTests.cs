@@ -66,6 +66,7 @@ namespace JalriMex.Tests
             quarters.Quarter2 = "十";
             var refused = s.SaveBudgetValue(new[] { quarters }, "Quarter");
             Assert.Equal((false, "A budget value is not a number"), (refused.success, refused.msg));
+            Assert.Equal(150.5m, s.GetBudgeIndicatorEA2S("t37-b0", "t37-d", "2937", "Quarter").Single(b => b.BudgeIndicatorID == "t37-b1").YearValue);
 
             Assert.True(s.ClearBudgetValue("t37-d", "2937", "Quarter").success);
             Assert.Null(s.GetBudgeIndicatorEA2S("t37-b0", "t37-d", "2937", "Quarter").Single(b => b.BudgeIndicatorID == "t37-b1").YearValue);

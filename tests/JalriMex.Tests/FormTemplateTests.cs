@@ -64,7 +64,10 @@ namespace JalriMex.Tests
         public void FormsOfAWorkflowAreReadFromItsTemplateAndItsTaskInstances()
         {
             AddTemplate("ft-w", "请款单");
-            TestDatabase.Execute("REPLACE INTO WFTemplate (WFTemplateID, WFTemplateName, FormTemplateID) VALUES ('ft-wf', '请款', 'ft-w');" +
+            // The template's form is granted as 010's MainViewModel.SaveWFtemplateFormPermission grants it.
+            Assert.True(AuthorizationWrapperManager.Manager.OperationRightByBatch(new[] { new RightEntity { IdentityID = "ft-wf", IdentityType = IdentityType.WFTemplate,
+                ResourceType = ResourceType.FormTemplate, ResourceID = "ft-w", ClaimRight = RightType.拥有, ActionType = RightActionType.AddRight } }));
+            TestDatabase.Execute("REPLACE INTO WFTemplate (WFTemplateID, WFTemplateName) VALUES ('ft-wf', '请款');" +
                 "REPLACE INTO WFInstance (WFInstanceID, WFTemplateID) VALUES ('ft-wi', 'ft-wf');" +
                 "REPLACE INTO WFTaskInstance (WFTaskInstanceID, WFInstanceID, WFTaskTemplateID) VALUES ('ft-wk', 'ft-wi', 'ft-wt')");
 

@@ -25,18 +25,19 @@ namespace JalriMex.Tests
         {
             var added = Forms.AddIndicatorType(new[] {
                 new IndicatorType { IndicatorTypeID = "it-1", IndicatorTypeCode = "IT-1", IndicatorTypeName = "财务", CreateUserID = "it-u", IsValid = true },
-                new IndicatorType { IndicatorTypeID = "it-2", IndicatorTypeCode = "IT-2", IndicatorTypeName = "费用", PIndicatorTypeID = "it-1", CreateUserID = "it-u" } }).ToList();
-            Assert.Equal(2, added.Count);
+                new IndicatorType { IndicatorTypeID = "it-2", IndicatorTypeCode = "IT-2", IndicatorTypeName = "费用", PIndicatorTypeID = "it-1", CreateUserID = "it-u" },
+                new IndicatorType { IndicatorTypeID = "it-4", IndicatorTypeCode = "IT-4", IndicatorTypeName = "住宿", PIndicatorTypeID = "it-2", CreateUserID = "it-u" } }).ToList();
+            Assert.Equal(3, added.Count);
             var read = Forms.GetIndicatorType("it-u").ToList();
-            Assert.Equal(new[] { "it-1", "it-2" }, read.Select(t => t.IndicatorTypeID));
-            Assert.Equal(new[] { 1, 2 }, read.Select(t => t.Level));
-            Assert.Equal(new[] { false, true }, read.Select(t => t.IsLowest));
+            Assert.Equal(new[] { "it-1", "it-2", "it-4" }, read.Select(t => t.IndicatorTypeID));
+            Assert.Equal(new[] { 1, 2, 3 }, read.Select(t => t.Level));
+            Assert.Equal(new[] { false, false, true }, read.Select(t => t.IsLowest));
             Assert.Equal("it-1", read[1].ParentID);
             Assert.Empty(Forms.GetIndicatorType("it-nobody"));
 
             read[1].IndicatorTypeName = "差旅";
             Assert.True(Forms.UpdateIndicatorType(new[] { read[1] }));
-            Assert.Equal("差旅", Forms.GetIndicatorType("it-u").Last().Name);
+            Assert.Equal("差旅", Forms.GetIndicatorType("it-u").ElementAt(1).Name);
             Assert.True(Forms.DeleteIndicatorType(new[] { read[1] }));
             Assert.True(Forms.GetIndicatorType("it-u").Single().IsLowest);
 
@@ -62,17 +63,10 @@ namespace JalriMex.Tests
             Assert.Equal(4, Forms.GetIndicator("in-u").Count(n => n.IndicatorID.StartsWith("in-")));
             Assert.Empty(Forms.GetIndicator("in-nobody"));
 
-            // The budget indicator dictionary of GetLeafIndicators, pointed here at this tree.
-            TestDatabase.Execute("REPLACE INTO ResourceType (ResourceTypeID, TableName, PKeyField, NameField, ParentIDField) " +
-                "VALUES ('C4227FD5-6BEF-44F4-876C-345E7ACBCB9E', 'Indicator', 'IndicatorID', 'IndicatorName', 'PIndicatorID')");
-            try
-            {
-                Assert.Equal(new[] { "in-3", "in-4" }, BPMManager.Manager.GetLeafIndicators("in-1").Select(b => b.OriginalBudgeIndicator.BaseID).OrderBy(i => i));
-            }
-            finally
-            {
-                TestDatabase.Execute("DELETE FROM ResourceType WHERE ResourceTypeID = 'C4227FD5-6BEF-44F4-876C-345E7ACBCB9E'");
-            }
+            // GetLeafIndicators reads the budget indicators through the resource type that db/360 seeds.
+            TestDatabase.Execute("REPLACE INTO BudgeIndicator (BudgeIndicatorID, BudgeIndicatorCode, BudgeIndicatorName, PBudgeIndicatorID) VALUES " +
+                "('in-b1', 'INB1', '费用', NULL), ('in-b2', 'INB2', '差旅费', 'in-b1'), ('in-b3', 'INB3', '住宿费', 'in-b2'), ('in-b4', 'INB4', '办公费', 'in-b1')");
+            Assert.Equal(new[] { "in-b3", "in-b4" }, BPMManager.Manager.GetLeafIndicators("in-b1").Select(b => b.OriginalBudgeIndicator.BaseID).OrderBy(i => i));
 
             Indicator moved = Forms.GetIndicatorByIds("in-4").Single();
             moved.PIndicatorID = "in-3";

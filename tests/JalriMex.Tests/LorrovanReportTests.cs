@@ -47,7 +47,10 @@ namespace JalriMex.Tests
 
             // The expense dimensions below an indicator, over a year or months 1-6.
             Assert.Equal(new object[] { 1500m, 200m, 300m }, Row(Service.GetReportOfBudgeSpendDimSummary("2026", "t38-i", "t38-d"), "t38-ia", "BudgeValue", "OccupyMoney", "SpendMoney"));
-            Assert.Equal(new object[] { 1000m, 0m, 300m, 700m }, Row(Service.GetP1ReportOfBudgeSpendDimSummary("2026", "t38-i", "t38-d", "1", "6"), "t38-ia", "BudgeValue", "OccupyMoney", "SpendMoney", "RemainMoney"));
+            DataTable halfYear = Service.GetP1ReportOfBudgeSpendDimSummary("2026", "t38-i", "t38-d", "1", "6");
+            Assert.Equal(new object[] { 1000m, 0m, 300m, 700m }, Row(halfYear, "t38-ia", "BudgeValue", "OccupyMoney", "SpendMoney", "RemainMoney"));
+            // A value of months 1-12 counts for the months asked for, spread evenly over its months.
+            Assert.Equal(400m, Row(halfYear, "t38-ib", "BudgeValue").Single());
 
             DataTable periods = Service.GetReportOfBudgeSpendSummaryByPeriod("t38-d", "t38-ia", "2026");
             Assert.Equal(new[] { "1-6", "7-12" }, periods.Rows.Cast<DataRow>().Select(r => (string)r["Period"]));
