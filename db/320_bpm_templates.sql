@@ -42,6 +42,15 @@ CREATE FUNCTION WFUserHasBisType(p_UserID VARCHAR(36), p_OrgID VARCHAR(36), p_Du
       AND (EXISTS (SELECT 1 FROM UserBisType u WHERE u.UserDutyID = d.UserDutyID AND u.WFBisTypeID = p_WFBisTypeID)
         OR EXISTS (SELECT 1 FROM DutyBisType g WHERE g.OrgID = d.OrgID AND g.DutyID = d.DutyID AND g.WFBisTypeID = p_WFBisTypeID)))$$
 
+-- Whether a form is one of a workflow template's: one its FormTemplateID names (one id or a comma list),
+-- or one granted to it (010 saves the link as a claim of the template, IdentityType 8, on a FormTemplate
+-- resource, number 13).
+CREATE FUNCTION WFTemplateHasForm(p_WFTemplateID VARCHAR(36), p_FormTemplateIDs TEXT, p_FormTemplateID VARCHAR(36))
+  RETURNS TINYINT(1) READS SQL DATA
+  RETURN FIND_IN_SET(p_FormTemplateID, p_FormTemplateIDs)
+    OR EXISTS (SELECT 1 FROM CYClaim c WHERE c.IdentityID = p_WFTemplateID AND c.IdentityType = 8 AND c.EnumValue = 13
+               AND c.Resources = p_FormTemplateID)$$
+
 -- Workflow templates. The lists carry the business type's name and group, the creating
 -- organisation's name, and IsUsed (an instance has been started from the template).
 -- IsValid: published (the designer locks a published template); by code the highest published
@@ -308,14 +317,11 @@ CREATE PROCEDURE P1GetApprovalInfoByWFTaskTemplateID(IN p_WFTaskTemplateID VARCH
   WHERE k.WFTaskTemplateID = p_WFTaskTemplateID AND k.WFInstanceID = p_WFInstanceID AND k.WFTaskInstanceStatus = 1
   ORDER BY k.EndDT$$
 
--- The items of the workflow template's forms that a step may read (p_IsInWF true: those taking
--- part in the flow; false: all): the forms the template names, and those granted to it (010 saves
--- the link as a claim of the template, IdentityType 8, on a FormTemplate resource, number 13).
+-- The items of the workflow template's forms (WFTemplateHasForm) that a step may read (p_IsInWF true:
+-- those taking part in the flow; false: all).
 CREATE PROCEDURE P1GetFormTemplateItemByWFTaskTemplateID(IN WFTaskTemplateID VARCHAR(36), IN IsInWF TINYINT(1))
   SELECT fti.* FROM WFTaskTemplate k JOIN WFTemplate t ON t.WFTemplateID = k.WFTemplateID
-  JOIN FormTemplateItem fti ON FIND_IN_SET(fti.FormTemplateID, t.FormTemplateID)
-    OR EXISTS (SELECT 1 FROM CYClaim c WHERE c.IdentityID = t.WFTemplateID AND c.IdentityType = 8 AND c.EnumValue = 13
-               AND c.Resources = fti.FormTemplateID)
+  JOIN FormTemplateItem fti ON WFTemplateHasForm(t.WFTemplateID, t.FormTemplateID, fti.FormTemplateID)
   WHERE k.WFTaskTemplateID = WFTaskTemplateID AND (NOT IFNULL(IsInWF, 0) OR fti.IsInWF = 1)
   ORDER BY fti.ListOrder$$
 

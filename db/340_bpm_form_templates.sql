@@ -223,13 +223,9 @@ CREATE PROCEDURE P1GetFormTemplateByFormTemplateID(IN p_FormTemplateID TEXT)
   SELECT f.*, b.WFBisTypeName FROM FormTemplate f LEFT JOIN WFBisType b ON b.WFBisTypeID = f.WFBisTypeID
   WHERE FIND_IN_SET(f.FormTemplateID, p_FormTemplateID) ORDER BY FIND_IN_SET(f.FormTemplateID, p_FormTemplateID)$$
 
--- The forms of a workflow template: those it names (its FormTemplateID, one id or a comma list) and
--- those granted to it (010 saves the link as a claim of the template, IdentityType 8, on a FormTemplate
--- resource, number 13).
+-- The forms of a workflow template: those it names or is granted (db/320's WFTemplateHasForm).
 CREATE PROCEDURE P1GetFormTemplateByWFTemplateID(IN WFTemplateID VARCHAR(36))
-  SELECT f.*, b.WFBisTypeName FROM WFTemplate w JOIN FormTemplate f ON FIND_IN_SET(f.FormTemplateID, w.FormTemplateID)
-    OR EXISTS (SELECT 1 FROM CYClaim c WHERE c.IdentityID = w.WFTemplateID AND c.IdentityType = 8 AND c.EnumValue = 13
-               AND c.Resources = f.FormTemplateID)
+  SELECT f.*, b.WFBisTypeName FROM WFTemplate w JOIN FormTemplate f ON WFTemplateHasForm(w.WFTemplateID, w.FormTemplateID, f.FormTemplateID)
   LEFT JOIN WFBisType b ON b.WFBisTypeID = f.WFBisTypeID
   WHERE w.WFTemplateID = WFTemplateID ORDER BY FIND_IN_SET(f.FormTemplateID, w.FormTemplateID)$$
 
@@ -246,14 +242,12 @@ CREATE PROCEDURE P1GetFormTemplateByWFBisTypeID(IN p_WFBisTypeIDs TEXT)
   WHERE FIND_IN_SET(f.WFBisTypeID, p_WFBisTypeIDs) ORDER BY f.FormTemplateCode, f.FormTemplateName$$
 
 -- The forms of a task instance's workflow: those its instance fills, else those its template names or
--- is granted (as P1GetFormTemplateByWFTemplateID reads them).
+-- is granted (db/320's WFTemplateHasForm).
 CREATE PROCEDURE P1GetFormTemplateByWFTaskInstanceID(IN p_WFTaskInstanceID VARCHAR(36))
   SELECT f.*, b.WFBisTypeName FROM WFTaskInstance k JOIN WFInstance i ON i.WFInstanceID = k.WFInstanceID
   JOIN WFTemplate w ON w.WFTemplateID = i.WFTemplateID
   JOIN FormTemplate f ON f.FormTemplateID IN (SELECT fi.FormTemplateID FROM FormInstance fi WHERE fi.WFInstanceID = i.WFInstanceID)
-    OR (NOT EXISTS (SELECT 1 FROM FormInstance fi WHERE fi.WFInstanceID = i.WFInstanceID) AND (FIND_IN_SET(f.FormTemplateID, w.FormTemplateID)
-      OR EXISTS (SELECT 1 FROM CYClaim c WHERE c.IdentityID = w.WFTemplateID AND c.IdentityType = 8 AND c.EnumValue = 13
-                 AND c.Resources = f.FormTemplateID)))
+    OR (NOT EXISTS (SELECT 1 FROM FormInstance fi WHERE fi.WFInstanceID = i.WFInstanceID) AND WFTemplateHasForm(w.WFTemplateID, w.FormTemplateID, f.FormTemplateID))
   LEFT JOIN WFBisType b ON b.WFBisTypeID = f.WFBisTypeID
   WHERE k.WFTaskInstanceID = p_WFTaskInstanceID$$
 
