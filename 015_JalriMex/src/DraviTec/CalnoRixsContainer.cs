@@ -157,8 +157,6 @@ namespace JalriMex.DraviTec
             
             if (!IsEmpty())
             {
-                // Locks on this, while Add and Remove lock innerList, so the two locks do not
-                // exclude each other.
                 lock (this)
                 {
                     if (!IsEmpty())
@@ -170,11 +168,14 @@ namespace JalriMex.DraviTec
         }
 
         /// <summary>
-        /// Takes no lock, and the components' Site properties are left as they are.
+        /// Locks innerList as Add and Remove do; the components' Site properties are left as they are.
         /// </summary>
         public void Clear()
         {
-            innerList.Clear();
+            lock (innerList)
+            {
+                innerList.Clear();
+            }
         }
 
         public bool Contains(IComponent component)
