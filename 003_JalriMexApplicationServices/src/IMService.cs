@@ -37,7 +37,17 @@ namespace JalriMex.ApplicationServices
             // transaction current on the calling thread, which later database calls would join.
             Binding userBinding = new CustomBinding(new TextMessageEncodingBindingElement(MessageVersion.Soap12WSAddressing10, System.Text.Encoding.UTF8), new HttpTransportBindingElement());
             ChannelFactory<IHttpMsg> userFactory = new ChannelFactory<IHttpMsg>(userBinding, userAddress);
-            return userFactory.CreateChannel();
+            IHttpMsg channel = userFactory.CreateChannel();
+            ((ICommunicationObject)channel).Closed += delegate { userFactory.Abort(); };
+            return channel;
+        }
+
+        private static void CloseProxy(IHttpMsg proxy)
+        {
+            ICommunicationObject channel = proxy as ICommunicationObject;
+            if (channel == null) return;
+            try { channel.Close(); }
+            catch { channel.Abort(); }
         }
 
         /// <summary>
@@ -68,7 +78,8 @@ namespace JalriMex.ApplicationServices
                         strimMsg = string.Format("{0},{1}", "有您的待办事项，请点此链接进行处理", url);
                         // A new channel factory and channel are built for each recipient.
                         IMProxy = HMsgProxy();
-                        IMProxy.SendMsgData("JalriMex", ConfigurationManager.AppSettings["IMFromUserID"], oa, strimMsg, 1);
+                        try { IMProxy.SendMsgData("JalriMex", ConfigurationManager.AppSettings["IMFromUserID"], oa, strimMsg, 1); }
+                        finally { CloseProxy(IMProxy); }
                     }
                 }
                 return true;
@@ -88,13 +99,16 @@ namespace JalriMex.ApplicationServices
             try
             {
                 string strimMsg = "";
-                // The link carries only the first user's ID, yet it goes to every user. An empty
-                // array throws here and the method returns false.
-                string url = ConfigurationManager.AppSettings["SystemUrl"]+ "?UserID=" + user[0].ToString();
-                strimMsg = string.Format("您的业务{0}{1}", wfName + "已经办理完成！", url);
+                // Each user gets a link carrying their own ID. An empty array sends nothing.
+                foreach (string id in user)
+                {
+                    string url = ConfigurationManager.AppSettings["SystemUrl"]+ "?UserID=" + id.ToString();
+                    strimMsg = string.Format("您的业务{0}{1}", wfName + "已经办理完成！", url);
 
-                IHttpMsg IMProxy = HMsgProxy();
-                IMProxy.SendMsgData("JalriMex", ConfigurationManager.AppSettings["IMFromUserID"], user, strimMsg, 1);
+                    IHttpMsg IMProxy = HMsgProxy();
+                    try { IMProxy.SendMsgData("JalriMex", ConfigurationManager.AppSettings["IMFromUserID"], new string[] { id }, strimMsg, 1); }
+                    finally { CloseProxy(IMProxy); }
+                }
                 return true; 
             }
             catch
@@ -124,7 +138,8 @@ namespace JalriMex.ApplicationServices
                     }
                 }
                 IHttpMsg IMProxy = HMsgProxy();
-                IMProxy.SendMsgData("JalriMex", ConfigurationManager.AppSettings["IMFromUserID"], oa.Split(new char[] { ',' }), resultMsg, 1);
+                try { IMProxy.SendMsgData("JalriMex", ConfigurationManager.AppSettings["IMFromUserID"], oa.Split(new char[] { ',' }), resultMsg, 1); }
+                finally { CloseProxy(IMProxy); }
                 return true;
             }
             catch

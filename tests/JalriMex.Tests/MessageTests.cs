@@ -87,6 +87,12 @@ namespace JalriMex.Tests
             Assert.Equal("SendMsgData", first.Operation);
             Assert.Equal("bpm", first.Values["fromUserId"]);
             Assert.Equal("有您的待办事项，请点此链接进行处理,http://127.0.0.1/DoTask.aspx?UserTaskID=T1&UserID=u1&amp;", first.Values["msg"]);
+
+            // The end of a flow: each user's link carries their own ID.
+            server.Received.Clear();
+            Assert.True(IMService.SendEndWFIMMsg(new[] { "u1", "u2" }, "报销"));
+            Assert.Equal(new[] { "u1", "u2" }, server.Received.Select(m => m.Values["toUserIds"]));
+            Assert.EndsWith("?UserID=u2", server.Received[1].Values["msg"]);
         }
 
         [Fact]
