@@ -62,7 +62,14 @@ namespace JalriMex.ApplicationServices
                         {
                             sendSMS =0;
                         }
-                        j = SendICUObj.SendICUMsgByCode(u.OAFromUserCode, "", 0, 15, strMessage, ConfigurationManager.AppSettings["SoftWareName"], codelist, ref strICU, sendSMS);
+                        try
+                        {
+                            j = SendICUObj.SendICUMsgByCode(u.OAFromUserCode, "", 0, 15, strMessage, ConfigurationManager.AppSettings["SoftWareName"], codelist, ref strICU, sendSMS);
+                        }
+                        catch
+                        {
+                            j = -1;
+                        }
                         // A return value of 0 means sent. The method reports true if any one user
                         // succeeded, even if others failed.
                         if (j ==0)
@@ -123,7 +130,14 @@ namespace JalriMex.ApplicationServices
                         {
                             sendSMS = 0;
                         }
-                        j = SendICUObj.SendICUMsgByCode(u.OAFromUserCode, "", 0, 15, strMessage, ConfigurationManager.AppSettings["SoftWareName"], codelist, ref strICU,sendSMS);
+                        try
+                        {
+                            j = SendICUObj.SendICUMsgByCode(u.OAFromUserCode, "", 0, 15, strMessage, ConfigurationManager.AppSettings["SoftWareName"], codelist, ref strICU,sendSMS);
+                        }
+                        catch
+                        {
+                            j = -1;
+                        }
                         if (j == 0)
                         {
                             success = true;
@@ -170,7 +184,14 @@ namespace JalriMex.ApplicationServices
                         // literal "</a>".
                         string strUrl = (ConfigurationManager.AppSettings["PubNetUrl"] + "?UserTaskID=" + taskID.ToString() + "&UserID=" + u.UserID.ToString() + "&amp;");
                         strMessage = string.Format("{0},{1}</a>", resultMsg, strUrl);
-                        j = SendICUObj.SendICUMsgByCode(u.OAFromUserCode, "", 0, 15, strMessage, ConfigurationManager.AppSettings["SoftWareName"], codelist, ref strICU, 0);
+                        try
+                        {
+                            j = SendICUObj.SendICUMsgByCode(u.OAFromUserCode, "", 0, 15, strMessage, ConfigurationManager.AppSettings["SoftWareName"], codelist, ref strICU, 0);
+                        }
+                        catch
+                        {
+                            j = -1;
+                        }
                         // This counts success the same way as SendOAMsg: true if at least one send
                         // returned 0.
                         if (j == 0)
