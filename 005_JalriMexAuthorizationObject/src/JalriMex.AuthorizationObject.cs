@@ -580,7 +580,7 @@ using System.Runtime.Serialization;
         /// </summary>
         public PagingClass(int size, int index, string sortProperty, bool ascending)
         {
-            Descending = ascending;
+            Descending = !ascending;
             PageIndex = index;
             PageSize = size;
             SortProperty = sortProperty;

@@ -73,11 +73,11 @@ namespace JalriMex.Tests
             var orgs = AuthorizationManager.AuthorizationManager.ManagerInstance().GetOrgChildren("ao-p1", "", "").ToList();
             Assert.Equal(3, orgs.Single().Level);
 
-            var pc = new PagingClassWrapper(new PagingClass(2, 1, "OrgName", true));
+            var pc = new PagingClassWrapper(new PagingClass(2, 1, "OrgName", false));
             List<CYOrg> page = Manager.GetUserOrgs("ao-p", ref pc).Select(o => o.OriginalOrg).ToList();
             Assert.Equal(5, pc.OriginalPagingClass.RecordCount);
             Assert.Equal(new[] { "部门3", "部门2" }, page.Select(o => o.OrgName));
-            pc = new PagingClassWrapper(new PagingClass(2, 2, "no such column", false));
+            pc = new PagingClassWrapper(new PagingClass(2, 2, "no such column", true));
             Assert.Equal(new[] { "ao-p5" }, Manager.GetUserOrgs("ao-p", ref pc).Select(o => o.OriginalOrg.OrgID));
 
             // Moving an org takes its subtree along; the old parent is lowest again, the new one not.

@@ -59,10 +59,10 @@ namespace JalriMex.Tests
             }
             m.AddBudgetAccountSet(new BudgeAccountSet { BudgeAccountSetID = "t25-p9", BudgeIndicatorID = "t25-b2", FiscalYear = 2927, OrgID = "t25-x" });
 
-            var page = new PagingClassWrapper(new PagingClass(2, 0, "BudgeIndicatorCode", true));
+            var page = new PagingClassWrapper(new PagingClass(2, 0, "BudgeIndicatorCode", false));
             Assert.Equal(new[] { "T25B104", "T25B103" }, m.GetBudgetAccountSets(2927, "t25-u", ref page).Select(s => s.OriginalBudgeAccountSet.BudgeIndicatorCode));
             Assert.Equal(3, page.OriginalPagingClass.RecordCount);
-            page = new PagingClassWrapper(new PagingClass(2, 1, "BudgeIndicatorCode", false));
+            page = new PagingClassWrapper(new PagingClass(2, 1, "BudgeIndicatorCode", true));
             Assert.Equal(new[] { "T25B104" }, m.GetBudgetAccountSets(2927, "t25-u", ref page).Select(s => s.OriginalBudgeAccountSet.BudgeIndicatorCode));
         }
 
