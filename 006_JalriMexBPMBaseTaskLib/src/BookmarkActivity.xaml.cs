@@ -457,9 +457,10 @@ namespace JalriMex.BPM.Base.TaskLib
                                     }
                                 }
                             }
-                            // In this branch TaskCompleted runs here and again just below, so the
-                            // submitted task is updated twice.
+                            // In this branch TaskCompleted runs here and the method returns, so the
+                            // submitted task is updated once.
                             TaskCompleted(context, submitData);
+                            return;
                         }
                     }
                     TaskCompleted(context, submitData);
@@ -568,9 +569,11 @@ namespace JalriMex.BPM.Base.TaskLib
                 {
                     WFTaskInstance TaskInstance = new WFTaskInstance();
                     List<JalriMex.BPMObject.WFTaskInstance> list = new List<WFTaskInstance>();
-                    // The cancel record carries only an ID and status, and the ID is read from the
-                    // TaskID argument.
-                    TaskInstance.WFTaskInstanceID = context.GetValue<string>(TaskID);
+                    // The cancel record carries only an ID and status. The ID is that of the
+                    // waiting task stored under this activity's bookmark, else the TaskID argument.
+                    string bookMark = context.GetValue<string>(BookMark);
+                    WFTaskInstance waitingTask = BPMObjectManager.ManagerInstance().GetWFTasksByWFInstanceId(context.WorkflowInstanceId.ToString()).FirstOrDefault(s => s.BookMark == bookMark && s.WFTaskInstanceStatus == EnumWFStatus.等待);
+                    TaskInstance.WFTaskInstanceID = waitingTask != null ? waitingTask.WFTaskInstanceID : context.GetValue<string>(TaskID);
                     TaskInstance.WFTaskInstanceStatus = EnumWFStatus.取消;
                     list.Add(TaskInstance);
                     BPMObjectManager.ManagerInstance().UpdateWFTasks(list);
