@@ -213,10 +213,15 @@ namespace JalriMex.BPM.Base.TaskLib
         /// Runs each child strictly one after another. For example, with three children,
         /// completions raise the index to 1 and then 2. The third completion computes 3, schedules
         /// nothing, and the panel completes. Completion status is not checked, so a child that was
-        /// canceled or faulted still advances the sequence.
+        /// canceled or faulted still advances the sequence unless the panel itself is being canceled.
         /// </summary>
         protected void ChildComplete(NativeActivityContext context, ActivityInstance completedInstance)
         {
+            if (context.IsCancellationRequested)
+            {
+                context.MarkCanceled();
+                return;
+            }
             int index = lastIndex.Get(context) + 1;
             if (index < Activities.Count)
             {

@@ -192,6 +192,9 @@ namespace System.Activities
         internal NativeActivityContext(ActivityInstance instance, WorkflowExecutor executor) : base(instance, executor, true) { }
 
         public Bookmark CreateBookmark(string name, BookmarkCallback callback) { return Executor.CreateBookmark(Instance, name, callback); }
+        public bool IsCancellationRequested { get { return Instance.CancelRequested; } }
+        /// <summary>The activity ends Canceled once its children and bookmarks are gone.</summary>
+        public void MarkCanceled() { Instance.DefaultCancel = true; }
         public ActivityInstance ScheduleActivity(Activity activity, CompletionCallback onCompleted) { return Executor.Schedule(Instance, activity, onCompleted, null); }
 
         internal ActivityInstance ScheduleAction<T>(ActivityAction<T> activityAction, T argument, CompletionCallback onCompleted)
