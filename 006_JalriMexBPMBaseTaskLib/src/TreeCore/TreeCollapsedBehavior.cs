@@ -19,9 +19,9 @@ namespace JalriMex.BPM.Base.TaskLib.TreeCore
 
         void tree_Collapsed(object sender, RoutedEventArgs e)
         {
-            // The sender's DataContext becomes the parameter, so the command receives the
-            // collapsed tree's data.
-            CommandParameter = ((FrameworkElement)sender).DataContext;
+            // The collapsed item's DataContext becomes the parameter, so the command receives the
+            // collapsed item's data.
+            CommandParameter = ((e.OriginalSource as FrameworkElement) ?? (FrameworkElement)sender).DataContext;
             ExecuteCommand();
         }
     }
