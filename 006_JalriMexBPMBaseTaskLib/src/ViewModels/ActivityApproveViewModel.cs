@@ -533,6 +533,7 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
             }
             else
             {
+                parentAndSiblingOrgList.Remove(parentOrg);
                 parentOrg = OrgList.FirstOrDefault(f => f.Id == currentOrg.POrgID);
                 SetChildrenOfParentOrg(parentAndSiblingOrgList, parentOrg);
             }
