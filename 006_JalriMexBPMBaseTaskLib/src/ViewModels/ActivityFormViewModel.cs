@@ -117,8 +117,24 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
                 }
             }).ContinueWith(task =>
             {
+                if (task.IsFaulted)
+                {
+                    ReportLoadError(task.Exception);
+                }
                 GetBatchOperatorSource();
-            });
+            }).ContinueWith(task =>
+            {
+                ReportLoadError(task.Exception);
+            }, TaskContinuationOptions.OnlyOnFaulted);
+        }
+
+        void ReportLoadError(AggregateException ex)
+        {
+            ParentVm.StopBusy();
+            Dispatcher.Invoke(new Action(() =>
+            {
+                MessageBox.Show(ex.GetBaseException().Message);
+            }));
         }
 
         /// <summary>
