@@ -46,8 +46,9 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
             // SelectedTaskType is set and the selector can match the item.
             Task.Factory.StartNew(() => GetTaskTypeListAction()).ContinueWith((task) =>
                 {
+                    if (task.Exception != null) ReportLoadError(task.Exception);
                     LoadTaskTemplateInfoAction();
-                });
+                }).ContinueWith(task => ReportLoadError(task.Exception), TaskContinuationOptions.OnlyOnFaulted);
         }
         #endregion
 
@@ -346,6 +347,8 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
         private void GetTaskTypeListAction()
         {
             ParentVm.StartBusy("加载任务类型...");
+            try
+            {
             const string taskTempleteptype = @"Templates\TaskTemplateType.xml";
             var path = Domain.BaseDirectory + taskTempleteptype;
             if (File.Exists(path))
@@ -361,8 +364,17 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
                         }));
                 }
             }
+            }
+            finally
+            {
             ParentVm.StopBusy();
+            }
 
+        }
+        private void ReportLoadError(AggregateException ex)
+        {
+            var message = ex.Flatten().InnerException.Message;
+            Dispatcher.Invoke(new Action(() => MessageBox.Show(message)));
         }
         /// <summary>
         /// Runs after the type list has loaded. With no template for the id, the default template
@@ -371,6 +383,8 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
         private void LoadTaskTemplateInfoAction()
         {
             ParentVm.StartBusy("加载任务信息...");
+            try
+            {
 
             var template = BpmManager.GetWFTaskTemplatesByIDs(taskTemplateId).Select(f => f.OriginalWFTaskTemplate).FirstOrDefault();
             if (template != null)
@@ -402,8 +416,11 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
                     IsShowHuiQianPassRegion = IsShowPercentRegion = false;
                 }
             }
-
+            }
+            finally
+            {
             ParentVm.StopBusy();
+            }
         }
 
         public void SaveTaskTemplateInfoAction()
