@@ -41,6 +41,7 @@ namespace JalriMex.BPM.DataAccess.Common
 
             // Output values are copied only after the reader is disposed, since SQL Server sends
             // them after all result sets.
+            cmd.Dispose();
             cmd.SetOutputValue(parameters);
 
             return resultList;
@@ -83,7 +84,10 @@ namespace JalriMex.BPM.DataAccess.Common
         {
             CommandBase cmd = CreateCommand(cmdText, parameters);
 
-            return cmd.ExecuteDataTable();
+            DataTable table = cmd.ExecuteDataTable();
+            cmd.Dispose();
+
+            return table;
         }
 
         /// <summary>
@@ -194,9 +198,9 @@ namespace JalriMex.BPM.DataAccess.Common
                             parameter.Size = 200;
                             break;
                         case ParameterDirection.InputOutput:
-                            // InputOutput size is the current value's text length, so a longer
-                            // returned value is truncated; a null value gets 200.
-                            parameter.Size = p.Value == null ? 200 : p.Value.ToString().Length;
+                            // InputOutput size is the current value's text length when longer
+                            // than 200, otherwise 200; a null value gets 200.
+                            parameter.Size = p.Value == null ? 200 : Math.Max(200, p.Value.ToString().Length);
                             break;
                     }
 
