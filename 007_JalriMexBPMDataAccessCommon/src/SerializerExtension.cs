@@ -23,13 +23,11 @@ namespace JalriMex.BPM.DataAccess.Common
         public static T Deserializer<T>(string xml)
         {
             T t = default(T);
-            // Bytes use the system default code page, so characters outside it may not survive the
-            // round trip.
-            byte[] bytes = Encoding.Default.GetBytes(xml);
-            using (MemoryStream ms = new MemoryStream(bytes))
+            // The string is read as text, so no byte encoding is involved.
+            using (StringReader sr = new StringReader(xml))
             {
                 var ser = new XmlSerializer(typeof(T));
-                t = (T)ser.Deserialize(ms);
+                t = (T)ser.Deserialize(sr);
             }
             return t;
         }
@@ -253,7 +251,7 @@ namespace JalriMex.BPM.DataAccess.Common
             {
                 var enumType = value.GetType();
                 var enumInfo = enumType.GetField(value.ToString());
-                var enumAttr = (XmlEnumAttribute)Attribute.GetCustomAttribute(enumInfo, typeof(XmlEnumAttribute));
+                var enumAttr = enumInfo == null ? null : (XmlEnumAttribute)Attribute.GetCustomAttribute(enumInfo, typeof(XmlEnumAttribute));
                 if (enumAttr != null)
                 {
                     if (notSerializerWhenConditionAttr == null || notSerializerWhenConditionAttr.Condition != enumAttr.Name)
