@@ -220,9 +220,9 @@ namespace JalriMex.BPM.ObjectManager
                         new DefaultParameter(){Name="@EmployeeName",Value=employeeName,Direction=Direction.Output},
                     };
             DatabaseService.ExecuteNonQuery("P1ExternalUserGet", paras);
-            userId = paras[2].Value.ToString();
-            employeeName = paras[3].Value.ToString();
-            if (userId != null && employeeName != null)
+            userId = Convert.ToString(paras[2].Value);
+            employeeName = Convert.ToString(paras[3].Value);
+            if (!string.IsNullOrEmpty(userId) && !string.IsNullOrEmpty(employeeName))
                 return userId +","+employeeName;
             else
                 return null;

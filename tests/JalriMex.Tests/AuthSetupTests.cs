@@ -151,6 +151,7 @@ namespace JalriMex.Tests
             // 009's save and lookup (through BPMService) take the same procedures: the user's mapping of the type changes.
             Assert.True(BPMManager.Manager.SaveUserMapping(new[] { new CYUserORM { UserID = "t25-u", UserMappingTypeID = Domain, MappingUserID = @"T25\li" } }));
             Assert.Equal("t25-u,张t25", BPMManager.Manager.GetUserCodeBYExternalUserCode(@"T25\li", "Domain"));
+            Assert.Null(BPMManager.Manager.GetUserCodeBYExternalUserCode(@"T25\nobody", "Domain"));
             Assert.Equal(new[] { @"T25\li" }, m.GetUserMapping("t25-u", "Domain").Select(x => x.MappingUserID));
 
             // A mapping without an outside user is removed; so is the OA user's with the OA user.
