@@ -185,7 +185,13 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
 
                                 MessageBoxHelper.ShowInfoMessage("保存成功！");
                             }
-                            catch (Exception ex) { throw ex; }
+                            catch (Exception ex)
+                            {
+                                Dispatcher.Invoke(new Action(() =>
+                                {
+                                    MessageBox.Show(view, ex.Message, "提示");
+                                }));
+                            }
                             finally
                             {
                                 // The finally block clears the busy state whether the save
@@ -242,7 +248,13 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
 
                                 MessageBoxHelper.ShowInfoMessage("发布成功！");
                             }
-                            catch (Exception ex) { throw ex; }
+                            catch (Exception ex)
+                            {
+                                Dispatcher.Invoke(new Action(() =>
+                                {
+                                    MessageBox.Show(view, ex.Message, "提示");
+                                }));
+                            }
                             finally
                             {
                                 IsBusy = false;
@@ -707,6 +719,10 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
                         {
                             designer.Text = wftpl.WFTemplateData;
                             designer.Load();
+                        }
+                        else
+                        {
+                            designer.Load(new ActivityBuilder());
                         }
 
                         undoEngine = designer.Context.Services.GetService<UndoEngine>();
