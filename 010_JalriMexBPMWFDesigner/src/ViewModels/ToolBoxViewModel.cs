@@ -75,7 +75,7 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
 
                     category.Tools.Add(toolItem);
                 }
-                toolBox.Categories.Add(category);
+                Dispatcher.Invoke(new Action(()=> toolBox.Categories.Add(category)));
             }
 
             // The toolbox becomes visible only after every category has loaded; any exception
