@@ -336,9 +336,17 @@ namespace JalriMex.BPM.WFDesigner.ViewModels
                 }
                 catch (Exception e)
                 {
-                    // This rethrows inside a task that nobody waits on, so a load failure never
-                    // reaches the user.
-                    throw e;
+                    // A load failure is shown to the user; if nothing was loaded yet, an empty
+                    // list is kept so the view is never null.
+                    Dispatcher.Invoke(new Action(() =>
+                    {
+                        if (WFTemplateListView == null)
+                        {
+                            wfTemplateList = new List<WFTemplateModel>();
+                            WFTemplateListView = new ListCollectionView(wfTemplateList);
+                        }
+                        MessageBox.Show(Application.Current.MainWindow, e.Message, "提示", MessageBoxButton.OK, MessageBoxImage.Hand);
+                    }));
                 }
                 finally
                 {
