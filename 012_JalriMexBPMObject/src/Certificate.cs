@@ -72,8 +72,8 @@ namespace JalriMex.BPMObject
         [IgnoreDataMember]
         public String VchDateX
         {
-            // Get-only, so XmlSerializer can emit the VchDate element but never reads it back. An
-            // XML round trip therefore loses the voucher date.
+            // The setter reads back the same format, so XmlSerializer both writes and reads the
+            // VchDate element.
             get
             {
                 // Fixed 24-hour format, for example 2015-03-07 14:05:09. The format uses the
@@ -83,6 +83,13 @@ namespace JalriMex.BPMObject
                 // An empty element stands for null, so readers must treat an empty VchDate as no
                 // date.
                 return String.Empty;
+            }
+            set
+            {
+                if (String.IsNullOrEmpty(value))
+                    vchDate = null;
+                else
+                    vchDate = DateTime.ParseExact(value, "yyyy-MM-dd HH:mm:ss", null);
             }
         }
         /// <summary>
