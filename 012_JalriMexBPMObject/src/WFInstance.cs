@@ -252,8 +252,7 @@ namespace JalriMex.BPMObject
             }
         }
         /// <summary>
-        /// Read-only, so XmlSerializer can write SuspendDT but never reads it back; after XML
-        /// deserialization SuspendDT stays null.
+        /// Same format and parse rules as StartDTX; unparsable text leaves SuspendDT as it was.
         /// </summary>
         [XmlElement("SuspendDT")]
         [IgnoreDataMember]
@@ -266,6 +265,14 @@ namespace JalriMex.BPMObject
                     return suspendDT.Value.ToString("yyyy-MM-dd HH:mm:ss");
                 }
                 return string.Empty;
+            }
+            set
+            {
+                DateTime v;
+                if (DateTime.TryParse(value, out v))
+                {
+                    this.suspendDT = v;
+                }
             }
         }
 
