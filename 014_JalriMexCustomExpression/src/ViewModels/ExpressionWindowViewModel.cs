@@ -453,8 +453,8 @@ namespace JalriMex.CustomExpression.ViewModels
                         int count = ExpressionList.Count;
                         int index = ExpressionList.IndexOf(item);
                         // The last rule cannot move down. An item not in the list gives -1, which
-                        // passes this check.
-                        if (index < (count - 1))
+                        // this check rejects.
+                        if (index >= 0 && index < (count - 1))
                         {
                             // Orders are set before the move so the Insert can use the item's new
                             // ListOrder as its target index.
@@ -479,6 +479,8 @@ namespace JalriMex.CustomExpression.ViewModels
             BusyText = "获取表达式...";
             Task.Factory.StartNew(() =>
             {
+              try
+              {
                 // Rules are sorted by their stored ListOrder so list position and ListOrder agree
                 // from the start.
                 var expressions = BPMManager.Manager.GetWFRouteExpressions(taskId).OrderBy(f=>f.ListOrder).ToList();
@@ -496,9 +498,17 @@ namespace JalriMex.CustomExpression.ViewModels
                             FormItems.Add(item);
                         }
                     }));
+              }
+              catch (Exception ex)
+              {
+                  MessageBox.Show(ex.Message);
+              }
+              finally
+              {
                 // Clears the busy state after the Invoke call has returned.
                 IsBusy = false;
                 BusyText = string.Empty;
+              }
             });
         }
 
