@@ -57,7 +57,7 @@ namespace JalriMex.DraviTec
             // count is set to 0 first so the out parameter has a value before the remote call
             // runs.
             count = 0;
-            int count1;
+            int count1 = 0;
             // Lambdas cannot capture out parameters, so the service writes the total into the
             // local count1, which is copied to count after the call.
             List<WFTaskInstanceExt> result = this.ExecuteGenericQuery<IBPMService, List<WFTaskInstanceExt>>(client => client.GetWFTasksExtByWhere(userId, pageSize, pageRow, orderField, orderType, strWhere, out count1).ToList());
@@ -90,7 +90,7 @@ namespace JalriMex.DraviTec
             // Same out-parameter relay as GetWFTasksByWhere: the total goes to count1 inside the
             // lambda and is copied to count afterwards.
             count = 0;
-            int count1;
+            int count1 = 0;
             // keyWords is passed alongside strWhere, so both filters reach the service together.
             List<WFTaskInstanceExt> result = this.ExecuteGenericQuery<IBPMService, List<WFTaskInstanceExt>>(client => client.GetWFTasksByKeywords(userId, pageSize, pageRow, orderField, orderType, strWhere, keyWords, out count1).ToList());
             count = count1;
