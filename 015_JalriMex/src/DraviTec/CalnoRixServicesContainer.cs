@@ -67,8 +67,9 @@ namespace JalriMex.DraviTec
                             // The parent is set up first, so the general registry always exists
                             // before the authorization one. Both are guarded by the same lock
                             // object, and Monitor allows the nested entry.
-                            authServiceContainer = new CalnoRixServicesContainer(GeneralServiceContainer);
-                            authServiceContainer.AddService(typeof(IAuthorizationWrapperManager), AuthorizationWrapperManager.Manager);
+                            CalnoRixServicesContainer container = new CalnoRixServicesContainer(GeneralServiceContainer);
+                            container.AddService(typeof(IAuthorizationWrapperManager), AuthorizationWrapperManager.Manager);
+                            authServiceContainer = container;
                         }
                     }
                 }
