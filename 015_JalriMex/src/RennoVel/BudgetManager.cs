@@ -180,7 +180,7 @@ namespace JalriMex.RennoVel
         {
             var objs = Service.Utility.ChannelPoolWrapper<ApplicationServices.IBPMService>.Using("BPMService", 3, item => item.GetBudgeAdjustmentQuery(year, budgeIndicator, deptId), new Service.Utility.ExceptionHit<Service.Utility.CYSqlFault>());
 
-            var results = objs.Select(d => new BudgetAdjustmentQueryWrapper(d));
+            var results = objs.Select(d => new BudgetAdjustmentQueryWrapper(d)).ToList();
             // The adjustment query rows are cached and announced like any other object before they
             // are returned.
             UpdateCache(results);
@@ -195,7 +195,7 @@ namespace JalriMex.RennoVel
         {
             var objs = Service.Utility.ChannelPoolWrapper<ApplicationServices.IBPMService>.Using("BPMService", 3, item => item.GetBudgetIndicatorByOrgId(orgId), new Service.Utility.ExceptionHit<Service.Utility.CYSqlFault>());
 
-            var results = objs.Select(d => new BudgeIndicatorWrapper(d));
+            var results = objs.Select(d => new BudgeIndicatorWrapper(d)).ToList();
             UpdateCache(results);
             return results;
         }
@@ -209,7 +209,7 @@ namespace JalriMex.RennoVel
         {
             var objs = Service.Utility.ChannelPoolWrapper<ApplicationServices.IBPMService>.Using("BPMService", 3, item => item.GetBudgetIndicatorByPBudgetIndicator(pBudgetIndicator), new Service.Utility.ExceptionHit<Service.Utility.CYSqlFault>());
 
-            var results = objs.Select(d => new BudgeIndicatorWrapper(d));
+            var results = objs.Select(d => new BudgeIndicatorWrapper(d)).ToList();
             UpdateCache(results);
             return results;
         }
@@ -238,7 +238,7 @@ namespace JalriMex.RennoVel
             var objs = Service.Utility.ChannelPoolWrapper<ApplicationServices.IBPMService>.Using("BPMService", 3, item => item.GetBudgetValueByDeptIDWFTaskInstanceId(wfTaskInstanceId, deptId), new Service.Utility.ExceptionHit<Service.Utility.CYSqlFault>());
             // Each returned item is wrapped, then pushed through UpdateCache so listeners are told
             // about new and changed values.
-            var results = objs.Select(d => new BudgeValueWrapper(d));
+            var results = objs.Select(d => new BudgeValueWrapper(d)).ToList();
             UpdateCache(results);
             return results;
 
@@ -251,7 +251,7 @@ namespace JalriMex.RennoVel
         public IEnumerable<BudgeTaskWrapper> GetBudgetTaskByWFTaskInstanceId(string wfTaskInstanceId)
         {
             var objs = Service.Utility.ChannelPoolWrapper<ApplicationServices.IBPMService>.Using("BPMService", 3, item => item.GetBudgetTaskByWFTaskInstanceId(wfTaskInstanceId), new Service.Utility.ExceptionHit<Service.Utility.CYSqlFault>());
-            var results = objs.Select(d => new BudgeTaskWrapper(d));
+            var results = objs.Select(d => new BudgeTaskWrapper(d)).ToList();
             UpdateCache(results);
             return results;
 
@@ -284,7 +284,7 @@ namespace JalriMex.RennoVel
             // latest workflow version for the given instance.
             var objs = Service.Utility.ChannelPoolWrapper<ApplicationServices.IBPMService>.Using("BPMService", 3, c => c.GetBudgetSummaryValue(wfInstanceId), new Service.Utility.ExceptionHit<Service.Utility.CYSqlFault>());
 
-            var results = objs.Select(d => new BudgeValueWrapper(d));
+            var results = objs.Select(d => new BudgeValueWrapper(d)).ToList();
             UpdateCache(results);
             return results;
         }
@@ -299,7 +299,7 @@ namespace JalriMex.RennoVel
         {
             var objs = Service.Utility.ChannelPoolWrapper<ApplicationServices.IBPMService>.Using("BPMService", 3, c => c.GetBudgetValueByWFInstanceIDAndBudgetIndicatorID(wfInstanceId, budgetIndicatorID), new Service.Utility.ExceptionHit<Service.Utility.CYSqlFault>());
 
-            var results = objs.Select(d => new BudgeValueWrapper(d));
+            var results = objs.Select(d => new BudgeValueWrapper(d)).ToList();
             UpdateCache(results);
             return results;
 
