@@ -386,11 +386,10 @@ namespace JalriMex.RennoVel
                 channel => channel.GetContractByWFInstanceID(wfInstanceId),
                 new ExceptionHit<CYSqlFault>()
                 );
-            // The Select is lazy: every enumeration of resultWrapper builds new ContractWrapper
-            // instances. UpdateCache enumerates it twice and the caller may enumerate it again, so
-            // the objects cached, those announced, and those returned need not be the same
+            // The wrappers are built once into a list. UpdateCache enumerates it twice and the
+            // caller may enumerate it again, and all of them see the same ContractWrapper
             // instances.
-            var resultWrapper = result.Select(d => new JalriMex.BPMObjectWrapper.ContractWrapper(d));
+            var resultWrapper = result.Select(d => new JalriMex.BPMObjectWrapper.ContractWrapper(d)).ToList();
             this.UpdateCache(resultWrapper);
             return resultWrapper;
         }
