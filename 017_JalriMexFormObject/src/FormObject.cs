@@ -574,7 +574,11 @@ namespace JalriMex.FormObject
         /// 标记数据是否有下级指标
         /// </summary>
         [DataMember]
-        public bool IsLowest { get; set; }
+        public new bool IsLowest
+        {
+            get { return base.IsLowest; }
+            set { base.IsLowest = value; }
+        }
 
         [DataMember]
         public string BudgeDuty { get; set; }
