@@ -112,14 +112,14 @@ namespace JalriMex.FormObject
         /// integer casts agree.
         /// </summary>
         [XmlEnum("0")]
-        [DataMember]
+        [EnumMember]
         Card = 0,   //卡片
         /// <summary>
         /// XmlSerializer writes this as "1". The same digit is the underlying value, so a row that
         /// stores 1 maps back to Table.
         /// </summary>
         [XmlEnum("1")]
-        [DataMember]
+        [EnumMember]
         Table =1,    //明细表->字段加减乘除运算(拟定不处理)
     }
     /// <summary>
