@@ -153,8 +153,13 @@ namespace JalriMex.Presentation.Controls
             // unchanged or false.
             set
             {
+                bool previous = this.isSelect;
                 this.isSelect = value;
                 this.changeSelectButton(this.isSelect);
+                if (this.cancelSelect)
+                {
+                    this.isSelect = previous;
+                }
             }
         }
         protected override void OnMouseEnter(EventArgs e)
