@@ -79,16 +79,16 @@ namespace JalriMex.Presentation.Controls
 					if (value)
 					{
 						isChecked = true;
-						OnChecked(null, EventArgs.Empty);
+						OnChecked(this, EventArgs.Empty);
 					}
 					else
 					{
 						CancelEventArgs e = new CancelEventArgs();
-						OnBeforeUnCheck(null, e);
+						OnBeforeUnCheck(this, e);
 						if (!e.Cancel)
 						{
 							isChecked = false;
-							OnUnChecked(null, EventArgs.Empty);
+							OnUnChecked(this, EventArgs.Empty);
 						}
 					}
 					this.Invalidate();
@@ -249,7 +249,7 @@ namespace JalriMex.Presentation.Controls
 			if (this.ClientRectangle.Contains(mevent.X, mevent.Y))
 			{
 				mouseType = MouseActionType.Hover;
-				if (this.Checkable)
+				if (this.Checkable && mevent.Button == MouseButtons.Left)
 				{
 					if (!isChecked)
 					{
