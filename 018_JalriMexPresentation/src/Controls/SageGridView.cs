@@ -621,6 +621,7 @@ namespace JalriMex.Presentation.Controls
 	    {
 		e.Column.MinimumWidth = 30;
 	    }
+	    base.OnColumnAdded(e);
 	}
 
         protected override void OnRowHeightInfoNeeded(DataGridViewRowHeightInfoNeededEventArgs e)
@@ -828,7 +829,7 @@ namespace JalriMex.Presentation.Controls
                         else
                         {
                             row++;
-                            nextColumn = this.Columns.GetNextColumn(this.Columns[0],
+                            nextColumn = this.Columns.GetFirstColumn(
                                 DataGridViewElementStates.Visible, DataGridViewElementStates.ReadOnly);
                         }
                     }
