@@ -197,9 +197,21 @@ namespace JalriMex.Presentation
             // mid-enumeration.
             if (!isDisposing)
             {
-                // Removal uses the runtime type, so it only matches when that equals the type the
-                // instance was registered under.
-                objects.Remove(sender.GetType());
+                // Removal looks up the key the instance was registered under, which may be a base
+                // type rather than its runtime type.
+                Type key = null;
+                foreach (var pair in objects)
+                {
+                    if (ReferenceEquals(pair.Value, sender))
+                    {
+                        key = pair.Key;
+                        break;
+                    }
+                }
+                if (key != null)
+                {
+                    objects.Remove(key);
+                }
             }
         }
 
