@@ -39,11 +39,11 @@ namespace JalriMex.ReportObject
         /// <param name="c"></param>
         public FieldJion(EMField l, EMField r, EMCompareMode c)
         {
-            // The EMField pair is set, but _IsEMField is never set to true here, so IsEMField
-            // still returns false.
+            // The EMField pair is set and _IsEMField is set to true, so IsEMField returns true.
             CompareMode = c;
             LeftField_EM = l;
             RigthField_EM = r;
+            _IsEMField = true;
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace JalriMex.ReportObject
         /// </summary>
         public bool IsEMField
         {
-            // Read-only, backed by a field that the shown code only ever sets to false.
+            // Read-only, backed by a field that only the EMField constructor sets to true.
             get { return _IsEMField; }
         }
 
