@@ -98,6 +98,10 @@ namespace JalriMex.Service.Utility
 
         private static Configuration GetDefaultConfiguration(Assembly assembly)
         {
+            if (assembly.IsDynamic)
+            {
+                return GetDefaultConfiguration(AppDomain.CurrentDomain.BaseDirectory);
+            }
             Uri codebase = new Uri(assembly.CodeBase);
             return GetDefaultConfiguration(Path.GetDirectoryName(codebase.LocalPath));
         }
