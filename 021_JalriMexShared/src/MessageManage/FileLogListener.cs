@@ -149,6 +149,7 @@ namespace JalriMex.Shared.MessageManage
                         // lost rather than retried.
                         reportCache.Close();
                         reportCache = null;
+                        Writer = null;
                     }
                 }
             }
