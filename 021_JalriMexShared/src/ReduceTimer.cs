@@ -195,6 +195,7 @@ namespace JalriMex.Shared
             private void Invoke()
             {
                 ICallback cb;
+                bool remove = false;
                 //1.禁止其他线程刷新
                 lock (syncObject)
                 {
@@ -211,12 +212,13 @@ namespace JalriMex.Shared
                     else
                     {
                         //4.执行后复位计时器
-                        Remove();
+                        remove = true;
                     }
 
                     // Wakes one Update call waiting for the block to lift.
                     Monitor.Pulse(syncObject);
                 }
+                if (remove) Remove();
                 // The callback runs outside the lock, and its exceptions are swallowed so the
                 // timer thread does not crash.
                 try
