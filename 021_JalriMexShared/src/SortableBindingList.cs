@@ -52,10 +52,9 @@ namespace JalriMex.Shared
                         bool isUnordered = Comparer.Default.Compare(value1, value2) > 0;
                         if (SortDirectionCore == ListSortDirection.Descending)
                         {
-                            // Flipping the ascending test also flags equal neighbours as out of
-                            // order, so a descending list holding equal keys reports as not
-                            // sorted.
-                            isUnordered = !isUnordered;
+                            // A descending pair is out of order only when the first value is
+                            // smaller; equal neighbours are in order.
+                            isUnordered = Comparer.Default.Compare(value1, value2) < 0;
                         }
 
                         if (isUnordered)
@@ -123,6 +122,7 @@ namespace JalriMex.Shared
                         return result;
                     }
                 });
+                OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
             }
         }
 
