@@ -207,7 +207,7 @@ namespace JalriMex.Shared
                 {
                     autoEvent.WaitOne();
                 }
-                backFunction(e.Argument);
+                e.Result = backFunction(e.Argument);
             }
         }
         #endregion

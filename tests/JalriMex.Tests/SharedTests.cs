@@ -84,6 +84,8 @@ namespace JalriMex.Tests
             string shown = null;
             bool cancelled = false;
             Exception error = null;
+            object result = null;
+            EventHandler<RunWorkerCompletedEventArgs> onCompleted = (s, e) => result = e.Result;
             Action<string> onMessage = reported.Add;
             runner.MessageReported += onMessage;
             Thread ui = new Thread(() =>
@@ -106,11 +108,15 @@ namespace JalriMex.Tests
                 }, true, true);
                 runner.RunAction(() => { throw new InvalidOperationException("失败"); }, false, true);
                 error = runner.LastError;
+                runner.RunWorkerCompleted += onCompleted;
+                runner.RunFunction(x => (int)x * 2, 21, false, true);
             });
             ui.IsBackground = true;
             ui.Start();
             bool ended = ui.Join(TimeSpan.FromSeconds(30));
             runner.MessageReported -= onMessage;
+            Assert.True(SpinWait.SpinUntil(() => result != null, 5000));
+            runner.RunWorkerCompleted -= onCompleted;
             WindowsFormsSynchronizationContext.AutoInstall = true;
 
             Assert.True(ended);
@@ -119,6 +125,7 @@ namespace JalriMex.Tests
             Assert.Equal(new[] { "第一步完成" }, reported);
             Assert.True(cancelled);
             Assert.Equal("失败", error.Message);
+            Assert.Equal(42, result);
             Assert.Empty(Application.OpenForms.OfType<ProgressForm>());
         }
 
