@@ -101,7 +101,7 @@ namespace JalriMex.ERP.Utility
         public static readonly string MircoThService_AddTh = "/MircoThService/AddTh";
         public static readonly string MircoThService_EditTh = "/MircoThService/EditTh";
         public static readonly string MircoThService_DelTh = "/MircoThService/DelTh";
-        public static readonly string MircoThService_StopTh = "/MircoThService/CopyTh";
+        public static readonly string MircoThService_StopTh = "/MircoThService/StopTh";
         public static readonly string MircoThService_ShTh = "/MircoThService/ShTh";
 
         public static readonly string BusinessService_AddSaleOrder = "/BusinessService/AddSaleOrder";
