@@ -13,8 +13,8 @@ namespace JalriMex.ERP.Utility
         /// <returns></returns>
         public static bool IsNumeric(string value)
         {
-            // Every part of the pattern is optional, so "", "+", "." and "-1.5" all match.
-            return Regex.IsMatch(value, @"^[+-]?\d*[.]?\d*$");
+            // At least one digit is required, so "-1.5", "1." and ".5" match but "", "+" and "." do not.
+            return Regex.IsMatch(value, @"^[+-]?(\d+[.]?\d*|[.]\d+)$");
         }
 
         /// <summary>
