@@ -83,7 +83,7 @@ namespace JalriMex.ERP.Utility
         {
             if (flag)
                 return Digit(value, lenght);
-            string s = string.Empty;
+            string s = "1";
             if (lenght > 0)
             {
                 s = "1" + "0".PadRight(lenght, '0');
@@ -111,12 +111,10 @@ namespace JalriMex.ERP.Utility
             }
             else if (moling == 3)
             {
-                string temp = value.ToString();
-                // Mode 3 assumes a string with exactly two decimals: "12.56" keeps "12", and the
+                // Mode 3 keeps the integer part: 12.56 keeps 12, and the
                 // tenths digit 5 rounds it up to 13.
-                decimal.TryParse(temp.Substring(0, temp.Length - 3), out value);
-                decimal flag;
-                decimal.TryParse(temp.Substring(temp.Length - 2, 1), out flag);
+                decimal flag = Math.Truncate(Math.Abs(value - Math.Truncate(value)) * 10);
+                value = Math.Truncate(value);
                 if (flag >= 5)
                 {
                     value += 1;
@@ -129,10 +127,8 @@ namespace JalriMex.ERP.Utility
             }
             else if (moling == 5)
             {
-                string temp = value.ToString();
-                // Mode 5 drops the last three characters, so "12.56" becomes 12 with no rounding;
-                // a string shorter than three characters throws.
-                decimal.TryParse(temp.Substring(0, temp.Length - 3), out value);
+                // Mode 5 drops the fractional part, so 12.56 becomes 12 with no rounding.
+                value = Math.Truncate(value);
             }
 
             return value;
