@@ -26,9 +26,9 @@ namespace JalriMex.ERP.Utility
             MemoryStream mem;
             using (FileStream fs = new FileStream(fileName, System.IO.FileMode.Open))
             {
-                // The MemoryStream is disposed on return, so callers can still call ToArray on it
-                // but cannot read or seek it.
-                using (mem = new MemoryStream())
+                // The MemoryStream stays open and is rewound on return, so callers can read, seek
+                // or call ToArray on it.
+                mem = new MemoryStream();
                 {
                     byte[] buffer = new byte[4096];
                     int read;
@@ -38,6 +38,7 @@ namespace JalriMex.ERP.Utility
                     }
                 }
             }
+            mem.Position = 0;
             return mem;
         }
 
