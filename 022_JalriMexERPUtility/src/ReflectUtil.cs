@@ -29,7 +29,7 @@ namespace JalriMex.ERP.Utility
 
                 if (attributes != null && attributes.Length > 0)
                 {
-                    foreach (PropertyAttribute attr in attributes)
+                    foreach (PropertyAttribute attr in attributes.OfType<PropertyAttribute>())
                     {
                         if (!string.IsNullOrEmpty(attr.Name) && attr.Import)
                         {
@@ -57,7 +57,7 @@ namespace JalriMex.ERP.Utility
 
                 if (attributes != null && attributes.Length > 0)
                 {
-                    foreach (PropertyAttribute attr in attributes)
+                    foreach (PropertyAttribute attr in attributes.OfType<PropertyAttribute>())
                     {
                         if (!string.IsNullOrEmpty(attr.Name))
                         {
