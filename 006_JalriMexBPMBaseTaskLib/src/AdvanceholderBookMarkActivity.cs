@@ -316,9 +316,9 @@ namespace JalriMex.BPM.Base.TaskLib
                                 }
                             }
 
-                            // The submitting task is marked Completed here, and TaskCompleted runs
-                            // again at the end of this method for the same submit data.
+                            // The submitting task is marked Completed here, and the method returns.
                             TaskCompleted(context, submitData);
+                            return;
                         }
 
                         // Carbon-copy recipients follow the same pattern as added signers, but
@@ -361,6 +361,7 @@ namespace JalriMex.BPM.Base.TaskLib
                             }
 
                             TaskCompleted(context, submitData);
+                            return;
                         }
 
                     }
@@ -414,8 +415,8 @@ namespace JalriMex.BPM.Base.TaskLib
         }
 
         /// <summary>
-        /// The update carries only the id and the Terminated status, taken from the TaskID output,
-        /// which is bound to ParentWFtaskInstanceID by default.
+        /// The update carries only the id and the Terminated status. The id is that of the waiting
+        /// task stored under this activity's bookmark, else the TaskID output.
         /// </summary>
         private void TaskCancel(NativeActivityContext context)
         {
@@ -425,7 +426,9 @@ namespace JalriMex.BPM.Base.TaskLib
                 {
                     WFTaskInstance completedTask = new WFTaskInstance();
                     var parm = new List<WFTaskInstance>();
-                    completedTask.WFTaskInstanceID = context.GetValue(TaskID);
+                    string bookMark = context.GetValue(BookMark);
+                    WFTaskInstance waitingTask = BPMObjectManager.ManagerInstance().GetWFTasksByWFInstanceId(context.WorkflowInstanceId.ToString()).FirstOrDefault(s => s.BookMark == bookMark && s.WFTaskInstanceStatus == EnumWFStatus.等待);
+                    completedTask.WFTaskInstanceID = waitingTask != null ? waitingTask.WFTaskInstanceID : context.GetValue(TaskID);
                     completedTask.WFTaskInstanceStatus = EnumWFStatus.取消;
                     parm.Add(completedTask);
                     BPMObjectManager.ManagerInstance().UpdateWFTasks(parm);
