@@ -127,10 +127,9 @@ namespace JalriMex.DraviTec
             var tempobj = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3, client => client.GetExosystemUsers(type, pId)
                 , new ExceptionHit<CYSqlFault>());
 
-            // Select is deferred here. The sequence passed to UpdateCache and the one returned are
-            // the same lazy query, so each enumeration constructs fresh CYExosystemUserWrapper
-            // instances rather than reusing the ones seen by the cache.
-            var result = tempobj.Select(d => new CYExosystemUserWrapper(d));
+            // The wrappers are built once into a list, so the cache and the caller see the same
+            // CYExosystemUserWrapper instances.
+            var result = tempobj.Select(d => new CYExosystemUserWrapper(d)).ToList();
 
             UpdateCache(result); return result;
         }
@@ -152,8 +151,8 @@ namespace JalriMex.DraviTec
         {
             var tempobj = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3, client => client.GetUserMappingTree(pId, code)
                 , new ExceptionHit<CYSqlFault>());
-            // Deferred in the same way, so each enumeration of the result creates new wrappers.
-            var result = tempobj.Select(d => new CYUserMappingWrapper(d));
+            // Built once in the same way, so every enumeration of the result sees the same wrappers.
+            var result = tempobj.Select(d => new CYUserMappingWrapper(d)).ToList();
 
             UpdateCache(result); return result;
         }
@@ -174,7 +173,7 @@ namespace JalriMex.DraviTec
 
             // These wrappers exist only to feed UpdateCache. The method returns the raw service
             // objects in tempobj, not the wrappers.
-            var result = tempobj.Select(d => new CYUserMappingWrapper(d));
+            var result = tempobj.Select(d => new CYUserMappingWrapper(d)).ToList();
 
             UpdateCache(result);
 
@@ -222,9 +221,8 @@ namespace JalriMex.DraviTec
             var tempobj = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3,
                 client => client.GetResourceByResourceTypeIDEx(resourceTypeId, pid, identityId)
                 , new ExceptionHit<CYSqlFault>());
-            // Deferred projection, so enumerating the returned sequence rebuilds DictItemExWrapper
-            // objects each time.
-            var result = tempobj.Select(d => new DictItemExWrapper(d));
+            // The DictItemExWrapper objects are built once, so the cache and the caller share them.
+            var result = tempobj.Select(d => new DictItemExWrapper(d)).ToList();
 
             UpdateCache(result);
             return result;
@@ -378,11 +376,11 @@ namespace JalriMex.DraviTec
         /// </summary> 
         public IEnumerable<AccOrgWrapper> GetAccOrg(string pId, string keyWords)
         {
-            // Deferred projection; the cache and the caller see separately constructed
+            // The wrappers are built once into a list, so the cache and the caller see the same
             // AccOrgWrapper objects.
             var objs = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3, client => client.GetAccOrg(pId, keyWords)
                 , new ExceptionHit<CYSqlFault>());
-            var result = objs.Select(d => new AccOrgWrapper(d));
+            var result = objs.Select(d => new AccOrgWrapper(d)).ToList();
 
             UpdateCache(result);
 
@@ -394,10 +392,10 @@ namespace JalriMex.DraviTec
         /// </summary> 
         public IEnumerable<AccOrgWrapper> GetAccOrgByOrgId(string orgId)
         {
-            // Same deferred wrapping as GetAccOrg.
+            // Same wrapping as GetAccOrg.
             var objs = ChannelPoolWrapper<IBPMService>.Using("BPMService", 3, client => client.GetAccOrgByOrgId(orgId)
                     , new ExceptionHit<CYSqlFault>());
-            var result = objs.Select(d => new AccOrgWrapper(d));
+            var result = objs.Select(d => new AccOrgWrapper(d)).ToList();
 
             UpdateCache(result);
 

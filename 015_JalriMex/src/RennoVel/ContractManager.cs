@@ -98,8 +98,8 @@ namespace JalriMex.RennoVel
                     this.ChangeService.OnComponentAdded(item);
                 }
             );
-            // This pass enumerates objs again. With a lazy sequence that rebuilds its elements, as
-            // the wrapper queries here pass in, this is a second set of instances.
+            // This pass enumerates objs again. The wrapper queries here pass in a list, so it sees
+            // the same instances as the first pass.
             objs
             .AsParallel()
             .Where(item => Cache.Contains(item))
@@ -409,8 +409,7 @@ namespace JalriMex.RennoVel
         }
 
         /// <summary>
-        /// Wraps the payments and syncs them to the cache. It is lazy in the same way as
-        /// GetContractByWFInstanceID.
+        /// Wraps the payments once, as GetContractByWFInstanceID does, and syncs them to the cache.
         /// </summary>
         public IEnumerable<JalriMex.BPMObjectWrapper.ContractPaymentWrapper> GetContractPaymentByWFInstanceID(string wfInstanceId)
         {
@@ -420,14 +419,13 @@ namespace JalriMex.RennoVel
                 channel => channel.GetContractPaymentByWFInstanceID(wfInstanceId),
                 new ExceptionHit<CYSqlFault>()
                 );
-            var resultWrapper = result.Select(d => new JalriMex.BPMObjectWrapper.ContractPaymentWrapper(d));
+            var resultWrapper = result.Select(d => new JalriMex.BPMObjectWrapper.ContractPaymentWrapper(d)).ToList();
             this.UpdateCache(resultWrapper);
             return resultWrapper;
         }
 
         /// <summary>
-        /// Same pattern for payment items. Each enumeration of the returned sequence builds new
-        /// wrappers.
+        /// Same pattern for payment items: the wrappers are built once into a list.
         /// </summary>
         public IEnumerable<JalriMex.BPMObjectWrapper.ContractPaymentItemWrapper> GetContractPaymentItemByWFInstanceID(string wfInstanceId)
         {
@@ -437,7 +435,7 @@ namespace JalriMex.RennoVel
                 channel => channel.GetContractPaymentItemByWFInstanceID(wfInstanceId),
                 new ExceptionHit<JalriMex.Service.Utility.CYSqlFault>()
                 );
-            var resultWrapper = result.Select(d => new JalriMex.BPMObjectWrapper.ContractPaymentItemWrapper(d));
+            var resultWrapper = result.Select(d => new JalriMex.BPMObjectWrapper.ContractPaymentItemWrapper(d)).ToList();
             this.UpdateCache(resultWrapper);
             return resultWrapper;
         }
