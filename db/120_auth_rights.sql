@@ -1,5 +1,5 @@
--- Rights (claims), identity types and functions with the menu (004 AuthorizationManager .2, .3, .5,
--- .6, .7). A row of CYClaim grants a right (005 RightType) on one resource (Resources) of a resource
+-- Rights (claims), identity types and functions with the menu (004 AuthorizationManager's
+-- UsersEmployeesDuties, RightsAndClaims, BudgetAccountSets, SystemConfigAndOA, ExpensesAndTravel). A row of CYClaim grants a right (005 RightType) on one resource (Resources) of a resource
 -- type (005 ResourceType: its number EnumValue, and the ResourceType row of that number when there is
 -- one) to an identity (005 IdentityType: user 0, duty 1, organisation 2, user's duty 3, task template
 -- 4, workflow template 8); all rows of an identity share its ClaimSetID. A claim as 005 CYClaim shows

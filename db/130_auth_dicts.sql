@@ -1,4 +1,5 @@
--- Dictionaries, resource types and system parameters (004 AuthorizationManager .4, .6, .3; 001's
+-- Dictionaries, resource types and system parameters (004 AuthorizationManager's DictionaryItems,
+-- SystemConfigAndOA, RightsAndClaims; 001's
 -- GetP1GetDictItem). A dictionary sort (CYDictSort) holds its items (CYDictItem) as a tree: PID the
 -- parent, Level from 1, LevelCode three digits per level in ListOrder order among siblings, IsLowest
 -- when no item is under it. An organisation keeps common items of a resource type (CommDictItemSet).

@@ -1,4 +1,5 @@
--- Authorization setup (004 AuthorizationManager .4-.7 and _.cs): financial accounts, budget account
+-- Authorization setup (004 AuthorizationManager's DictionaryItems to
+-- ExpensesAndTravel, and AuthorizationManager_.cs): financial accounts, budget account
 -- sets and their auxiliary accounting (subsidiary) sets, expense item cases and standards, travel forms,
 -- OA servers, OA users and the OA directory, user mapping. XML parameters are the documents of 007's
 -- Utility.Serializer (<root><Element>..</Element>...</root>, enums as numbers, bools true/false); the

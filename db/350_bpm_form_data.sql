@@ -1,5 +1,5 @@
 -- Form instances, their data and attachments; resource types, the resources they name and the item
--- sorts of indicators and budget indicators (009 FormObjectManager and BPMObjectManager.7, 001's
+-- sorts of indicators and budget indicators (009 FormObjectManager and BPMObjectManager.UserMapping, 001's
 -- GetResourceByResourceTypeIDEx, AddToCommonDictItem and GetBudgeIndicatorProc).
 -- FormInstance and FormData stand in db/200_workflow_tables.sql; the other areas' tables that these
 -- procedures read (resource types, dictionaries, claims, form templates, indicators) in their own files.

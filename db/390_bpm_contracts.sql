@@ -1,5 +1,5 @@
 -- Contracts, their items and payments, and the number sequences (009 ContractManagement and
--- BPMObjectManager.5's GenerateContractNumber and GetSequenceNumber).
+-- BPMObjectManager.Vouchers's GenerateContractNumber and GetSequenceNumber).
 -- ContractStatus: 0 entered, 1 released (ReleaseContract). PaidAmount, on a contract and on an item,
 -- is the sum of the payment items against it (their PayableAmount) and what PayMentContractItem
 -- adds; an item's PaymentStatus is 1 once a payment names it.

@@ -1,4 +1,5 @@
--- Organisation and people lookups of 009 BPMObjectManager (.6-.9; 001 calls some of them too), the
+-- Organisation and people lookups of 009 BPMObjectManager (VoucherEntries,
+-- UserMapping, Organizations, SettlementModes; 001 calls some of them too), the
 -- mapping of local users to the users of outside systems, print templates and merged approval.
 -- Organisations are a tree by POrgID; OrgSort is OrgNature's number (0 法人单位, the legal
 -- organisation; 1 职能部门; 2 项目部; 3 责任部门; 4 科室; 9 临时机构). A user's department is the

@@ -1,4 +1,4 @@
--- Vehicles (001 RENREVANService .7/.8, 002's D1Vehicle* models): vehicles, drivers, allotments, mileage
+-- Vehicles (001 RENREVANService.Vehicles and .BudgetSubjects, 002's D1Vehicle* models): vehicles, drivers, allotments, mileage
 -- registrations, disposals, usages and the vehicle reports. Each save is one Utility.Serializer document
 -- (<root><D1Vehicle>..</D1Vehicle>...</root>) run through 007's ExecuteTransaction: a row with a known id
 -- changes, any other is added. Filters come as strings; an empty one means all. VehicleStatus: 0 in

@@ -1,4 +1,5 @@
--- Budget sheets (001 RENREVANService .4-.8, 002's budget models) on the budget tables of
+-- Budget sheets (001 RENREVANService's ObjectModel to
+-- BudgetSubjects, 002's budget models) on the budget tables of
 -- db/370_bpm_budget.sql: budget dimensions and their members, an indicator's dimensions, the beginning
 -- budget of a department and year by period, the budget by dimension members, initial spending, budget
 -- controls, budget owners (duties) and the quota of a form's dimensions.

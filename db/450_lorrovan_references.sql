@@ -1,4 +1,5 @@
--- References (001 RENREVANService.3, .8 and .9): a reference definition (S1Ref_RefDefine) names a
+-- References (001 RENREVANService.FormReferences, .BudgetSubjects and
+-- .ObjectVoucherSettings): a reference definition (S1Ref_RefDefine) names a
 -- table and its id, code, name, full name, parent and order columns, and the columns it may be
 -- filtered by (FilterParameter, a ',' list); a form reference (S1Ref_FormRefMain) puts a definition
 -- (and its detail definition) on a form template's item; its attributes (S1Ref_FormRefAttr) map
