@@ -102,7 +102,7 @@ namespace JalriMex.ApplicationServices
                 // Each user gets a link carrying their own ID. An empty array sends nothing.
                 foreach (string id in user)
                 {
-                    string url = ConfigurationManager.AppSettings["SystemUrl"]+ "?UserID=" + id.ToString();
+                    string url = ConfigurationManager.AppSettings["SystemUrl"]+ "?UserID=" + id;
                     strimMsg = string.Format("您的业务{0}{1}", wfName + "已经办理完成！", url);
 
                     IHttpMsg IMProxy = HMsgProxy();

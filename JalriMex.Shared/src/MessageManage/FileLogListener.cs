@@ -134,7 +134,6 @@ namespace JalriMex.Shared.MessageManage
                             Writer = swe;
                             UnicodeEncoding uniEncoding = new UnicodeEncoding();
                             byte[] bytestream = reportCache.ToArray();
-                            string st = uniEncoding.GetString(bytestream);
                             WriteLine(uniEncoding.GetString(bytestream));
                             Flush();
                         }
