@@ -363,9 +363,8 @@ namespace JalriMex.DraviTec
         /// <returns></returns>
         public List<UserBisType> GetUserBisType(string userId, string dutyId, string orgId)
         {
-            // User, duty and organisation ids go to the service in the order given in its method
-            // name, which differs from this method's parameter order, so the arguments are
-            // reordered here.
+            // User, duty and organisation ids go to the service in its parameter order, which is
+            // also this method's, although its name lists the organisation before the duty.
             return _ChannelBPM.Use(client => (client.GetUserBisTypeByUserIDAndOrgIDAndDutyID(userId, dutyId, orgId)).ToList());
         }
 
