@@ -59,5 +59,13 @@ namespace JalriMex.BPM.Base.TaskLib
 
             return returnValue;
         }
+
+        /// <summary>
+        /// The instance's task that waits under the bookmark, or null.
+        /// </summary>
+        internal static WFTaskInstance GetWaitingTask(string wfInstanceID, string bookMark)
+        {
+            return BPMObjectManager.ManagerInstance().GetWFTasksByWFInstanceId(wfInstanceID).FirstOrDefault(s => s.BookMark == bookMark && s.WFTaskInstanceStatus == EnumWFStatus.等待);
+        }
     }
 }

@@ -426,8 +426,7 @@ namespace JalriMex.BPM.Base.TaskLib
                 {
                     WFTaskInstance completedTask = new WFTaskInstance();
                     var parm = new List<WFTaskInstance>();
-                    string bookMark = context.GetValue(BookMark);
-                    WFTaskInstance waitingTask = BPMObjectManager.ManagerInstance().GetWFTasksByWFInstanceId(context.WorkflowInstanceId.ToString()).FirstOrDefault(s => s.BookMark == bookMark && s.WFTaskInstanceStatus == EnumWFStatus.等待);
+                    WFTaskInstance waitingTask = ActivityCommon.GetWaitingTask(context.WorkflowInstanceId.ToString(), context.GetValue(BookMark));
                     completedTask.WFTaskInstanceID = waitingTask != null ? waitingTask.WFTaskInstanceID : context.GetValue(TaskID);
                     completedTask.WFTaskInstanceStatus = EnumWFStatus.取消;
                     parm.Add(completedTask);

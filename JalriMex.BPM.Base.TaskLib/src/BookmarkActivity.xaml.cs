@@ -571,8 +571,7 @@ namespace JalriMex.BPM.Base.TaskLib
                     List<JalriMex.BPMObject.WFTaskInstance> list = new List<WFTaskInstance>();
                     // The cancel record carries only an ID and status. The ID is that of the
                     // waiting task stored under this activity's bookmark, else the TaskID argument.
-                    string bookMark = context.GetValue<string>(BookMark);
-                    WFTaskInstance waitingTask = BPMObjectManager.ManagerInstance().GetWFTasksByWFInstanceId(context.WorkflowInstanceId.ToString()).FirstOrDefault(s => s.BookMark == bookMark && s.WFTaskInstanceStatus == EnumWFStatus.等待);
+                    WFTaskInstance waitingTask = ActivityCommon.GetWaitingTask(context.WorkflowInstanceId.ToString(), context.GetValue<string>(BookMark));
                     TaskInstance.WFTaskInstanceID = waitingTask != null ? waitingTask.WFTaskInstanceID : context.GetValue<string>(TaskID);
                     TaskInstance.WFTaskInstanceStatus = EnumWFStatus.取消;
                     list.Add(TaskInstance);
