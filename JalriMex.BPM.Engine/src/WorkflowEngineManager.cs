@@ -394,8 +394,9 @@ namespace JalriMex.BPM.Engine
                     AutoResetEvent waitHandler = new AutoResetEvent(false);
                     // This replaces the Unloaded handler that GetWorkflowApplication attached, so
                     // this run writes no "unloaded" entry to runInfo. The handler only signals the
-                    // wait on line 385.
+                    // wait below; an aborted run, which never unloads, signals it too.
                     instance.Unloaded = (WorkflowApplicationEventArgs) => { waitHandler.Set(); };
+                    instance.Aborted = (e) => { WorkflowAborted(e); waitHandler.Set(); };
                     //流程重启的实例Guid
                     string wFInstanceID = instance.Id.ToString();
                     //得到完成后的工作任务中是否有Step节点任务
@@ -426,8 +427,8 @@ namespace JalriMex.BPM.Engine
                     }                  
 
                     instance.Run();
-                    // This blocks the calling thread until the Unloaded handler set on line 360
-                    // fires. The workflow unloads when it goes persistable-idle, because
+                    // This blocks the calling thread until the Unloaded (or Aborted) handler set
+                    // above fires. The workflow unloads when it goes persistable-idle, because
                     // WorkflowPersistableIdle returns Unload. The tasks created by that first run
                     // are only read after that point.
                     waitHandler.WaitOne();
@@ -443,12 +444,17 @@ namespace JalriMex.BPM.Engine
 		            }
                     // The new pending task must match the submitter's org, duty and task template.
                     // Its id and instance id then replace the old ones in submitData, so the
-                    // resubmission on line 403 targets the restarted instance.
+                    // resubmission below targets the restarted instance. Without such a task
+                    // there is nothing to resubmit, and the submission fails.
                     WFTaskInstance DutyPassInstance = taskInstList.Find(s => s.OrgID == submitData.SubmitStatus.OrgID && s.DutyID == submitData.SubmitStatus.DutyID && s.WFTaskTemplateID == submitData.SubmitStatus.TaskTemplateID);
                     if (DutyPassInstance != null)
                     {
                         submitData.SubmitStatus.TaskInstanceID = DutyPassInstance.WFTaskInstanceID;
                         submitData.SubmitStatus.WFInstanceID =DutyPassInstance.WFInstanceID;
+                    }
+                    else
+                    {
+                        return false;
                     }
 
                     bool b = submitWorkflow(tempStatus.WFLoadXaml, Guid.Parse(wFInstanceID), DutyPassInstance.BookMark, submitData);

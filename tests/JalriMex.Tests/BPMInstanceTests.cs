@@ -193,6 +193,23 @@ namespace JalriMex.Tests
         }
 
         [Fact]
+        public void RestartWithoutTheSubmittersTaskFails()
+        {
+            // The restarted approval is addressed to none, not to the submitter's t27-d1/t27-p1.
+            string id = Start("t27 重启无任务");
+            Assert.False(WorkflowEngineManager.RestartWF(id, Data(Pending(id), "同意")));
+
+            // A restarted run that faults (here on its blank department) is aborted, not unloaded.
+            TestDatabase.Execute("REPLACE INTO WFTemplate (WFTemplateID, WFTemplateName, WFLoadXaml) VALUES ('t27-wfx', '报销', @p0)",
+                xaml.Replace("Department=\"[NextDepartment]\"", "Department=\"[NextDepartment.Substring(1)]\""));
+            id = Start("t27 重启中断");
+            TestDatabase.Execute("UPDATE WFInstance SET WFTemplateID = 't27-wfx' WHERE WFInstanceID = @p0", id);
+            var restart = System.Threading.Tasks.Task.Run(() => WorkflowEngineManager.RestartWF(id, Data(Pending(id), "同意")));
+            Assert.True(restart.Wait(TimeSpan.FromSeconds(60)));
+            Assert.False(restart.Result);
+        }
+
+        [Fact]
         public void ChildFlowIsRecordedAndCreatedOnce()
         {
             string parent = Start("t27 主流程"), child = Start("t27 子流程");
