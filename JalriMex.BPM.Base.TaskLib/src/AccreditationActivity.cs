@@ -410,16 +410,16 @@ namespace JalriMex.BPM.Base.TaskLib
         }
 
         /// <summary>
-        /// base.Cancel is reached only when isRun is set; otherwise this override returns without
-        /// calling it.
+        /// The task is cancelled only when isRun is set; base.Cancel always runs, so the activity
+        /// is marked cancelled either way.
         /// </summary>
         protected override void Cancel(NativeActivityContext context)
         {
             if (WorkflowEngineManager.isRun)
             {
                 TaskCancel(context);
-                base.Cancel(context);
             }
+            base.Cancel(context);
         }
 
         /// <summary>

@@ -441,14 +441,13 @@ namespace JalriMex.BPM.Base.TaskLib
 
         protected override void Cancel(NativeActivityContext context)
         {
-            // The base cancel, which lets the activity actually finish cancelling, is called only
-            // while the engine is running. Outside that state, cancellation is left to the default
-            // handling of pending bookmarks.
+            // The task is cancelled only while the engine is running. The base cancel, which lets
+            // the activity actually finish cancelling, always runs.
             if (WorkflowEngineManager.isRun)
             {
                 TaskCancel(context);
-                base.Cancel(context);
             }
+            base.Cancel(context);
         }
 
         /// <summary>

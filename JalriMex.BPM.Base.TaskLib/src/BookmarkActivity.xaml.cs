@@ -593,14 +593,14 @@ namespace JalriMex.BPM.Base.TaskLib
         /// <param name="context"></param>
         protected override void Cancel(NativeActivityContext context)
         {
-            // base.Cancel runs only while the engine is running. Otherwise the activity is not
-            // marked cancelled by this override.
+            // The task is cancelled only while the engine is running; base.Cancel always runs,
+            // so the activity is marked cancelled either way.
             if (WorkflowEngineManager.isRun)
             {
                 //任务取消
                 this.TaskCancel(context);
-                base.Cancel(context);
             }
+            base.Cancel(context);
         }
         #endregion
 

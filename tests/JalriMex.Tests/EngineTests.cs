@@ -158,6 +158,21 @@ namespace JalriMex.Tests
             Assert.Equal(EnumWFStatus.取消, Instance(id).WFInstanceStatus);
             string stored = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WorkflowInstances", id + ".xml");
             Wait(() => File.Exists(stored) ? null : "");
+
+            // With the engine flag off the waiting approval still ends cancelled.
+            id = Start("100");
+            Pending(id, First);
+            WorkflowEngineManager.isRun = false;
+            try
+            {
+                WorkflowEngineManager.WorkflowCancelServer(xaml, id);
+                stored = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WorkflowInstances", id + ".xml");
+                Wait(() => File.Exists(stored) ? null : "");
+            }
+            finally
+            {
+                WorkflowEngineManager.isRun = true;
+            }
         }
     }
 }
