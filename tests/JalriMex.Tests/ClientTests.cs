@@ -65,5 +65,23 @@ namespace JalriMex.Tests
             Assert.False(cache.Contains(template));
             Assert.Null(org.Site);
         }
+
+        [Fact]
+        public void EachTypeAndKeyHasItsOwnContainerAndAnyContainerDisposes()
+        {
+            // Two keys whose "type_key" strings have the same hash code.
+            var seen = new Dictionary<int, long>();
+            long key = 0, other;
+            for (; ; key++)
+            {
+                int hash = (((int)CalnoRixType.WFTemplate).ToString() + "_" + key.ToString()).GetHashCode();
+                if (seen.TryGetValue(hash, out other)) break;
+                seen[hash] = key;
+            }
+            Assert.NotSame(CalnoRixCacheContainer.GetObjectCache(CalnoRixType.WFTemplate, other), CalnoRixCacheContainer.GetObjectCache(CalnoRixType.WFTemplate, key));
+
+            // A container that is not emptied on a timer has no timer to stop.
+            ((System.IDisposable)new CalnoRixsContainer(CalnoRixServicesContainer.GeneralServiceContainer, CacheType.None)).Dispose();
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using JalriMex.ObjectBase;
 
@@ -286,23 +287,22 @@ namespace JalriMex.DraviTec
             }
         }
         /// <summary>
-        /// Keyed by a string hash, not by the (type, key) pair itself. Two distinct pairs whose
-        /// strings hash alike would share one container.
+        /// Keyed by the (type, key) pair's string, so two distinct pairs never share one container.
         /// </summary>
-        static Dictionary<int, CalnoRixsContainer> CacheContainer = new Dictionary<int, CalnoRixsContainer>();
+        static ConcurrentDictionary<string, CalnoRixsContainer> CacheContainer = new ConcurrentDictionary<string, CalnoRixsContainer>();
         /// <summary>
-        /// Guards only creation of new entries; reads in GetObjectCache take no lock.
+        /// Guards only creation of new entries; reads in GetObjectCache take no lock, which the
+        /// concurrent dictionary allows while another thread adds.
         /// </summary>
         static object syncObj = new Object();
         public static CalnoRixsContainer GetObjectCache(CalnoRixType objType, long key)
         {
-            // Example: type value 3 with key 42 gives the string "3_42", and the key is that
-            // string's GetHashCode. The underscore keeps pairs such as (1, 23) and (12, 3) apart
-            // before hashing.
-            int hashKey = (((int)objType).ToString() + "_" + key.ToString()).GetHashCode(); 
+            // Example: type value 3 with key 42 gives the key "3_42". The underscore keeps pairs
+            // such as (1, 23) and (12, 3) apart.
+            string hashKey = ((int)objType).ToString() + "_" + key.ToString();
             // The check outside the lock skips locking once a container exists. The repeat check
-            // inside the lock stops two threads that both missed from adding the same key, which
-            // would make Dictionary.Add throw.
+            // inside the lock stops two threads that both missed from each making a container for
+            // the same key.
             if (!CacheContainer.ContainsKey(hashKey))
             {
                 lock (syncObj)
@@ -312,12 +312,11 @@ namespace JalriMex.DraviTec
                         // The services container and the cache type are fixed at creation;
                         // changing the tables later does not affect containers that already exist.
                         CalnoRixsContainer cache = new CalnoRixsContainer(ObjectTypeServicesMapping[objType],ObjectTypeCacheTypeMapping[objType]);
-                        CacheContainer.Add(hashKey,cache);
+                        CacheContainer.TryAdd(hashKey,cache);
                     }
                 }
             }
-            // Reads without the lock, so it can overlap with another thread's Add on the same
-            // dictionary.
+            // Reads without the lock; another thread's add cannot disturb it.
             return CacheContainer[hashKey];
         }
     }

@@ -258,13 +258,12 @@ namespace JalriMex.DraviTec
         #region IDisposable 成员
 
         /// <summary>
-        /// timer is null when the cache type is not DependOnTime, so this would then throw
-        /// NullReferenceException.
+        /// timer is null when the cache type is not DependOnTime; there is then no timer to stop.
         /// </summary>
         void IDisposable.Dispose()
         {
             innerList.Clear();
-            timer.Dispose();
+            if (timer != null) timer.Dispose();
         }
 
         #endregion
