@@ -7,6 +7,7 @@ namespace JalriMex.Presentation
 	using System.IO;
 	using System.Reflection;
 	using System.Xml;
+	using JalriMex.Presentation.Controls;
 	using JalriMex.Presentation.Styles;
 	using System.Windows.Forms;
 
@@ -21,7 +22,7 @@ namespace JalriMex.Presentation
 		private Dictionary<string, IStyle> styles;
 		/// <summary>
 		/// LoadTheme sets this when it reads an Images element. The Images getter runs it once, on
-		/// first access.
+		/// first access; without an Images element it stays null and the set stays empty.
 		/// </summary>
 		private Action loadImagesCallback;
 		private Images images;
@@ -65,7 +66,10 @@ namespace JalriMex.Presentation
 							// AddImage writes through this.images rather than this property.
 							// Swapping these lines would leave AddImage seeing null.
 							this.images = new Images();
-							this.loadImagesCallback();
+							if (this.loadImagesCallback != null)
+							{
+								this.loadImagesCallback();
+							}
 						}
 					}
 				}
@@ -231,11 +235,24 @@ namespace JalriMex.Presentation
 			if (index != -1)
 			{
 				// The stored image is re-encoded as PNG, which keeps its alpha channel. It is then
-				// read back as a Bitmap so GetHicon can make a native icon handle from it.
-				MemoryStream ms = new MemoryStream();
-				this.Pixel16ImageList.Images[index].Save(ms, ImageFormat.Png);
-				Bitmap bitMap = new Bitmap(ms);
-				return Icon.FromHandle(bitMap.GetHicon());
+				// read back as a Bitmap so GetHicon can make a native icon handle from it. The icon
+				// returned is a copy that owns its own handle; the first handle is destroyed on
+				// Windows, the only system with that call.
+				using (MemoryStream ms = new MemoryStream())
+				{
+					this.Pixel16ImageList.Images[index].Save(ms, ImageFormat.Png);
+					using (Bitmap bitMap = new Bitmap(ms))
+					{
+						IntPtr handle = bitMap.GetHicon();
+						Icon icon = (Icon)Icon.FromHandle(handle).Clone();
+						if (Win32.OperationSystem != OperationSystemName.Unknow)
+						{
+							Win32.DestroyIcon(handle);
+						}
+
+						return icon;
+					}
+				}
 			}
 
 			return null;
@@ -253,10 +270,21 @@ namespace JalriMex.Presentation
 			int index = GetPixel32ImageIndex(name);
 			if (index != -1)
 			{
-				MemoryStream ms = new MemoryStream();
-				this.Pixel32ImageList.Images[index].Save(ms, ImageFormat.Png);
-				Bitmap bitmap = new Bitmap(ms);
-				return Icon.FromHandle(bitmap.GetHicon());
+				using (MemoryStream ms = new MemoryStream())
+				{
+					this.Pixel32ImageList.Images[index].Save(ms, ImageFormat.Png);
+					using (Bitmap bitmap = new Bitmap(ms))
+					{
+						IntPtr handle = bitmap.GetHicon();
+						Icon icon = (Icon)Icon.FromHandle(handle).Clone();
+						if (Win32.OperationSystem != OperationSystemName.Unknow)
+						{
+							Win32.DestroyIcon(handle);
+						}
+
+						return icon;
+					}
+				}
 			}
 
 			return null;
@@ -273,10 +301,21 @@ namespace JalriMex.Presentation
 		{
 			if (this.NonstandardImages.ContainsKey(name))
 			{
-				MemoryStream ms = new MemoryStream();
-				this.NonstandardImages[name].Save(ms, ImageFormat.Png);
-				Bitmap bitMap = new Bitmap(ms);
-				return Icon.FromHandle(bitMap.GetHicon());
+				using (MemoryStream ms = new MemoryStream())
+				{
+					this.NonstandardImages[name].Save(ms, ImageFormat.Png);
+					using (Bitmap bitMap = new Bitmap(ms))
+					{
+						IntPtr handle = bitMap.GetHicon();
+						Icon icon = (Icon)Icon.FromHandle(handle).Clone();
+						if (Win32.OperationSystem != OperationSystemName.Unknow)
+						{
+							Win32.DestroyIcon(handle);
+						}
+
+						return icon;
+					}
+				}
 			}
 
 			return null;
@@ -681,9 +720,8 @@ namespace JalriMex.Presentation
 
 		private void SaveImagesToXml(XmlWriter writer)
 		{
-			// images stays null until the first image access, so a theme whose images were never
-			// touched is saved without an Images section.
-			if (this.images != null && this.images.Count > 0)
+			// Images loads the set first if no image was touched yet, so the saved file keeps it.
+			if (this.Images.Count > 0)
 			{
 				writer.WriteStartElement("Images");
 

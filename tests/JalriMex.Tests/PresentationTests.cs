@@ -82,6 +82,12 @@ namespace JalriMex.Tests
                 Assert.Equal(theme.Styles.Length, loaded.Styles.Length);
                 Assert.Equal(theme.GetStyle<GridViewStyle>("GridView"), loaded.GetStyle<GridViewStyle>("GridView"));
                 Assert.Equal(theme.GetStyle<ButtonStyle>("Button"), loaded.GetStyle<ButtonStyle>("Button"));
+                // The images are saved though none was touched before.
+                Assert.Contains("<Image>" + TagIcons[0] + "</Image>", File.ReadAllText(file));
+
+                // A theme without an Images section has no images.
+                File.WriteAllText(file, "<Theme><Styles><Button Name=\"A\"/></Styles></Theme>");
+                Assert.Null(new Theme("plain").LoadThemeFromFile(file).GetPixel16Image(TagIcons[0]));
             }
             finally
             {

@@ -31,6 +31,9 @@ namespace JalriMex.Presentation.Controls
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         public static extern IntPtr SendMessage(IntPtr hWnd, int msg, int wParam, int lParam);
 
+        [DllImport("user32.dll")]
+        public static extern bool DestroyIcon(IntPtr hIcon);
+
         private static OperationSystemName GetOperationSystem()
         {
             Version version = Environment.OSVersion.Version;
