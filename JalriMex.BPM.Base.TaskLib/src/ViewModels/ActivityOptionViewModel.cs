@@ -31,8 +31,13 @@ namespace JalriMex.BPM.Base.TaskLib.ViewModels
         public ActivityOptionViewModel(ActivitySettingMainViewModel parentVm)
         {
             ParentVm = parentVm;
-            // Options load on a worker thread; the list fills through the dispatcher.
-            Task.Factory.StartNew(() => LoadTaskOptions());
+            // Options load on a worker thread; the list fills through the dispatcher. A failed
+            // load ends the busy state and shows its message.
+            Task.Factory.StartNew(() => LoadTaskOptions()).ContinueWith(task =>
+            {
+                this.ParentVm.StopBusy();
+                Dispatcher.Invoke(new Action(() => MessageBoxHelper.ShowErrorMessage(task.Exception.GetBaseException().Message)));
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
         #endregion
 
