@@ -234,25 +234,7 @@ namespace JalriMex.Presentation
 			int index = GetPixel16ImageIndex(name);
 			if (index != -1)
 			{
-				// The stored image is re-encoded as PNG, which keeps its alpha channel. It is then
-				// read back as a Bitmap so GetHicon can make a native icon handle from it. The icon
-				// returned is a copy that owns its own handle; the first handle is destroyed on
-				// Windows, the only system with that call.
-				using (MemoryStream ms = new MemoryStream())
-				{
-					this.Pixel16ImageList.Images[index].Save(ms, ImageFormat.Png);
-					using (Bitmap bitMap = new Bitmap(ms))
-					{
-						IntPtr handle = bitMap.GetHicon();
-						Icon icon = (Icon)Icon.FromHandle(handle).Clone();
-						if (Win32.OperationSystem != OperationSystemName.Unknow)
-						{
-							Win32.DestroyIcon(handle);
-						}
-
-						return icon;
-					}
-				}
+				return ToIcon(this.Pixel16ImageList.Images[index]);
 			}
 
 			return null;
@@ -270,21 +252,7 @@ namespace JalriMex.Presentation
 			int index = GetPixel32ImageIndex(name);
 			if (index != -1)
 			{
-				using (MemoryStream ms = new MemoryStream())
-				{
-					this.Pixel32ImageList.Images[index].Save(ms, ImageFormat.Png);
-					using (Bitmap bitmap = new Bitmap(ms))
-					{
-						IntPtr handle = bitmap.GetHicon();
-						Icon icon = (Icon)Icon.FromHandle(handle).Clone();
-						if (Win32.OperationSystem != OperationSystemName.Unknow)
-						{
-							Win32.DestroyIcon(handle);
-						}
-
-						return icon;
-					}
-				}
+				return ToIcon(this.Pixel32ImageList.Images[index]);
 			}
 
 			return null;
@@ -301,24 +269,35 @@ namespace JalriMex.Presentation
 		{
 			if (this.NonstandardImages.ContainsKey(name))
 			{
-				using (MemoryStream ms = new MemoryStream())
-				{
-					this.NonstandardImages[name].Save(ms, ImageFormat.Png);
-					using (Bitmap bitMap = new Bitmap(ms))
-					{
-						IntPtr handle = bitMap.GetHicon();
-						Icon icon = (Icon)Icon.FromHandle(handle).Clone();
-						if (Win32.OperationSystem != OperationSystemName.Unknow)
-						{
-							Win32.DestroyIcon(handle);
-						}
-
-						return icon;
-					}
-				}
+				return ToIcon(this.NonstandardImages[name]);
 			}
 
 			return null;
+		}
+
+		/// <summary>
+		/// The image is re-encoded as PNG, which keeps its alpha channel. It is then read back as a
+		/// Bitmap so GetHicon can make a native icon handle from it. The icon returned is a copy that
+		/// owns its own handle; the first handle is destroyed on Windows, the only system with that
+		/// call.
+		/// </summary>
+		private static Icon ToIcon(Image image)
+		{
+			using (MemoryStream ms = new MemoryStream())
+			{
+				image.Save(ms, ImageFormat.Png);
+				using (Bitmap bitmap = new Bitmap(ms))
+				{
+					IntPtr handle = bitmap.GetHicon();
+					Icon icon = (Icon)Icon.FromHandle(handle).Clone();
+					if (Win32.OperationSystem != OperationSystemName.Unknow)
+					{
+						Win32.DestroyIcon(handle);
+					}
+
+					return icon;
+				}
+			}
 		}
 
 		/// <summary>
